@@ -31,7 +31,7 @@ public class ArcherBodyCollider : MonoBehaviour {
 			m_Behaviours.Health -= f_DamageAmount;
 			Instantiate(m_BloodSplatter, collision.gameObject.transform.position, Quaternion.identity);
 
-			if (collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.NormalArrow) {
+			if (collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.RegularArrow) {
 				GameObject.FindGameObjectWithTag ("HUD").GetComponent<StatTracker> ().AddArrowHit ();
 			}
 				
@@ -72,7 +72,7 @@ public class ArcherBodyCollider : MonoBehaviour {
 
 			// Only normal and rapid arrows lose their BoxCollider, so other arrow types keep their
 			// trigger and can reach further colliders.
-			if (collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.NormalArrow || collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.RapidArrow) {
+			if (collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.RegularArrow || collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.RapidArrow) {
 				Destroy (collision.gameObject.GetComponent<BoxCollider> ());				
 			}
 		}

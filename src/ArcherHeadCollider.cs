@@ -33,7 +33,7 @@ public class ArcherHeadCollider : MonoBehaviour {
 				m_Hit = true;
 				GameObject.FindGameObjectWithTag("HUD").GetComponent<StatTracker>().AddBonus(BonusType.eBT_Headshot);
 				Instantiate(m_BloodSplatter, collision.gameObject.transform.position, Quaternion.identity);
-				if (collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.NormalArrow) {
+				if (collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.RegularArrow) {
 					GameObject.FindGameObjectWithTag ("HUD").GetComponent<StatTracker> ().AddArrowHit ();
 				}
 
@@ -67,7 +67,7 @@ public class ArcherHeadCollider : MonoBehaviour {
 				Destroy(gameObject);
 				Destroy(m_OtherCollider);
 
-				if (collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.NormalArrow || collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.RapidArrow) {
+				if (collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.RegularArrow || collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.RapidArrow) {
 					Destroy (collision.gameObject.GetComponent<BoxCollider> ());					
 				}
 			}
@@ -80,7 +80,7 @@ public class ArcherHeadCollider : MonoBehaviour {
 				// The helmet absorbs the hit: no damage, stats or reward are applied.
 				gameObject.transform.root.GetComponentInChildren<Helmets>().LaunchHelmet();
 
-				if (collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.NormalArrow || collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.RapidArrow) {
+				if (collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.RegularArrow || collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.RapidArrow) {
 					Destroy (collision.gameObject.GetComponent<BoxCollider> ());					
 				}
 			}

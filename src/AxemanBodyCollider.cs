@@ -20,7 +20,7 @@ public class AxemanBodyCollider : MonoBehaviour {
 			m_Behaviours.Damage += 50.0f;
 			m_Behaviours.Health -= 50.0f;
 			Instantiate(m_BloodSplatter, collision.gameObject.transform.position, Quaternion.identity);
-			if (collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.NormalArrow) {
+			if (collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.RegularArrow) {
 				GameObject.FindGameObjectWithTag ("HUD").GetComponent<StatTracker> ().AddArrowHit ();
 			}
 
@@ -60,7 +60,7 @@ public class AxemanBodyCollider : MonoBehaviour {
 			}
 			// Normal and rapid arrows lose their BoxCollider so they stop triggering; other types
 			// keep it.
-			if (collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.NormalArrow || collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.RapidArrow)
+			if (collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.RegularArrow || collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.RapidArrow)
 				Destroy (collision.gameObject.GetComponent<BoxCollider>());
 		}
 	}

@@ -27,7 +27,7 @@ public class AxemanHeadCollider : MonoBehaviour {
 			InGameAudioManager.Get().PlayAudioOnGameObject(m_Root.gameObject, m_HeadshotAudio, false);
 			Instantiate(m_BloodSplatter, collision.gameObject.transform.position, Quaternion.identity);
 			GameObject.FindGameObjectWithTag("HUD").GetComponent<StatTracker>().AddBonus(BonusType.eBT_Headshot);
-			if (collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.NormalArrow) {
+			if (collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.RegularArrow) {
 				GameObject.FindGameObjectWithTag ("HUD").GetComponent<StatTracker> ().AddArrowHit ();
 			}
 
@@ -62,7 +62,7 @@ public class AxemanHeadCollider : MonoBehaviour {
 			Destroy(gameObject);
 			Destroy(m_OtherCollider);
 
-			if (collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.NormalArrow || collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.RapidArrow) {
+			if (collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.RegularArrow || collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.RapidArrow) {
 				Destroy (collision.gameObject.GetComponent<BoxCollider>());				
 			}
 	}

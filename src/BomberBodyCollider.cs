@@ -25,7 +25,7 @@ public class BomberBodyCollider : MonoBehaviour
 			m_Behaviours.Health -= 50.0f ;
 			Instantiate(m_BloodSplatter,collision.gameObject.transform.position,Quaternion.identity) ;				
 
-			if(collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.SimpleArrow)
+			if(collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.RegularArrow)
 			{
 				GameObject.FindGameObjectWithTag("HUD").GetComponent<StatTracker>().AddArrowHit();
 			}
@@ -75,7 +75,7 @@ public class BomberBodyCollider : MonoBehaviour
 
 			// Simple and rapid arrows lose their BoxCollider so one arrow can't register again;
 			// other arrow types keep theirs.
-			if(collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.SimpleArrow ||
+			if(collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.RegularArrow ||
 			   collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.RapidArrow)
 			{
 				Destroy(collision.gameObject.GetComponent<BoxCollider>()) ;

@@ -33,7 +33,7 @@ public class BomberHeadCollider : MonoBehaviour
 			// The headshot bonus is counted on every head hit, before the death check.
 			GameObject.FindGameObjectWithTag("HUD").GetComponent<StatTracker>().AddBonus(BonusType.eBT_Headshot);
 
-			if(collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.SimpleArrow)
+			if(collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.RegularArrow)
 			{
 				GameObject.FindGameObjectWithTag("HUD").GetComponent<StatTracker>().AddArrowHit();
 			}
@@ -77,7 +77,7 @@ public class BomberHeadCollider : MonoBehaviour
 			Destroy(gameObject) ;
 			Destroy(m_OtherCollider) ;
 
-			if(collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.SimpleArrow ||
+			if(collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.RegularArrow ||
 			   collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.RapidArrow)
 			{
 				Destroy(collision.gameObject.GetComponent<BoxCollider>()) ;

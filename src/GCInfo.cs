@@ -1,5 +1,3 @@
-using DarkTonic.MasterAudio;
-using BeltaTor.Runtime;
 using System;
 
 /// <summary>

@@ -37,7 +37,7 @@ public class QuitApplication : MonoBehaviour {
     /// reached one second.
     /// </summary>
     private void Update() {
-		if(mainMenuNew.m_ActiveScreen==mainMenuNew.Mode.Mode_MainMenu){
+		if(mainMenuNew.m_ActiveScreen==CurrentScreen.eCS_MainMenu){
 			if(mainMenuNew.time>=1.0f){
 				if(Input.GetKey(KeyCode.Home) || Input.GetKey(KeyCode.Escape)){
 

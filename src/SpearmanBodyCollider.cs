@@ -29,7 +29,7 @@ public class SpearmanBodyCollider : MonoBehaviour
             Instantiate(m_BloodSplatter, collision.gameObject.transform.position, Quaternion.identity);
 			
 			
-			if(collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.NormalArrow)
+			if(collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.RegularArrow)
 			{
 				GameObject.FindGameObjectWithTag("HUD").GetComponent<StatTracker>().AddArrowHit();
 			}
@@ -79,7 +79,7 @@ public class SpearmanBodyCollider : MonoBehaviour
 			
 			// Stripping the arrow's box collider makes normal and rapid arrows stop after one hit;
 			// other arrow types keep theirs and can go on to touch more colliders.
-			if(collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.NormalArrow
+			if(collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.RegularArrow
 			|| collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.RapidArrow)
 			{
 				Destroy(collision.gameObject.GetComponent<BoxCollider>());

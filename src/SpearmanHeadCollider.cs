@@ -38,7 +38,7 @@ public class SpearmanHeadCollider : MonoBehaviour
 
 				GameObject.FindGameObjectWithTag("HUD").GetComponent<StatTracker>().AddBonus(BonusType.eBT_Headshot);
 
-				if(collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.NormalArrow)
+				if(collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.RegularArrow)
 				{
 					GameObject.FindGameObjectWithTag("HUD").GetComponent<StatTracker>().AddArrowHit();
 				}
@@ -78,7 +78,7 @@ public class SpearmanHeadCollider : MonoBehaviour
 				// below cannot run again once the object is gone.
 				Destroy(gameObject);
 				Destroy(m_OtherCollider);
-				if(collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.NormalArrow
+				if(collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.RegularArrow
 				|| collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.RapidArrow)
 				{
 					Destroy(collision.gameObject.GetComponent<BoxCollider>());

@@ -119,6 +119,7 @@ namespace UnityEngine
 
 		internal static Component AddComponent(GameObject go, Type type)
 		{
+			if (type == typeof(RectTransform) && !(go.transform is RectTransform)) return RectTransform.Replace(go);
 			var c = (Component)Activator.CreateInstance(type, true);
 			c.m_GameObject = go;
 			go.m_Components.Add(c);
@@ -402,6 +403,7 @@ namespace UnityEngine
 		static GameObject CopyGameObject(GameObject src, Dictionary<object, object> map)
 		{
 			var go = new GameObject(src.name);
+			if (src.transform is RectTransform srcRect) RectTransform.Replace(go).CopyFrom(srcRect);
 			go.tag = src.tag; go.layer = src.layer; go.isStatic = src.isStatic; go.m_ActiveSelf = src.m_ActiveSelf;
 			map[src] = go;
 			map[src.transform] = go.transform;

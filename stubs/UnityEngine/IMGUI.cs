@@ -27,7 +27,8 @@ namespace UnityEngine
 		internal float m00, m01, m03, m10, m11, m13;
 		internal static Matrix4x4 identity { get { return new Matrix4x4 { m00 = 1f, m11 = 1f }; } }
 		internal Vector2 Apply(float x, float y) { return new Vector2(m00 * x + m01 * y + m03, m10 * x + m11 * y + m13); }
-		public static Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b)
+		// a * b: b first, then a.
+		internal static Matrix4x4 Mul(Matrix4x4 a, Matrix4x4 b)
 		{
 			return new Matrix4x4
 			{
@@ -96,7 +97,7 @@ namespace UnityEngine
 
 	public static class GUIRecord
 	{
-		internal static List<GUIDrawn> s_Frame = new List<GUIDrawn>();
+		internal static List<GUIDrawn> s_Frame;
 		// What the last frame's OnGUI passes drew, in drawing order.
 		public static IReadOnlyList<GUIDrawn> LastFrame { get; internal set; } = new GUIDrawn[0];
 
@@ -161,6 +162,7 @@ namespace UnityEngine
 		internal static void EndFrame()
 		{
 			GUIRecord.LastFrame = GUIRecord.s_Frame;
+			GUIRecord.s_Frame = null;
 			Event.current = null;
 		}
 
@@ -180,12 +182,16 @@ namespace UnityEngine
 			return new Rect(x0, y0, x1 - x0, y1 - y0);
 		}
 
-		static bool Record(string kind, Rect r, string text, Texture texture)
+		static Rect Record(string kind, Rect r, string text, Texture texture)
 		{
 			Rect screen = Place(r);
-			if (screen.width <= 0f || screen.height <= 0f) return false;
-			GUIRecord.s_Frame?.Add(new GUIDrawn { Kind = kind, Rect = screen, Text = text ?? "", Texture = texture != null ? texture.name : null, Alpha = color.a });
-			// A press on an enabled control takes the event; its release inside the control is the click.
+			if (screen.width > 0f && screen.height > 0f)
+				GUIRecord.s_Frame?.Add(new GUIDrawn { Kind = kind, Rect = screen, Text = text ?? "", Texture = texture != null ? texture.name : null, Alpha = color.a });
+			return screen;
+		}
+		// A press on an enabled control takes the event; its release inside the control is the click.
+		static bool Clicked(Rect screen)
+		{
 			Event e = Event.current;
 			if (!enabled || e == null || !screen.Contains(s_Mouse)) return false;
 			if (e.type == EventType.MouseDown) e.type = EventType.Used;
@@ -197,17 +203,14 @@ namespace UnityEngine
 
 		public static void Label(Rect position, string text) { Label(position, text, skin.label); }
 		public static void Label(Rect position, string text, GUIStyle style) { Record("Label", position, text, Background(style)); }
-		public static void Label(Rect position, Texture image) { Record("Label", position, "", image); }
 		public static void Box(Rect position, string text) { Box(position, text, skin.box); }
 		public static void Box(Rect position, string text, GUIStyle style) { Record("Box", position, text, Background(style)); }
 		public static bool Button(Rect position, string text) { return Button(position, text, skin.button); }
-		public static bool Button(Rect position, string text, GUIStyle style) { return Record("Button", position, text, Background(style)); }
-		public static bool Button(Rect position, Texture image) { return Record("Button", position, "", image); }
-		public static bool Button(Rect position, Texture image, GUIStyle style) { return Record("Button", position, "", image ?? Background(style)); }
-		public static bool Toggle(Rect position, bool value, string text) { return Toggle(position, value, text, skin.toggle); }
-		public static bool Toggle(Rect position, bool value, string text, GUIStyle style)
+		public static bool Button(Rect position, string text, GUIStyle style) { return Clicked(Record("Button", position, text, Background(style))); }
+		public static bool Toggle(Rect position, bool value, string text)
 		{
-			return Record("Toggle", position, text, Background(value ? style.onNormal : style.normal)) ? !value : value;
+			GUIStyle style = skin.toggle;
+			return Clicked(Record("Toggle", position, text, (value ? style.onNormal : style.normal).background)) ? !value : value;
 		}
 
 		public static void DrawTexture(Rect position, Texture image) { DrawTexture(position, image, ScaleMode.StretchToFill); }
@@ -253,7 +256,7 @@ namespace UnityEngine
 			var r = new Matrix4x4 { m00 = cos, m01 = -sin, m10 = sin, m11 = cos };
 			r.m03 = pivot.x - (cos * pivot.x - sin * pivot.y);
 			r.m13 = pivot.y - (sin * pivot.x + cos * pivot.y);
-			matrix = r * matrix;
+			matrix = Matrix4x4.Mul(r, matrix);
 		}
 	}
 

@@ -1,6 +1,14 @@
-// Stand-in for Unity's particle systems and legacy particle emitters; nothing is drawn.
+// Stand-in for Unity's particle system and legacy particle emitter; nothing is drawn.
 namespace UnityEngine
 {
-	public class ParticleSystem : Component { }
+	public class ParticleSystem : Component
+	{
+		public bool isPlaying { get; private set; }
+		public bool enableEmission { get; set; } = true;
+		public void Play() { isPlaying = true; }
+		public void Stop() { isPlaying = false; }
+		public void Clear() { }
+	}
+
 	public class ParticleEmitter : Component { }
 }

@@ -1,0 +1,6 @@
+public enum AudioState
+{
+	eAS_Playing,
+	eAS_Paused,
+	eAS_Stopped
+}

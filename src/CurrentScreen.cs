@@ -1,0 +1,20 @@
+public enum CurrentScreen
+{
+	eCS_MainMenu,
+	eCS_Campaign,
+	eCS_LevelSelect,
+	eCS_Settings,
+	eCS_Controls,
+	eCS_Credits,
+	eCS_Leaderboards,
+	eCS_Achievements,
+	eCS_GPGS,
+	eCS_InApp,
+	eCS_EarnFree,
+	eCs_Rewards,
+	eCS_Armory,
+	eCS_ArmoryWeapons,
+	eCS_InGame,
+	eCS_PauseMenu,
+	eCS_QuitGame
+}

@@ -1,0 +1,6 @@
+public enum DobermanState
+{
+	DS_Idle,
+	DS_Run,
+	DS_Attack
+}

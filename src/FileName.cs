@@ -1,0 +1,4 @@
+public enum FileName
+{
+	RewardsData
+}

@@ -1,0 +1,5 @@
+public enum SpecialEventType
+{
+	eSET_BombShot,
+	eSET_CatapultShot
+}

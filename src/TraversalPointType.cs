@@ -1,0 +1,6 @@
+public enum TraversalPointType
+{
+	TPT_Both,
+	TPT_LeftOnly,
+	TPT_RightOnly
+}

@@ -1,0 +1,19 @@
+// Stand-in for UnityEngine.TextMesh: 3D text in the scene, nothing drawn; the host lists the active ones.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public sealed class TextMesh : Component
+	{
+		public string text { get; set; } = "";
+		public Color color { get; set; } = Color.white;
+
+		// The texts of active objects' TextMeshes, as "name: text".
+		public static IEnumerable<string> Showing()
+		{
+			return Engine.SceneObjects().Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<TextMesh>())
+				.Where(t => !string.IsNullOrEmpty(t.text)).Select(t => t.name + ": " + t.text);
+		}
+	}
+}
