@@ -94,7 +94,7 @@ public class PrivadorIntertitial : MonoBehaviour {
 
     #endregion
 
-    void Request_SplashInterstitial()
+    public void Request_SplashInterstitial()
 	{
 		if (PrivadorAdMob.Instance != null) {
 			MeldeLia.PrivadorAdMob.Instance.RequestSplash (m_android_InterstitialAd_splash);
@@ -150,23 +150,21 @@ public class PrivadorIntertitial : MonoBehaviour {
     /// </summary>
     /// <returns><c>true</c> if this instance is interstitial available; otherwise, <c>false</c>.</returns>
     public bool IsInterstitialAvailable(){
-        // Only the first non-null network instance is asked. Its answer is returned even when
-        // false, and later networks are not checked.
         if (MeldeLia.PrivadorAdView.Instance != null)
         {
-            return MeldeLia.PrivadorAdView.Instance.IsInterstitialReady;
+            if (MeldeLia.PrivadorAdView.Instance.IsInterstitialReady) return true;
         }
         #region Admob Intertitial
 
         if (MeldeLia.PrivadorAdMob.Instance != null) {
-			return MeldeLia.PrivadorAdMob.Instance.IsInterstitialLoaded;
+			if (MeldeLia.PrivadorAdMob.Instance.IsInterstitialLoaded) return true;
 		}
 		#endregion
 
 		#region Mobvista Intertitial
         if (MeldeLia.PrivadorMobvista.Instance != null)
         {
-                return MeldeLia.PrivadorMobvista.Instance.IsInterstitialAdAvailable;
+                if (MeldeLia.PrivadorMobvista.Instance.IsInterstitialAdAvailable) return true;
         }
 
         #endregion
@@ -175,7 +173,7 @@ public class PrivadorIntertitial : MonoBehaviour {
         #region InMobi Intertitial
 
         if (MeldeLia.PrivadorInMobi.Instance != null) {
-			return MeldeLia.PrivadorInMobi.Instance.IsInterstitialAdLoaded ();
+			if (MeldeLia.PrivadorInMobi.Instance.IsInterstitialAdLoaded ()) return true;
 		}
 		#endregion
 

@@ -16,7 +16,7 @@ public class touchTostart : MonoBehaviour
 
     private void Update ()
     {
-        if (canLoad = false)
+        if (canLoad == false)
         {
             canLoad = true;
             this.showTouch();

@@ -89,7 +89,7 @@ namespace MeldeLia{
         /// <summary>
         /// Requests the banner.
         /// </summary>
-        void RequestBanner()
+        public void RequestBanner()
         {
             #region Inmobi Banner request
             if (MeldeLia.PrivadorInMobi.Instance != null)

@@ -203,8 +203,7 @@ namespace MeldeLia
         }
 
         /// <summary>
-        /// Networks are tried in a fixed order: InMobi, then Mobvista, then Vungle. Only the
-        /// Mobvista and Vungle branches store the callback.
+        /// Networks are tried in a fixed order: InMobi, then Mobvista, then Vungle.
         /// </summary>
         public void ShowAd(UnityAction<bool> onAdCompletionEvent = null)
         {
@@ -212,6 +211,7 @@ namespace MeldeLia
             if (inMobiVideoAdunityId != null && RewardBasedVideoAd.Instance.IsLoaded())
             {
                 Debug.LogError("InMobi Video Ads");
+                _onSuccessEvent ??= onAdCompletionEvent;
                 RewardBasedVideoAd.Instance.Show();
             }
             else if (PrivadorMobvista.Instance.IsRewardVideoAvailable)

@@ -68,7 +68,7 @@ namespace Privador {
 
         public bool IsBannerLoaded()
         {
-            return PrivadorBannerAds.GetInstance().isBannerAvailable;
+            return PrivadorInMobi.Instance.IsBannerAdLoaded;
         }
 
         public bool IsRewardVideoLoaded()
@@ -88,11 +88,11 @@ namespace Privador {
         public void ShowBanner()
         {
             Debug.LogError("Privador.Ads.ShowBanner");
-            PrivadorBannerAds.GetInstance().ShowBanner();
+            PrivadorBannerAds.Instance.ShowBanner();
         }
 
         public void HideBanner(){
-             PrivadorBannerAds.GetInstance().HideBanner();
+             PrivadorBannerAds.Instance.HideBanner();
         }
 
         public void ShowInterstitial(bool isAtSplash)
@@ -112,13 +112,16 @@ namespace Privador {
         /// </summary>
         public void RequestBanner(AdPosition adPlacement = AdPosition.TopLeft)
         {
-            PrivadorBannerAds.GetInstance().RequestBanner();
+            PrivadorBannerAds.Instance.RequestBanner();
         }
 
         public void RequestInterstitial(bool atSplash)
         {
             Debug.LogError("Privador.Ads.RequestInterstitial");
-            PrivadorIntertitial.GetInstance().RequestInterstitial(atSplash);
+            if (atSplash)
+                PrivadorIntertitial.GetInstance().Request_SplashInterstitial();
+            else
+                PrivadorIntertitial.GetInstance().StartCoroutine("RequestInterstitial");
         }
 
         #endregion

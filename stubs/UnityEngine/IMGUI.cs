@@ -115,7 +115,7 @@ namespace UnityEngine
 		}
 	}
 
-	public static class GUI
+	public static partial class GUI
 	{
 		static GUISkin s_Skin, s_DefaultSkin;
 		static Vector2 s_Mouse, s_PrevMouse, s_Press, s_Offset;

@@ -208,7 +208,7 @@ namespace UnityEngine
 		public byte[] bytes { get { return m_Bytes; } }
 	}
 
-	public class ScriptableObject : Object
+	public partial class ScriptableObject : Object
 	{
 		public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
 		public static ScriptableObject CreateInstance(Type t)

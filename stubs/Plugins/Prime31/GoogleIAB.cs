@@ -90,5 +90,5 @@ namespace Prime31
 namespace P31RestKit
 {
 	// The game names this namespace (using P31RestKit;) but calls nothing in it.
-	static class Namespace { }
+	static class NamespaceMarker { }
 }

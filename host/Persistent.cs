@@ -1,0 +1,21 @@
+// The wrappers the first scene holds and keeps across loads: interstitials, rewarded video, banner, analytics,
+// Facebook, Play Games, and the first ad requests. Each keeps itself (DontDestroyOnLoad) in its own Awake; the
+// Mobvista bridges (rewardwallBridge, interstitialBridge) are made by the code when Mobvista starts.
+using MeldeLia;
+using UnityEngine;
+
+namespace Host
+{
+	public static partial class Scenes
+	{
+		static partial void BuildPersistent()
+		{
+			new GameObject("PrivadorIntertitial", typeof(PrivadorIntertitial));
+			new GameObject("PrivadorVideoAds", typeof(PrivadorVideoAds));
+			new GameObject("PrivadorBannerAds", typeof(PrivadorBannerAds));
+			new GameObject("PrivadorAnalytics", typeof(PrivadorAnalytics));
+			new GameObject("PrivadorFb", typeof(PrivadorFb));
+			new GameObject("PrivadorInit", typeof(PrivadorInit));
+		}
+	}
+}

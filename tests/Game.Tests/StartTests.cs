@@ -1,0 +1,51 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class StartTests
+	{
+		[Fact]
+		public void FirstLaunchShowsTheNoteThenAsksEachPermissionInTurnAndLoadsSplash()
+		{
+			using var s = new Session();
+			Assert.Contains("okBtn", s.Run("frames 2\nscreen"));
+			Assert.Empty(Device.Requests);
+			s.Run("click okBtn\nframes 150");
+			Assert.Equal(new[] { "android_permission_READ_EXTERNAL_STORAGE", "android_permission_ACCESS_COARSE_LOCATION", "android_permission_READ_PHONE_STATE" }, Device.Requests);
+			Assert.Equal("Splash", Application.loadedLevelName);
+			Assert.Empty(Engine.Exceptions);
+		}
+
+		[Fact]
+		public void VersionCheckDownloadsTheListedFileThenIntroLoads()
+		{
+			using var server = new Server();
+			using var s = new Session("Splash");
+			s.Run("frames 200");
+			Assert.Equal("introAnim", Application.loadedLevelName);
+			Assert.Contains("Target_1_Reward", File.ReadAllText(Path.Combine(s.DataPath, "JSONData", "RewardsData")));
+			Assert.Empty(Engine.Exceptions);
+		}
+
+		[Fact]
+		public void WithNoServerTheSplashStillEndsOnceTheCheckFails()
+		{
+			using var s = new Session("Splash");
+			s.Run("frames 400");
+			Assert.Equal("introAnim", Application.loadedLevelName);
+		}
+
+		[Fact]
+		public void ATapOnTheIntroGoesThroughLoadingToTheMainMenu()
+		{
+			using var s = new Session("introAnim");
+			s.Run("frames 5\ntap 640 360\nframes 1");
+			Assert.Equal("loading", Application.loadedLevelName);
+			s.Run("frames 10");
+			Assert.Equal("MainMenu", Application.loadedLevelName);
+			Assert.Null(GameObject.Find("loadingControl"));
+		}
+	}
+}
