@@ -21,14 +21,14 @@ namespace Host
 		// Builds the wrappers the first scene keeps across loads; a start at a later scene needs them too.
 		public static void StartPersistent() { BuildPersistent(); }
 
-		internal static GameObject UIButton(string name, string caption, Transform parent)
+		public static GameObject UIButton(string name, string caption, Transform parent)
 		{
 			var go = Make(name, parent, typeof(RectTransform), typeof(Image), typeof(Button));
 			Make("Text", go.transform, typeof(RectTransform), typeof(Text)).GetComponent<Text>().text = caption;
 			return go;
 		}
 
-		internal static GameObject UIText(string name, string text, Transform parent)
+		public static GameObject UIText(string name, string text, Transform parent)
 		{
 			var go = Make(name, parent, typeof(RectTransform), typeof(Text));
 			go.GetComponent<Text>().text = text;

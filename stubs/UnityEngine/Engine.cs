@@ -99,6 +99,9 @@ namespace UnityEngine
 			ForEachBehaviour("FixedUpdate");
 			StepPhysics(Time.deltaTime);
 			Time.s_InFixed = false;
+			foreach (var cam in Object.FindObjectsOfType<Camera>())
+				foreach (var mb in cam.m_GameObject.m_Components.OfType<MonoBehaviour>().ToArray())
+					if (mb.m_Started && Runnable(mb)) Call(mb, "OnPostRender");
 			BeginGUIFrame();
 			ForEachBehaviour("OnGUI");
 			EndGUIFrame();
@@ -199,11 +202,11 @@ namespace UnityEngine
 				if (!mb.m_Destroyed && mb.m_GameObject.activeInHierarchy) Messages.Invoke(mb, method, arg, arg != null);
 		}
 
-		// A Start that returns IEnumerator runs as a coroutine, as in Unity.
+		// A Start or OnPostRender that returns IEnumerator runs as a coroutine, as in Unity.
 		internal static void Call(MonoBehaviour mb, string method)
 		{
 			var routine = Messages.Invoke(mb, method, null, false) as IEnumerator;
-			if (routine != null && method == "Start") StartCoroutine(mb, routine, null);
+			if (routine != null && (method == "Start" || method == "OnPostRender")) StartCoroutine(mb, routine, null);
 		}
 
 		internal static void LogException(Exception e)
