@@ -35,7 +35,7 @@ namespace UnityEngine
 		// ---- host API ----
 		public static void Reset(string dataPath, string resourcesRoot)
 		{
-			foreach (var go in s_Objects.ToArray()) go.m_Destroyed = true;
+			foreach (var go in s_Objects.ToArray()) { go.m_Destroyed = true; foreach (var c in go.m_Components) c.m_Destroyed = true; }
 			s_Objects.Clear(); s_Behaviours.Clear(); s_PendingStart.Clear(); s_Coroutines.Clear();
 			s_Invokes.Clear(); s_Destroys.Clear(); s_Assets.Clear(); s_Scenes.Clear();
 			s_PendingLoad = -1; s_PendingOp = null; s_LoadedLevel = -1; FrameCount = 0; HasQuit = false;

@@ -2,6 +2,7 @@
 // host's commands.
 using System;
 using System.IO;
+using System.Reflection;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -17,7 +18,20 @@ namespace Game.Tests
 		public Session(string scene = null)
 		{
 			Debug.Quiet = true;
+			ResetStatics();
 			Player.Start(scene, DataPath);
+		}
+
+		// Each test is a fresh launch: the game's static fields go back to their initial values.
+		static void ResetStatics()
+		{
+			foreach (var type in typeof(EmptyScene).Assembly.GetTypes())
+			{
+				if (type.IsGenericTypeDefinition) continue;
+				foreach (var f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+					if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+				type.TypeInitializer?.Invoke(null, null);
+			}
 		}
 
 		public string Run(string commands)
