@@ -16,6 +16,7 @@ namespace Host
 			new GameObject("PrivadorAnalytics", typeof(PrivadorAnalytics));
 			new GameObject("PrivadorFb", typeof(PrivadorFb));
 			new GameObject("PrivadorInit", typeof(PrivadorInit));
+			new GameObject("PrivadorGPGS", typeof(Privador.PrivadorGPGS));
 		}
 	}
 }

@@ -42,6 +42,7 @@ public class Achivement : MonoBehaviour {
 
 	public static void unlock(achivements eStates)
 	{
+		callAchivement((int)eStates);
 	}
 	static void callAchivement(int i)
 	{

@@ -277,7 +277,7 @@ public class Archer : MonoBehaviour
 							
 							if( m_LookAt > 0.0f )
 							{
-								if( m_LookAt > 180.0f )
+								if( m_LookAt >= 89.0f )
 								{
 									fullCoverLeft = true;
 								}

@@ -163,8 +163,9 @@ public class Catapult : MonoBehaviour {
 		}
 		else
 		{
-			// With no boulder to aim, a new one is spawned and this shot's target is dropped.
+			// With no boulder to aim, a new one is spawned and given this shot's target.
 			SpawnNewBoulder();
+			if(_boulderSpawned != null) _boulderSpawned.SendMessage("SetTargetLoc",loc);
 		}
 	}
 	

@@ -45,9 +45,6 @@ public class Catapult_AI : MonoBehaviour {
                 if (textObj == null)
                 {
                     int coins =500 ;
-                int totalCoins = PlayerPrefs.GetInt("TotalCoins");
-                totalCoins += coins;
-                PlayerPrefs.SetInt("TotalCoins",totalCoins);
                 
                 textObj = Instantiate(Resources.Load ("EconomyVisual"), transform.position, Quaternion.identity) as GameObject;
                 textObj.GetComponent<EconomyVisual>().text = coins.ToString();

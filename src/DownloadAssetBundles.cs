@@ -51,8 +51,8 @@ public class DownloadAssetBundles : MonoBehaviour {
 		
 		var obj = FindObjectsOfType (GetType ());
 		if (obj.Length > 1) {
-			// Destroy takes effect at frame end, so this duplicate still runs the rest of Start.
 			Destroy (this.gameObject);
+			return;
 		}
 		instance = this;
 		m_IsDone = false;
@@ -75,7 +75,7 @@ public class DownloadAssetBundles : MonoBehaviour {
 
 	IEnumerator DownloadLevel() 
 	{
-		if(BundleVersionChecker.Instance.IsVersionCheckDone)
+		if(BundleVersionChecker.Instance.IsVersionCheckDone && ConfigFileInfo.Instance.assestBundleLink != null)
 		{
 			URL = ConfigFileInfo.Instance.assestBundleLink[0].ToString();
 		}

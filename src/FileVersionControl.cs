@@ -31,7 +31,7 @@ class FileVersionControl
 		string filePath = (Application.persistentDataPath + "/JSONData/");
 		CheckDirectory(filePath);
 		
-		filePath += fileName.ToString();
+		filePath += fileName.ToString() + ".json";
 		
 		// A missing file forces localVersion to -1 even if PlayerPrefs holds a version, so the
 		// file is downloaded again.
@@ -102,7 +102,7 @@ class FileVersionControl
 	{
 		string textFile = Application.persistentDataPath + "/JSONData/";
 		
-		textFile += fileName.ToString();
+		textFile += fileName.ToString() + ".json";
 		
 		// FileMode.Create truncates any existing file, so the download fully replaces the old
 		// content.

@@ -35,7 +35,7 @@ public class GCLeaderBoard : ScriptableObject {
 	private enum LeaderType { Monthly, Week, AllTime };
 	private enum State {leaderBoard,achievementList};
 	
-	private LeaderType _leaderType = LeaderType.Week;
+	private LeaderType _leaderType = LeaderType.AllTime;
 	private State currentTab;
 	
 	private Rect scrollRect;

@@ -263,7 +263,8 @@ static List<APICall> apiList;
 		}
 		GCUserDetails.GetInstance().inAppDetails=new Dictionary<string, string>();
 		  print(Application.persistentDataPath);
-		
+		GCInfo._nextScene = nextScene;
+		GoToPage(PageName.Main_Page);
 	}
 	
 public void GetVersionNumber(){
@@ -698,7 +699,7 @@ public void GetVersionNumber(){
 
 				loading = false;
 			}
-			internetPopUp=false;
+			if(GCUserDetails.GetInstance().skipLogin) internetPopUp=false;
 
 		}
 	}
@@ -776,6 +777,7 @@ public void GetVersionNumber(){
 
 	IEnumerator UpdateScore()
 	{
+		MakeCall(APICall.None);
 		yield return null;
 
 
@@ -822,6 +824,7 @@ public void GetVersionNumber(){
 	
 	IEnumerator UpdateScoreForContest()
 	{
+		MakeCall(APICall.None);
 		yield return null;
 	}
 	
@@ -1392,6 +1395,7 @@ public void GetVersionNumber(){
 
 				wwwList = new WWW[1];
 				notificationCheckDone = true;
+				_imageCallType = LoadImageCall.NotifiImage;
 
 			}
 			else{
@@ -1768,16 +1772,19 @@ public void GetVersionNumber(){
 	
 	private IEnumerator getYourContestRankForLevel()
 			{
+				MakeCall(APICall.None);
 				yield return null;
 			}
 			
 			private IEnumerator getYourGSRank()
 			{
+				MakeCall(APICall.None);
 				yield return null;
 			}
 			
 			private IEnumerator getYourGSRankForLevel()
 			{
+				MakeCall(APICall.None);
 				yield return null;
 			}
 

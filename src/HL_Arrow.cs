@@ -408,7 +408,7 @@ public class HL_Arrow : MonoBehaviour
 			}
 			
 			//  set the pfx based on whether an arrow of the specific type is available
-			if(cnt >= 0)
+			if(cnt > 0)
 			{
 				SetPFX();
 			}

@@ -707,8 +707,8 @@ public class KCDNController : MonoBehaviour
             }
             else
             {
-                float fLookAt = _currCoverPt.transform.rotation.y;
-                Quaternion vRot = new Quaternion(transform.rotation.x, fLookAt, transform.rotation.z, transform.rotation.w);
+                fLookAt = _currCoverPt.transform.rotation.y;
+                vRot = new Quaternion(transform.rotation.x, fLookAt, transform.rotation.z, transform.rotation.w);
                 transform.rotation = Quaternion.Lerp(transform.rotation, vRot , 10.0f * Time.deltaTime);
 
                 // Refreshed every frame during the windup, so units spawned meanwhile are
@@ -1273,6 +1273,8 @@ public class KCDNController : MonoBehaviour
                 float f = GameObject.FindGameObjectWithTag("HUD").GetComponent<StatTracker>().GetAccuracy();            
                 Dictionary<string,string> _dict=new Dictionary<string, string>();
                         _dict.Add(Application.loadedLevelName+"_Defeated_Accuracy",f+"");   
+                if(MeldeLia.PrivadorAnalytics.GetInstance()!=null)
+                MeldeLia.PrivadorAnalytics.GetInstance().LogDict(_dict);
             }
              if(_characterState == CharacterState.Crouch)
             {

@@ -96,8 +96,9 @@ public class PlayerGratification : MonoBehaviour
 		{
 			// Custom messages jump the queue and lift the objective gate; the latest size applies
 			// to every queued custom message.
-			GratificationStack.Insert(0,text);
-			IsCustomGratification.Insert(0,true);
+			int index = (gratStates == GratificationDisplayStates.UpdateState) ? 1 : 0;
+			GratificationStack.Insert(index,text);
+			IsCustomGratification.Insert(index,true);
 			isObjectiveOver = true;
 			customwidth = GratificationWidth;
 			customheight = GratificationHeight;

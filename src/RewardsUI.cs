@@ -44,7 +44,6 @@ public class RewardsUI : UIScreen
         {
 			itemsParent = GlobalHelper.FindChildGameObject( transform, "ItemsParent" ).transform;			
         }
-        RewardSystem.Instance.RefreshContents();
         EnableFBButtons();
 		InitRewardsList();
          
@@ -65,6 +64,7 @@ public class RewardsUI : UIScreen
             Debug.LogError( "Rewards System not initialized" );
             return;
         }
+        RewardSystem.Instance.RefreshContents();
         // Child 0 is kept. Destroy is deferred to the end of the frame, so childCount does not
         // shrink inside this loop.
         if ( itemsParent.transform.childCount > 1 )

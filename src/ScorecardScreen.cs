@@ -189,7 +189,7 @@ public class ScorecardScreen : MonoBehaviour
                                      "CourtRoom_Lvl04","CourtRoom_Lvl05","PalaceGrounds_Lvl01","PalaceGrounds_Lvl02",
                                     "PalaceGrounds_Lvl03","PalaceGrounds_Lvl04","PalaceGrounds_Lvl05"};
 
-    private void OnEnable()
+    private void CountLevelsWithoutHealth()
     {
         StatTracker Tracker = GameObject.FindGameObjectWithTag("HUD").GetComponent<StatTracker>();
 
@@ -994,6 +994,7 @@ public class ScorecardScreen : MonoBehaviour
             m_TimeTakenMinutes = Mathf.FloorToInt(timerTemp2);
 
             totalTimeTakenIntheLevel = (int)Time.timeSinceLevelLoad;
+            CountLevelsWithoutHealth();
 
 
             // The gold target comes from the table built in Start, indexed by scene. For example,

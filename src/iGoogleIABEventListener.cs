@@ -55,7 +55,7 @@ public class iGoogleIABEventListener : MonoBehaviour {
 		Prime31.Utils.logObject(skus);
 
 		errorMsg = errorMsg +"Product received";
-		GoogleIAB.consumeProduct("pouch_of_coins");
+		foreach (GooglePurchase purchase in purchases) GoogleIAB.consumeProduct(purchase.productId);
 	}
 	
 	
@@ -72,7 +72,6 @@ public class iGoogleIABEventListener : MonoBehaviour {
 	
 	void purchaseSucceededEvent(GooglePurchase purchase) {
 		Debug.Log("purchaseSucceededEvent: " + purchase);
-		GoogleIAB.consumeProduct(purchase.productId);
 		int Coins = PlayerPrefs.GetInt("TotalCoins");
 
 		string[] comunalResource = {"chest_of_coins"};

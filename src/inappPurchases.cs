@@ -310,7 +310,7 @@ public class inappPurchases : MonoBehaviour
 		}
 		if(PlayerPrefs.GetInt("EmailShared",0) == 1 && GameObject.Find("submit") != null)
 		{
-			GameObject.Find("buttonSubm").SetActive(false);
+			GameObject.Find("submit").SetActive(false);
 		}
 	}
 	

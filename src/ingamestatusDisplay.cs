@@ -14,6 +14,7 @@ public class ingamestatusDisplay : MonoBehaviour
 	}
 	void Start ()
 	{
+		staticObj = statusObject;
 		showMessage("WORKING");
 		// Within two seconds of level load, the message neither slides up nor slides back down.
 		if(Time.timeSinceLevelLoad < 2)

@@ -155,11 +155,13 @@ public class mainMenuNew : MonoBehaviour
 			PlayerPrefs.SetInt("TotalCoins", 50);
 			PlayerPrefs.SetInt("IsThisRunForTheFirstTime", 1);
 		}
+		m_ActiveScreen = CurrentScreen.eCS_MainMenu;
 		// This key is read once and reset to 0, so reopening the menu after the flag was set jumps
 		// straight into the campaign map and the Palace Grounds area a single time.
 		if (PlayerPrefs.GetInt("UnlockedPalaceGround") == 1)
 		{
 			PlayerPrefs.SetInt("UnlockedPalaceGround", 0);
+			m_ActiveScreen = CurrentScreen.eCS_LevelSelect;
 			currentMenuSelectedOption = SelectedOption.Campaign;
 			iTween.MoveTo(GameObject.Find("buttonContainer"), new Vector3(25f, 0f, 0f), 1f);
 			iTween.MoveTo(GameObject.Find("TotalCoinsIcon"), new Vector3(-40f, 8.87138f, 0f), 1f);
@@ -210,7 +212,6 @@ public class mainMenuNew : MonoBehaviour
 		{
 			((TextMesh)soundText).transform.parent.GetComponent<Renderer>().material.mainTexture = soundTex[0];
 		}
-		m_ActiveScreen = CurrentScreen.eCS_MainMenu;
 
 		// Cached here and not otherwise used in the shown code.
 		quitgo = GameObject.FindObjectOfType(typeof(QuitApplication)) as QuitApplication;

@@ -847,21 +847,21 @@ public class three3dHud : MonoBehaviour {
                 case "sound":
                     if (PlayerPrefs.GetInt("sound") == 1)
                     {
-                        PlayerPrefs.SetInt("sound", 1);
+                        PlayerPrefs.SetInt("sound", 0);
                     }
                     else
                     {
-                        PlayerPrefs.SetInt("sound", 0);
+                        PlayerPrefs.SetInt("sound", 1);
                     }
                     break;
                 case "music":
                     if (PlayerPrefs.GetInt("music") == 1)
                     {
-                        PlayerPrefs.SetInt("music", 1);
+                        PlayerPrefs.SetInt("music", 0);
                     }
                     else
                     {
-                        PlayerPrefs.SetInt("music", 0);
+                        PlayerPrefs.SetInt("music", 1);
                     }
                     break;
 

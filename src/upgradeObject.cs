@@ -252,7 +252,7 @@ public class upgradeObject : MonoBehaviour
 						}
 				}
 				}
-				upgradeIndicator.text = "Coins: " + (presentUpgradeCount - 1) + " /" + priceLimits [state];
+				upgradeIndicator.text = "Coins: " + presentUpgradeCount + " /" + priceLimits [state];
 				coinsText.text = string.Empty + currentCoins;
 
 			}

@@ -187,7 +187,7 @@ public class upgradeObjectBow : MonoBehaviour
 				
 			}
 			if (state < priceLimits.Length) {
-				upgradeIndicator.text = "Coins: " + (presentUpgradeCount - 1) + " /" + priceLimits [state];
+				upgradeIndicator.text = "Coins: " + presentUpgradeCount + " /" + priceLimits [state];
 			}
 			coinsText.text = string.Empty + currentCoins;
 		}

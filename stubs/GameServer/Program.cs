@@ -39,7 +39,12 @@ namespace GameServer
 		static readonly byte[] BlankPng = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAAC0lEQVR4nGNgAAIAAAUAAXpeqz8AAAAASUVORK5CYII=");
 		static readonly JsonSerializerOptions JsonOptions = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 		// The games list and the board's rewards are catalogue data, not answers.
-		static readonly string[][] Games = { new[] { "Partner App", "https://play.google.com/store/apps/details?id=com.example.partnerapp" } };
+		static readonly string[][] Games =
+		{
+			new[] { "Partner App", "https://play.google.com/store/apps/details?id=com.example.partnerapp" },
+			new[] { "Partner Racer", "https://play.google.com/store/apps/details?id=com.example.partnerracer" },
+			new[] { "Partner Puzzle", "https://play.google.com/store/apps/details?id=com.example.partnerpuzzle" }
+		};
 		static readonly string[][] Rewards = { new[] { "Bow Pouch", "500" }, new[] { "Arrow Pot", "1500" } };
 
 		class User

@@ -191,8 +191,9 @@ namespace UnityEngine
 
 		static void ForEachBehaviour(string method)
 		{
-			foreach (var mb in s_Behaviours.ToArray())
-				if (mb.m_Started && Runnable(mb)) Call(mb, method);
+			// As in Unity, a behaviour enabled during the pass is first called on the next frame.
+			foreach (var mb in s_Behaviours.Where(b => b.m_Started && Runnable(b)).ToArray())
+				if (Runnable(mb)) Call(mb, method);
 			s_Behaviours.RemoveAll(b => b.m_Destroyed);
 		}
 

@@ -22,7 +22,7 @@ namespace UnityEngine
 	}
 
 	// GUI.matrix as the GUI uses it: a 2D affine map of GUI coordinates, x' = m00 x + m01 y + m03, y' = m10 x + m11 y + m13.
-	public struct Matrix4x4
+	public partial struct Matrix4x4
 	{
 		internal float m00, m01, m03, m10, m11, m13;
 		internal static Matrix4x4 identity { get { return new Matrix4x4 { m00 = 1f, m11 = 1f }; } }

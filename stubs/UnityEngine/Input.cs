@@ -105,7 +105,7 @@ namespace UnityEngine
 		{
 			if (touchCount == 0) throw new ArgumentException("Index out of bounds.");
 			TouchPhase phase = s_Current.down ? TouchPhase.Began : s_Current.up ? TouchPhase.Ended : PointerMoved ? TouchPhase.Moved : TouchPhase.Stationary;
-			return new Touch { fingerId = 0, position = s_Pointer, deltaPosition = s_Pointer - s_PrevPointer, deltaTime = Time.deltaTime, tapCount = 1, phase = phase };
+			return new Touch { fingerId = 0, position = s_Pointer, deltaPosition = s_Current.down ? Vector2.zero : s_Pointer - s_PrevPointer, deltaTime = Time.deltaTime, tapCount = 1, phase = phase };
 		}
 		public static Touch[] touches { get { return touchCount == 0 ? new Touch[0] : new[] { GetTouch(0) }; } }
 		public static Vector3 acceleration { get { return Vector3.zero; } }

@@ -73,7 +73,6 @@ namespace UnityEngine
 				if (!response.IsSuccessStatusCode) m_Error = (int)response.StatusCode + " " + response.ReasonPhrase;
 			}
 			catch (Exception e) { m_Error = e.InnerException?.Message ?? e.Message; }
-			finally { m_Done = true; }
 		}
 
 		// A request finishes on the frame after its answer came, so nothing answers inside the call.
@@ -103,7 +102,7 @@ namespace UnityEngine
 		{
 			WWW[] pending;
 			lock (s_InFlight) { pending = s_InFlight.ToArray(); s_InFlight.Clear(); }
-			foreach (var w in pending) w.m_Task.Wait(TimeSpan.FromSeconds(25));
+			foreach (var w in pending) { w.m_Task.Wait(TimeSpan.FromSeconds(25)); w.m_Done = true; }
 		}
 	}
 
@@ -112,6 +111,8 @@ namespace UnityEngine
 		internal byte[] m_Bytes;
 		public void Unload(bool unloadAllLoadedObjects) { }
 		public Object LoadAsset(string name) { return null; }
+		// The stand-in pack is a list of the scenes it holds, one a line.
+		public string[] GetAllScenePaths() { return System.Text.Encoding.UTF8.GetString(m_Bytes).Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries); }
 	}
 
 	public static class Caching

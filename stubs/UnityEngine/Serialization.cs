@@ -138,12 +138,14 @@ namespace UnityEngine
 			if (p.IsInstanceOfType(arg)) return true;
 			if (arg is int && (p == typeof(float) || p == typeof(double) || p == typeof(long))) return true;
 			if (arg is float && p == typeof(double)) return true;
+			if (arg is int && p.IsEnum) return true; // an animation event's int fills an enum parameter
 			return false;
 		}
 
 		static object Convert(Type p, object arg)
 		{
 			if (arg == null || p.IsInstanceOfType(arg)) return arg;
+			if (p.IsEnum) return Enum.ToObject(p, arg);
 			return System.Convert.ChangeType(arg, p);
 		}
 

@@ -3,6 +3,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Reflection.Emit;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -23,14 +24,19 @@ namespace Game.Tests
 		}
 
 		// Each test is a fresh launch: the game's static fields go back to their initial values.
-		static void ResetStatics()
+		internal static void ResetStatics()
 		{
 			foreach (var type in typeof(EmptyScene).Assembly.GetTypes())
 			{
 				if (type.IsGenericTypeDefinition) continue;
 				foreach (var f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
 					if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-				type.TypeInitializer?.Invoke(null, null);
+				if (type.TypeInitializer == null) continue;
+				// ConstructorInfo.Invoke does not run a type initializer again; a call from IL does.
+				var init = new DynamicMethod("Init", null, Type.EmptyTypes, type, true);
+				init.GetILGenerator().Emit(OpCodes.Call, type.TypeInitializer);
+				init.GetILGenerator().Emit(OpCodes.Ret);
+				init.Invoke(null, null);
 			}
 		}
 

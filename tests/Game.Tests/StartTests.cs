@@ -25,7 +25,7 @@ namespace Game.Tests
 			using var s = new Session("Splash");
 			s.Run("frames 200");
 			Assert.Equal("introAnim", Application.loadedLevelName);
-			Assert.Contains("Target_1_Reward", File.ReadAllText(Path.Combine(s.DataPath, "JSONData", "RewardsData")));
+			Assert.Contains("Target_1_Reward", File.ReadAllText(Path.Combine(s.DataPath, "JSONData", "RewardsData.json")));
 			Assert.Empty(Engine.Exceptions);
 		}
 

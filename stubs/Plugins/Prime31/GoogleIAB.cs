@@ -29,6 +29,7 @@ namespace Prime31
 		public static event Action<string, string> purchaseCompleteAwaitingVerificationEvent;
 		public static event Action<GooglePurchase> purchaseSucceededEvent, consumePurchaseSucceededEvent;
 		public static event Action<string, int> purchaseFailedEvent;
+		static GoogleIABManager() { Engine.OnReset += () => { billingSupportedEvent = null; billingNotSupportedEvent = queryInventoryFailedEvent = consumePurchaseFailedEvent = null; queryInventorySucceededEvent = null; purchaseCompleteAwaitingVerificationEvent = null; purchaseSucceededEvent = consumePurchaseSucceededEvent = null; purchaseFailedEvent = null; }; }
 
 		internal static void BillingSupported() { billingSupportedEvent?.Invoke(); }
 		internal static void InventorySucceeded(List<GooglePurchase> purchases, List<GoogleSkuInfo> skus) { queryInventorySucceededEvent?.Invoke(purchases, skus); }

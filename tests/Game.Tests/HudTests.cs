@@ -1,0 +1,140 @@
+// A level's HUD jobs, played from the host: the crosshair and arrow counts, the pause menu, the in-level armoury,
+// the potion and supports, the stats, the messages and coin popups, and the tutorial.
+using System.Linq;
+using GooglePlayGames;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class HudTests
+	{
+		static GameObject Hero { get { return GameObject.FindWithTag("Player"); } }
+		static KCDNController.CharacterState State { get { return Hero.GetComponent<KCDNController>().GetState(); } }
+
+		// Loads the level again after setting the prefs it reads when it starts, and lets the hero run into cover.
+		static Session Level(string scene, params (string key, int value)[] prefs)
+		{
+			var s = new Session(scene);
+			foreach (var p in prefs) PlayerPrefs.SetInt(p.key, p.value);
+			Application.LoadLevel(scene);
+			s.Run("frames 200");
+			return s;
+		}
+
+		static string Crosshair { get { return GameObject.FindWithTag("HUD").GetComponent<HUD>()._guiTexture.texture.name; } }
+
+		[Fact]
+		public void CrosshairAndShootButtonFollowTheArrowAndEachShotSpendsOne()
+		{
+			using var s = Level("CourtRoom_Lvl01", ("explosiveTipCount", 1), ("splitShotCount", 1), ("rapidFireCount", 1));
+			Assert.Equal("CrossHair", Crosshair);
+			Assert.Contains("explosiveTipCount: 1", s.Run("click swap\nframes 10\nscreen"));
+			Assert.Equal("ExplosiveCrossHair", Crosshair);
+			s.Run("click ShootExpTip\nframes 30");
+			Assert.Equal(0, PlayerPrefs.GetInt("explosiveTipCount"));
+			var names = new[] { "SplitCrossHair", "RapidCrossHair", "CrossHair" }.Select(n => { s.Run("click swap\nframes 10"); return Crosshair; });
+			Assert.Equal(new[] { "SplitCrossHair", "RapidCrossHair", "CrossHair" }, names.ToArray());
+			s.Run("click zoom\nframes 5");
+			Assert.Contains(Object.FindObjectsOfType<GUITexture>(), g => g.texture != null && g.texture.name == "FocusEffect");
+			Assert.Empty(Engine.Exceptions);
+		}
+
+		[Fact]
+		public void PauseMenuOptionsAndEscapeThenQuitToTheMenu()
+		{
+			using var s = Level("CourtRoom_Lvl01");
+			Assert.Contains("collider resume", s.Run("click pause\nscreen"));
+			Assert.Equal(0f, Time.timeScale);
+			s.Run("click options\nclick Muzik\nclick GameMode\nclick sound");
+			Assert.Equal(0, PlayerPrefs.GetInt("music"));
+			Assert.Equal(1, PlayerPrefs.GetInt("ShootingType"));
+			Assert.Contains("collider resume", s.Run("key Escape\nscreen"));
+			Assert.Contains("collider pause", s.Run("key Escape\nframes 2\nscreen"));
+			Assert.Equal(1f, Time.timeScale);
+			s.Run("frames 10\nclick pause\nclick quit\nclick yes\nframes 2");
+			Assert.Equal("loading", Application.loadedLevelName);
+			Assert.Empty(Engine.Exceptions);
+		}
+
+		[Fact]
+		public void ArmouryBuysOnTheSecondTapAndPromptsWhenCoinsAreShort()
+		{
+			using var s = Level("CourtRoom_Lvl01", ("TotalCoins", 300));
+			s.Run("click pause\nclick weapons\nclick explosiveTipButton");
+			Assert.Equal(0, PlayerPrefs.GetInt("explosiveTipCount"));
+			Assert.Contains("explosiveTipCount: 1", s.Run("click explosiveTipButton\nscreen"));
+			Assert.Equal(150, PlayerPrefs.GetInt("TotalCoins"));
+			Assert.Contains("collider storeConfrYes", s.Run("click catapultButton\nscreen"));
+			Assert.Empty(Engine.Exceptions);
+		}
+
+		[Fact]
+		public void PotionHealsAndTheSupportsSpendOneOrOpenTheArmoury()
+		{
+			using var s = Level("CourtRoom_Lvl01", ("healthPotionCount", 1), ("reginofFireCount", 1));
+			while (healthControl.health > 90) s.Run("frames 30");
+			float health = healthControl.health;
+			Assert.Contains("healthPotionCount: +", s.Run("click healthpotionButtonHUD\nscreen"));
+			Assert.Equal(Mathf.Min(100f, health + 25f), healthControl.health);
+			s.Run("frames 10\nclick reginoffireButtonHUD");
+			Assert.Equal(KCDNController.CharacterState.SupportRainofArrows, State);
+			Assert.Equal(0, PlayerPrefs.GetInt("reginofFireCount"));
+			while (State != KCDNController.CharacterState.Aim) s.Run("frames 30");
+			Assert.Contains("collider catapultButton", s.Run("frames 10\nclick catapultButtonHUD\nscreen"));
+			Assert.Empty(Engine.Exceptions);
+		}
+
+		[Fact]
+		public void StatsAreSavedWhenTheLevelEndsAndAchievementsGoToPlayGames()
+		{
+			using var s = Level("CourtRoom_Lvl01", ("ShootingType", 1));
+			s.Run("click AI_HeadCollider\nframes 90");
+			var stats = GameObject.FindWithTag("HUD").GetComponent<StatTracker>();
+			Assert.Equal(1, stats.GetArcherKillCount());
+			Assert.Equal(100.0, PlayGamesPlatform.Instance.Achievements["YOUR_ACHIEVEMENT_ID_FIRST_BLOOD"]);
+			s.Run("click pause\nclick quit\nclick yes\nframes 2");
+			Assert.Equal(1, PlayerPrefs.GetInt("ArchersKilled"));
+			Assert.Equal(1, PlayerPrefs.GetInt("Hedshots"));
+			Assert.Equal(1, PlayerPrefs.GetInt("NumArrowsFired"));
+		}
+
+		[Fact]
+		public void MessagesShowOneAtATimeAndACoinPopupPaysOnce()
+		{
+			using var s = Level("CourtRoom_Lvl01", ("ShootingType", 1));
+			Assert.Contains("gui Label \"Headshot!\"", s.Run("click AI_HeadCollider\nframes 40\nscreen"));
+			Hero.GetComponent<PlayerGratification>().GratificationMessage("Destroy Catapults", 80, 25);
+			string later = s.Run("frames 100\nscreen");
+			Assert.Contains("gui Label \"Destroy Catapults\"", later);
+			Assert.DoesNotContain("Headshot!", later);
+			s.Run("frames 300");
+			Assert.Equal(75, PlayerPrefs.GetInt("TotalCoins"));
+			Assert.Empty(Engine.Exceptions);
+		}
+
+		[Fact]
+		public void TutorialComicThenTheEnemiesAndThePowerupPopup()
+		{
+			using (var s = new Session("Tutorial_Level"))
+			{
+				s.Run("frames 250");
+				var wall = GameObject.Find("TutorialBGWall").GetComponent<Renderer>();
+				Assert.Equal("Comic2", s.Run("click NextButton\nframes 20") + wall.material.mainTexture.name);
+				Assert.Equal("Comic1", s.Run("click PrevButton\nframes 20") + wall.material.mainTexture.name);
+				Assert.Contains("collider pause", s.Run("click SkipButton\nframes 20\nscreen"));
+				Assert.DoesNotContain("NextButton", s.Run("screen"));
+				Object.FindObjectOfType<TutorialUIMgr>().ShowTutorialPowerupPopup();
+				PlayerPrefs.SetInt("catapultCount", 1);
+				s.Run("frames 2\nclick Powerup\nframes 2");
+				Assert.Equal(KCDNController.CharacterState.SupportCatapult, State);
+			}
+			using (var s = new Session("PalaceGrounds_Lvl04"))
+			{
+				Assert.Contains("Destroying Catapults", s.Run("frames 150\nscreen"));
+				Assert.DoesNotContain("Destroying Catapults", s.Run("click Continue\nframes 100\nscreen"));
+				Assert.Empty(Engine.Exceptions);
+			}
+		}
+	}
+}
