@@ -29,7 +29,7 @@ namespace Host
 			foreach (var name in BuildScenes) Engine.AddScene(name, Scenes.Builder(name));
 			// A start at a later scene comes as a player would: with the first scene's persistent wrappers, after the
 			// seconds the start scenes take (the wrappers stagger their first ad requests over six).
-			if (scene != null) { Scenes.StartPersistent(); Engine.Step(7 * 30); }
+			if (scene != null && scene != BuildScenes[0]) { Scenes.StartPersistent(); Engine.Step(7 * 30); }
 			Engine.StartAt(scene);
 		}
 	}

@@ -152,9 +152,10 @@ namespace Host
 			control.storeConfirPopup_Weapons = StorePrompt("storeConfirPopup_Weapons", camGo.transform);
 			control.storeConfirPopup_Upgrades = StorePrompt("storeConfirPopup_Upgrades", camGo.transform);
 			var shop = CoinShop(camGo.transform, new Vector3(0f, 0.5f, 8f), cam, coins);
-//PENDING			Set(shop.GetComponent<inappPurchases>(), "backButton", back);
-//PENDING			Set(shop.GetComponent<inappPurchases>(), "bloodRender", new[] { back.GetComponent<Renderer>() });
+			Set(shop.GetComponent<inappPurchases>(), "backButton", back);
+			Set(shop.GetComponent<inappPurchases>(), "bloodRender", new[] { back.GetComponent<Renderer>() });
 			shop.transform.localScale = Vector3.zero;
+			shop.SetActive(false);
 			control.inAppObject = shop;
 
 			control.coinsText = coins;
@@ -183,19 +184,19 @@ namespace Host
 			shop.transform.localPosition = local;
 			var paper = Make("PaperBackground", shop.transform);
 			var buy = ShopTex("buy");
-//PENDING			var purchases = shop.AddComponent<inappPurchases>();
-//PENDING			purchases.buyButtonTex = buy;
-//PENDING			purchases.chestOfCoinsTex = ShopTex("chest", "chest_pressed");
-//PENDING			purchases.potOfcoinsTex = ShopTex("pot", "pot_pressed");
-//PENDING			purchases.pouchOfcoinsTex = ShopTex("pouch", "pouch_pressed");
-//PENDING			purchases.backButtonTex = ShopTex("back", "back_pressed");
-//PENDING			purchases.chestOfCoins = ShopBox("chestOfCoins", paper.transform, new Vector3(-3f, 0f, 0f), new Vector3(2f, 2f, 0.1f), purchases.chestOfCoinsTex[0]);
-//PENDING			purchases.potOfcoins = ShopBox("potOfCoins", paper.transform, new Vector3(0f, 0f, 0f), new Vector3(2f, 2f, 0.1f), purchases.potOfcoinsTex[0]);
-//PENDING			purchases.pouchOfcoins = ShopBox("pouchOfCoins", paper.transform, new Vector3(3f, 0f, 0f), new Vector3(2f, 2f, 0.1f), purchases.pouchOfcoinsTex[0]);
+			var purchases = shop.AddComponent<inappPurchases>();
+			purchases.buyButtonTex = buy;
+			purchases.chestOfCoinsTex = ShopTex("chest", "chest_pressed");
+			purchases.potOfcoinsTex = ShopTex("pot", "pot_pressed");
+			purchases.pouchOfcoinsTex = ShopTex("pouch", "pouch_pressed");
+			purchases.backButtonTex = ShopTex("back", "back_pressed");
+			purchases.chestOfCoins = ShopBox("chestOfCoins", paper.transform, new Vector3(-3f, 0f, 0f), new Vector3(2f, 2f, 0.1f), purchases.chestOfCoinsTex[0]);
+			purchases.potOfcoins = ShopBox("potOfCoins", paper.transform, new Vector3(0f, 0f, 0f), new Vector3(2f, 2f, 0.1f), purchases.potOfcoinsTex[0]);
+			purchases.pouchOfcoins = ShopBox("pouchOfCoins", paper.transform, new Vector3(3f, 0f, 0f), new Vector3(2f, 2f, 0.1f), purchases.pouchOfcoinsTex[0]);
 			ShopBox("download", paper.transform, new Vector3(0f, -2.5f, 0f), new Vector3(4f, 1f, 0.1f));
-//PENDING			purchases.screen1 = paper;
-//PENDING			purchases.coinText = coins;
-//PENDING			purchases.targetCamera = cam;
+			purchases.screen1 = paper;
+			purchases.coinText = coins;
+			purchases.targetCamera = cam;
 			shop.AddComponent<iGoogleIABEventListener>();
 			shop.SetActive(true);
 			return shop;
@@ -209,8 +210,8 @@ namespace Host
 			var backTex = ShopTex("back", "back_pressed");
 			var back = ShopBox("backButton", null, new Vector3(-9f, 4.5f, 10f), Vector3.one, backTex[0]);
 			var shop = CoinShop(null, new Vector3(0f, 0f, 8f), cam.GetComponent<Camera>(), coins);
-//PENDING			Set(shop.GetComponent<inappPurchases>(), "backButton", back);
-//PENDING			Set(shop.GetComponent<inappPurchases>(), "bloodRender", new[] { back.GetComponent<Renderer>() });
+			Set(shop.GetComponent<inappPurchases>(), "backButton", back);
+			Set(shop.GetComponent<inappPurchases>(), "bloodRender", new[] { back.GetComponent<Renderer>() });
 		}
 
 		// The coin shop the main menu's coin icon turns its camera to, at x 20000.
@@ -223,8 +224,8 @@ namespace Host
 			back.transform.position = at + new Vector3(-9f, 4.5f, 30f);
 			var shop = CoinShop(menuRoot, Vector3.zero, Camera.main, coins);
 			shop.transform.position = at + new Vector3(0f, 0f, 30f);
-//PENDING			Set(shop.GetComponent<inappPurchases>(), "backButton", back);
-//PENDING			Set(shop.GetComponent<inappPurchases>(), "bloodRender", new[] { back.GetComponent<Renderer>() });
+			Set(shop.GetComponent<inappPurchases>(), "backButton", back);
+			Set(shop.GetComponent<inappPurchases>(), "bloodRender", new[] { back.GetComponent<Renderer>() });
 		}
 	}
 }

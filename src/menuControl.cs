@@ -139,7 +139,7 @@ public class menuControl : MonoBehaviour {
 		{
 			storeConfirPopup_Upgrades.SetActive (false);
 		}
-		else if(camTrans.localEulerAngles.y==326f||camTrans.localEulerAngles.y==34f)
+		else if(Mathf.Approximately (camTrans.localEulerAngles.y, 326f)||Mathf.Approximately (camTrans.localEulerAngles.y, 34f))
 		{
 			iTween.ScaleTo (arrowPowerUps, iTween.Hash ("scale", new Vector3 (0, 0, 0), "easetype", iTween.EaseType.easeInOutExpo, "time", 1f));
 

@@ -270,14 +270,13 @@ public class upgradeObject : MonoBehaviour
 		}
 
 		/// <summary>
-		/// The object is cached in a field because GameObject.Find only returns active objects, and
-		/// this coroutine deactivates it.
+		/// The store is menuControl's, which holds it whether or not it is active.
 		/// </summary>
 		IEnumerator openStore ()
 		{
 			if(inAppObject == null)
 			{
-				inAppObject = GameObject.Find ("inAppObject");
+				inAppObject = menuControl.Instance.inAppObject;
 			}
 			yield return new WaitForEndOfFrame ();
 			inAppObject.SetActive (false);

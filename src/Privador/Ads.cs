@@ -8,7 +8,7 @@ using MeldeLia;
 namespace Privador {
     /// <summary>
     /// Single shared front end over the plugin's banner, interstitial and rewarded video objects;
-    /// each call fetches the plugin object through its own GetInstance.
+    /// each call fetches the plugin object through its own GetInstance (or Instance).
     /// </summary>
     public class Ads
     {

@@ -1,8 +1,10 @@
+// The ad, analytics, Facebook and Play Games wrappers kept from the first scene, reached as the game calls them.
 using System.Collections.Generic;
 using System.Linq;
 using Facebook.Unity;
 using GooglePlayGames;
 using MeldeLia;
+using Privador;
 using UnityEngine;
 using Xunit;
 
@@ -13,10 +15,10 @@ namespace Game.Tests
 		static int Logged(string text) { return Engine.Log.Count(l => l.Contains(text)); }
 
 		[Fact]
-		public void EachInterstitialCallShowsAtMostOneAdInOrderAndAsksAgainWhenNoneIsReady()
+		public void EachInterstitialCallShowsAtMostOneAdInOrderAndTheQuitPopupShowsOneBeforeQuitting()
 		{
 			using var s = new Session("MainMenu");
-			s.Run("frames 10");
+			s.Run("frames 40\nclick ui:Yes");
 			int inMobi = Logged("InMobi - InterstitalAdDisplayed"), mobvista = Logged("Mobvista onInterstitialShowSuccess");
 			for (int round = 0; round < 6; round++)
 			{
@@ -28,6 +30,22 @@ namespace Game.Tests
 			Assert.Equal(6, Logged("InMobi - InterstitalAdDisplayed") - inMobi);
 			Assert.Equal(4, Logged("Mobvista onInterstitialShowSuccess") - mobvista);
 			Assert.Equal(2, Logged("None of the Interstitials"));
+			s.Run("key Escape\nclick ui:YES\nframes 5");
+			Assert.Equal(7, Logged("InMobi - InterstitalAdDisplayed") - inMobi);
+			Assert.True(Engine.HasQuit);
+			Assert.Empty(Engine.Exceptions);
+		}
+
+		[Fact]
+		public void WatchVideoCreditsFiftyCoinsOncePerFinishedVideo()
+		{
+			using var s = new Session("MainMenu");
+			s.Run("frames 40\nclick ui:Yes");
+			Assert.Equal(50, PlayerPrefs.GetInt("TotalCoins"));
+			Assert.Contains("ui button TotalCoinsIcon \"100\"", s.Run("click ui:WatchVideo\nframes 30\nscreen"));
+			Assert.Equal(100, PlayerPrefs.GetInt("TotalCoins"));
+			s.Run("frames 90\nclick ui:WatchVideo\nframes 30");
+			Assert.Equal(150, PlayerPrefs.GetInt("TotalCoins"));
 			Assert.Empty(Engine.Exceptions);
 		}
 
@@ -37,28 +55,29 @@ namespace Game.Tests
 			using var s = new Session("MainMenu");
 			s.Run("frames 2");
 			Assert.True(PrivadorInMobi.Instance.IsBannerAdDisplayed);
-			PrivadorBannerAds.Instance.HideBanner();
+			Ads.Instance.HideBanner();
 			Assert.False(PrivadorInMobi.Instance.IsBannerAdDisplayed);
-			PrivadorBannerAds.Instance.ShowBanner();
+			Ads.Instance.ShowBanner();
 			s.Run("frames 1");
-			Assert.True(PrivadorInMobi.Instance.IsBannerAdDisplayed);
+			Assert.True(Ads.Instance.IsBannerLoaded());
 			PrivadorBannerAds.Instance.DestoryBanner();
-			s.Run("frames 1");
-			Assert.False(PrivadorInMobi.Instance.IsBannerAdLoaded);
+			Assert.False(Ads.Instance.IsBannerLoaded());
 		}
 
 		[Fact]
-		public void AnalyticsEventsReachFlurryWithTheirParameters()
+		public void AVictorysAnalyticsReachFlurryWithTheirParameters()
 		{
-			using var s = new Session("MainMenu");
+			using var s = new Session("CourtRoom_Lvl01");
+			s.Run("frames 100");
+			GameObject.FindWithTag("Player").GetComponent<KCDNController>().ChangePlayerState(KCDNController.CharacterState.Victory);
 			s.Run("frames 2");
-			PrivadorAnalytics.GetInstance().LogDict(new Dictionary<string, string> { ["CourtRoom_Lvl01_Collected_coins"] = "30" });
 			var events = Analytics.Flurry.Instance.Events;
-			Assert.Contains(events, e => e.name == "" && e.parameters["CourtRoom_Lvl01_Collected_coins"] == "30");
+			Assert.Contains(events, e => e.name == "Total_Victory_Count" && e.parameters == null);
+			Assert.Contains(events, e => e.name == "" && e.parameters.GetValueOrDefault("CourtRoom_Lvl01_Collected_coins") == "0");
 		}
 
 		[Fact]
-		public void FacebookLoginShareInvitePhotoPostCallBack()
+		public void FacebookLoginShareInviteAndPhotoPostCallBack()
 		{
 			using var s = new Session("MainMenu");
 			var fb = PrivadorFb.GetInstance();
@@ -73,6 +92,28 @@ namespace Game.Tests
 			Assert.Single(FB.Shares);
 			Assert.Single(FB.Requests);
 			Assert.Equal(new[] { "POST me/photos" }, FB.Posts);
+		}
+
+		[Fact]
+		public void PlayGamesSignsInReportsAndShowsItsScreens()
+		{
+			using var s = new Session("MainMenu");
+			s.Run("frames 40\nclick ui:Yes\nclick ui:GPGSBtn");
+			var gpgs = PrivadorGPGS.Instance;
+			Assert.True(gpgs.isLoggedIn());
+			gpgs.SignOut();
+			// Signed out, the screen asked for opens once the sign-in it starts succeeds.
+			s.Run("click ui:GPGS_Achievements\nclick ui:GPGS_Leaderboards");
+			Assert.True(gpgs.isLoggedIn());
+			Assert.Equal(1, Logged("Social: achievements UI shown"));
+			Assert.Equal(1, Logged("Social: leaderboards UI shown"));
+			gpgs.IncrementAchievement("BloodLust", "YOUR_ACHIEVEMENT_ID_BLOOD_LUST", 1);
+			gpgs.IncrementAchievement("BloodLust", "YOUR_ACHIEVEMENT_ID_BLOOD_LUST", 1);
+			gpgs.PostToLeaderBoards("Headshots", "YOUR_LEADERBOARD_ID_HEADSHOTS", 3);
+			s.Run("frames 2");
+			Assert.Equal(2, PlayGamesPlatform.Instance.Steps["YOUR_ACHIEVEMENT_ID_BLOOD_LUST"]);
+			Assert.Equal(3, PlayGamesPlatform.Instance.Scores["YOUR_LEADERBOARD_ID_HEADSHOTS"]);
+			Assert.Empty(Engine.Exceptions);
 		}
 	}
 }

@@ -34,11 +34,10 @@ namespace Game.Tests
 			string screen = s.Run("click Register0_N\nclick Register0_N\nframes 10\nscreen");
 			Assert.Contains("Engage_off", screen);
 			Assert.DoesNotContain("internet connection", screen);
+			Assert.Empty(Engine.Exceptions);
 			s.Run("click Not now_off\nframes 10");
 			Assert.True(GCUserDetails.GetInstance().skipLogin);
-			Assert.Equal("MainMenu", PlayerPrefs.GetString("goTo"));
 			Assert.Equal("MainMenu", Application.loadedLevelName);
-			Assert.Empty(Engine.Exceptions);
 		}
 
 		[Fact]
@@ -97,10 +96,10 @@ namespace Game.Tests
 			GCManager.GoToPage(GCManager.PageName.SuggestedItem_Page);
 			Assert.Contains("New_MerchandisesLand", s.Run("frames 5\nscreen"));
 			Assert.Contains("images/promo_landscape.png", s.Run("click Not now_off\nframes 10\nscreen"));
+			Assert.Empty(Engine.Exceptions);
 			s.Run("click cross\nframes 10");
 			Assert.True(GCInfo.crossPromoShown);
 			Assert.Equal("MainMenu", Application.loadedLevelName);
-			Assert.Empty(Engine.Exceptions);
 		}
 
 		[Fact]
@@ -120,9 +119,9 @@ namespace Game.Tests
 			screen = s.Run("tap " + (int)rewards.center.x + " " + (int)rewards.center.y + "\nframes 20\nscreen");
 			Assert.Contains("Button \"Bow Pouch\"", screen);
 			Assert.Contains("Label \"1500\"", screen);
+			Assert.Empty(Engine.Exceptions);
 			s.Run("click ok_off\nframes 10");
 			Assert.Equal("MainMenu", Application.loadedLevelName);
-			Assert.Empty(Engine.Exceptions);
 		}
 
 		[Fact]

@@ -12,7 +12,7 @@ public class AdFinishedEventArgs : EventArgs
 public static class Vungle
 {
 	static bool s_Available;
-	static Vungle() { Engine.OnReset += () => s_Available = false; }
+	static Vungle() { Engine.OnReset += () => { s_Available = false; onAdFinishedEvent = null; }; }
 
 	public static event Action<AdFinishedEventArgs> onAdFinishedEvent;
 

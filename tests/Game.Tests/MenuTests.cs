@@ -1,0 +1,188 @@
+using System.Linq;
+using Host;
+using Privador.UI;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class MenuTests
+	{
+		static Transform Find(string name) { return GameObject.Find(name).transform; }
+
+		// ---- the 3D menu (mainMenuNew) ----
+
+		[Fact]
+		public void FreshInstallShowsFiftyCoinsAndTheMenuButtonsStepBackWithAnInterstitialEverySecondBack()
+		{
+			using var s = new Session("MainMenu");
+			Assert.Contains("text CoinsText: 50", s.Run("frames 40\nscreen"));
+			s.Run("click 3d:SETTINGS\nframes 40\nkey Escape\nframes 40");
+			Assert.Equal(CurrentScreen.eCS_MainMenu, mainMenuNew.m_ActiveScreen);
+			int shown = Engine.Log.Count(l => l.Contains("interstitial show called"));
+			s.Run("click 3d:CAMPAIGN\nframes 60\nclick 3d:backButton\nframes 5\nclick 3d:backButton\nframes 40");
+			Assert.Equal(shown + 1, Engine.Log.Count(l => l.Contains("interstitial show called")));
+			Assert.Equal(-100f, Camera.main.transform.position.z);
+			s.Run("click 3d:WatchVideo\nframes 5");
+			Assert.Equal(150, PlayerPrefs.GetInt("TotalCoins"));
+			Assert.Empty(Engine.Exceptions);
+		}
+
+		[Fact]
+		public void AfterTheCourtroomTheMapOpensOnThePalaceGroundsWithStatsAndATileLoadsOnItsSecondTap()
+		{
+			using var s = new Session("MainMenu");
+			PlayerPrefs.SetInt("UnlockedPalaceGround", 1);
+			PlayerPrefs.SetInt("CourtRoom_Lvl05_unLock", 1);
+			PlayerPrefs.SetInt("CourtRoom_Lvl05MedalRating", 3);
+			PlayerPrefs.SetInt("CourtRoom_Lvl05Time", 125);
+			string map = s.Run("frames 60\nscreen");
+			Assert.Contains("text Time: 02:05", map);
+			Assert.Contains("collider LevelSelection_PalaceGrounds_Level1", map);
+			Assert.Contains("collider level1Button", s.Run("key Escape\nframes 30\nscreen"));
+			s.Run("click 3d:lock\nframes 20");
+			Assert.Equal(1f, Find("LockMessage").GetComponent<TextMesh>().color.a);
+			s.Run("click 3d:level1Button\nframes 30\ndrag 900 600 100 600\nframes 5");
+			Assert.Equal(new Vector3(0f, 0f, 11f), Find("mapMover").position);
+			s.Run("click 3d:LevelSelection_Courtroom_Level2\nframes 10");
+			Assert.Equal("MainMenu", Application.loadedLevelName);
+			s.Run("click 3d:LevelSelection_Courtroom_Level2\nframes 2");
+			Assert.Equal("loading", Application.loadedLevelName);
+			s.Run("frames 20");
+			Assert.Equal("CourtRoom_Lvl01", Application.loadedLevelName);
+		}
+
+		[Fact]
+		public void SettingsTogglesMuteTheAudioAndCreditsScroll()
+		{
+			using var s = new Session("MainMenu");
+			s.Run("frames 40\nclick 3d:SETTINGS\nframes 40\nclick 3d:MusicButton\nclick 3d:SoundButton\nframes 2");
+			Assert.Equal(0, PlayerPrefs.GetInt("music") + PlayerPrefs.GetInt("sound"));
+			Assert.Equal(0f, Camera.main.GetComponent<AudioSource>().volume);
+			Assert.Equal(0f, Find("AudioObject").GetComponent<AudioSource>().volume);
+			s.Run("click 3d:CreditsButton\nframes 30");
+			float y = Find("CreditsText").localPosition.y;
+			s.Run("frames 30");
+			Assert.True(Find("CreditsText").localPosition.y > y);
+			s.Run("click 3d:Back_Credits\nframes 40\nclick 3d:ControlsButton\nframes 40\nclick 3d:Back_Controls\nframes 40\nclick 3d:Back_Settings\nframes 40");
+			Assert.Equal(CurrentScreen.eCS_MainMenu, mainMenuNew.m_ActiveScreen);
+			Assert.Contains("collider CAMPAIGN", s.Run("screen"));
+			Assert.Empty(Engine.Exceptions);
+		}
+
+		[Fact]
+		public void EscapeOnTheMenuOpensTheQuitOverlayNoClosesItAndYesQuits()
+		{
+			using var s = new Session("MainMenu");
+			s.Run("frames 40\nkey Escape\nframes 150");
+			Assert.Contains("gui Button \"No\"", s.Run("screen"));
+			s.Run("click gui:No\nframes 150");
+			Assert.False(QuitApplication.CanShowQuitScreen);
+			s.Run("key Escape\nframes 150\nclick gui:Yes\nframes 150");
+			Assert.True(Engine.HasQuit);
+		}
+
+		[Fact]
+		public void TheDebugLevelListLoadsTheLevelOfEachButton()
+		{
+			using var s = new Session("MainMenu");
+			var list = new GameObject("Intro_Temp").AddComponent<Intro_Temp>();
+			list.m_Background = new Texture2D(400, 300);
+			list.m_LevelNames = Player.BuildScenes.Skip(14).Concat(Player.BuildScenes.Skip(9).Take(5)).ToArray();
+			list.m_LoadObjects = new GameObject[0];
+			s.Run("frames 2\nclick Palace 3\nframes 20");
+			Assert.Equal("PalaceGrounds_Lvl03", Application.loadedLevelName);
+		}
+
+		// ---- the uGUI screens ----
+
+		[Fact]
+		public void MenuUIShowsTheControlsOnceThenTheWatchVideoButtonAndEscapeOpensTheQuitPopup()
+		{
+			using var s = new Session("MainMenu");
+			string first = s.Run("frames 2\nscreen");
+			Assert.Contains("button Yes \"OK\"", first);
+			Assert.DoesNotContain("button WatchVideo", first);
+			Assert.Contains("button WatchVideo", s.Run("frames 30\nscreen"));
+			s.Run("click ui:WatchVideo\nframes 5");
+			Assert.Contains("button TotalCoinsIcon \"100\"", s.Run("screen"));
+			s.Run("key Escape\nframes 2");
+			Assert.False(Find("Canvas").Find("MenuUI/ControlsPopup").gameObject.activeSelf);
+			Assert.Contains("ui text \"Quit Game\"", s.Run("key Escape\nframes 2\nscreen"));
+			Assert.Equal(1, PlayerPrefs.GetInt("IsControlPopupShown"));
+		}
+
+		[Fact]
+		public void SettingsUITogglesWriteThePrefsAndBackReturnsToTheMenu()
+		{
+			using var s = new Session("MainMenu");
+			s.Run("frames 2\nclick ui:SETTINGS\nclick ui:Sound\nclick ui:Music\nclick ui:ShootMech");
+			Assert.Equal(new[] { 0, 0, 1 }, new[] { PlayerPrefs.GetInt("sound"), PlayerPrefs.GetInt("music"), PlayerPrefs.GetInt("ShootingType") });
+			Assert.Contains("button ShootMech \"TAP\"", s.Run("screen"));
+			Assert.DoesNotContain("button Sound", s.Run("click ui:Controls\nscreen"));
+			Assert.Contains("button Sound", s.Run("click ui:Back\nscreen"));
+			Assert.Contains("button CAMPAIGN", s.Run("click ui:Back\nscreen"));
+			Assert.Empty(Engine.Exceptions);
+		}
+
+		[Fact]
+		public void CampaignMapUIBackCollapsesTheStripsThenReturnsAndATileLoadsItsLevel()
+		{
+			using var s = new Session("MainMenu");
+			s.Run("frames 2\nclick ui:Yes\nclick ui:CAMPAIGN\nframes 60\nclick 3d:level1Button\nframes 30");
+			Assert.Contains("collider LevelSelection_Courtroom_Level6_A", s.Run("screen"));
+			s.Run("click ui:Back\nclick ui:Back\nclick ui:Back\nframes 2");
+			Assert.Contains("button CAMPAIGN", s.Run("screen"));
+			Assert.Equal(-100f, Camera.main.transform.position.z);
+			s.Run("click ui:CAMPAIGN\nframes 60\nclick 3d:level1Button\nframes 30\nclick 3d:LevelSelection_Courtroom_Level6_A\nframes 20");
+			Assert.Equal("CourtRoom_Lvl05", Application.loadedLevelName);
+		}
+
+		[Fact]
+		public void TheCoinIconOpensTheCoinShopAndPlayGamesItsPanelAndBackReturns()
+		{
+			using var s = new Session("MainMenu");
+			s.Run("frames 2\nclick ui:Yes\nclick ui:TotalCoinsIcon");
+			Assert.Equal(20000f, Camera.main.transform.position.x);
+			s.Run("key Escape\nframes 2\nclick ui:GPGSBtn\nframes 2");
+			Assert.Contains("button GPGS_Leaderboards", s.Run("screen"));
+			Assert.Contains("button CAMPAIGN", s.Run("click ui:Back\nscreen"));
+		}
+
+		[Fact]
+		public void TheQuitPopupClosesOnNoAndEscapeAndYesShowsOneInterstitialThenQuits()
+		{
+			using var s = new Session("MainMenu");
+			s.Run("frames 2\nclick ui:Yes\nkey Escape\nframes 2\nclick ui:No");
+			Assert.DoesNotContain("Quit Game", s.Run("screen"));
+			int shown = Engine.Log.Count(l => l.Contains("interstitial show called"));
+			s.Run("key Escape\nframes 2\nkey Escape\nframes 2\nkey Escape\nframes 2\nclick ui:YES\nframes 30");
+			Assert.Equal(shown + 1, Engine.Log.Count(l => l.Contains("interstitial show called")));
+			Assert.True(Engine.HasQuit);
+		}
+
+		[Fact]
+		public void PopupsShowAndCloseAndACoolDownButtonLocksAndCountsDown()
+		{
+			using var s = new Session("MainMenu");
+			var popups = new GameObject("PopUpManager", typeof(RectTransform)).AddComponent<UIPopUpManager>();
+			int closed = 0;
+			popups.ShowPopup("Rewards", "Come back tomorrow", () => closed++);
+			Assert.Contains("button Close", s.Run("frames 1\nscreen"));
+			s.Run("click Close");
+			Assert.Equal(1, closed);
+			popups.ShowPopup("Video Not Loaded !!", 3f);
+			Assert.Contains("Video Not Loaded !!", s.Run("frames 1\nscreen"));
+			Assert.DoesNotContain("Video Not Loaded !!", s.Run("frames 95\nscreen"));
+			var button = Scenes.UIButton("Reward", "REWARD", null);
+			var coolDown = button.AddComponent<CoolDownButton>();
+			Scenes.Set(coolDown, "_coolDownTime", 3f);
+			button.GetComponent<Button>().onClick.AddListener(coolDown.StartCoolDown);
+			s.Run("frames 1\nclick REWARD\nframes 2");
+			Assert.Contains("button Reward \"REWARD\" (not interactable)", s.Run("screen"));
+			Assert.Equal("03", button.transform.Find("CoolDownFiller(Clone)/Timer").GetComponent<Text>().text);
+			Assert.DoesNotContain("not interactable", s.Run("frames 95\nscreen"));
+		}
+	}
+}
