@@ -9,11 +9,11 @@ namespace UnityEngine
 		public string text { get; set; } = "";
 		public Color color { get; set; } = Color.white;
 
-		// The texts of active objects' TextMeshes, as "name: text"; one scaled to nothing or faded out shows nothing.
+		// The texts of active objects' TextMeshes, as "name: text"; one scaled to nothing, faded out or with its renderer off shows nothing.
 		public static IEnumerable<string> Showing()
 		{
 			return Engine.SceneObjects().Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<TextMesh>())
-				.Where(t => !string.IsNullOrEmpty(t.text) && t.transform.lossyScale.x != 0f && (t.GetComponent<Renderer>() == null || t.GetComponent<Renderer>().sharedMaterial.color.a > 0f))
+				.Where(t => !string.IsNullOrEmpty(t.text) && t.transform.lossyScale.x != 0f && (t.GetComponent<Renderer>() == null || t.GetComponent<Renderer>().enabled && t.GetComponent<Renderer>().sharedMaterial.color.a > 0f))
 				.Select(t => t.name + ": " + t.text);
 		}
 	}

@@ -30,6 +30,40 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AForcedUpdateShowsOverTheMenuWithoutSkipAndEscapeDoesNotCloseIt()
+		{
+			using var server = new Server("--VersionFile:ForceUpdateVersion=2", "--VersionFile:CurVersion=2");
+			using var s = new Session("Splash");
+			s.Run("frames 200\ntap 640 360\nframes 30");
+			Assert.Equal("MainMenu", Application.loadedLevelName);
+			string screen = s.Run("key Escape\nscreen");
+			Assert.Contains("NEW VERSION IS AVAILABLE", screen);
+			Assert.Contains("ForceUpdate", screen);
+			Assert.DoesNotContain("Skip", screen);
+			s.Run("click ForceUpdate");
+			Assert.Contains("https://play.google.com/store/apps/details?id=com.example.archer", Application.OpenedURLs);
+		}
+
+		[Fact]
+		public void TheAreaTwoPackDownloadsFromTheVersionFilesLinkOrSaysItIsOffline()
+		{
+			using (var server = new Server())
+			using (var s = new Session("Splash"))
+			{
+				s.Run("frames 200\ntap 640 360\nframes 60\nclick 3d:CAMPAIGN\nframes 60\nclick 3d:level2Button");
+				Assert.DoesNotContain("text downloading", s.Run("frames 5\nscreen"));
+				Assert.Equal(1, PlayerPrefs.GetInt("IsDownloadedVersion10"));
+			}
+			using (var s = new Session("Splash"))
+			{
+				s.Run("frames 400\ntap 640 360\nframes 60\nclick 3d:CAMPAIGN\nframes 60\nclick 3d:level2Button");
+				Assert.Contains("Connection to the internet could not be established", s.Run("frames 5\nscreen"));
+				Assert.Equal(0, PlayerPrefs.GetInt("IsDownloadedVersion10"));
+				Assert.Empty(Engine.Exceptions);
+			}
+		}
+
+		[Fact]
 		public void WithNoServerTheSplashStillEndsOnceTheCheckFails()
 		{
 			using var s = new Session("Splash");
