@@ -24,7 +24,7 @@ namespace Host
 				case "screen": o.Append(Describe()); break;
 				case "prefs": foreach (var p in PlayerPrefs.All()) o.AppendLine(p.Key + " = " + p.Value); break;
 				case "scene": o.AppendLine("scene: " + Application.loadedLevelName); break;
-				case "quit": break;
+				case "quit": Engine.Quit(); break;
 				default: o.AppendLine("unknown command: " + w[0]); break;
 			}
 			return o.ToString();

@@ -57,7 +57,8 @@ namespace UnityEngine
 			{
 				if (address.StartsWith("file://"))
 				{
-					m_Bytes = File.ReadAllBytes(new Uri(address).LocalPath);
+					// As Unity reads it, "file:////data/x" (file:/// before an absolute path) is the file /data/x.
+					m_Bytes = File.ReadAllBytes(new Uri("file:///" + address.Substring(7).TrimStart('/')).LocalPath);
 					return;
 				}
 				Uri uri;

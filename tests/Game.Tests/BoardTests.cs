@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using System.Text;
 using UnityEngine;
@@ -156,6 +157,44 @@ namespace Game.Tests
 			Assert.Equal("90", GCUserDetails.GetInstance().inAppDetails["alsalinHealth"]);
 			GCManager.GoToPage(GCManager.PageName.GSProfile);
 			Assert.Contains("GC Points:  25", s.Run("frames 5\nscreen"));
+			Assert.Empty(Engine.Exceptions);
+		}
+	
+		[Fact]
+		public void MenuLeaderboardShowsDashesUntilSignedInSharesGoesBackAndOffersTheLogIn()
+		{
+			using var server = new Server();
+			using var s = new Session("MainMenu");
+			Directory.CreateDirectory(Path.Combine(s.DataPath, "JSONData"));	// as the start path's version check leaves it
+			Assert.Contains("LogIn To Get Your Leaderboard Details", s.Run("frames 60\nclick LEADERBOARDS\nframes 90\nscreen"));
+			s.Run("click Continue\nframes 60\ntap 150 300\nframes 10\ntap 150 490\nframes 10");
+			Assert.Contains("gui Label \"--\" at (845", s.Run("screen"));
+			s.Run("tap 150 648\nframes 90");
+			Assert.Null(Object.FindObjectOfType<KochaDiyaanLeaderBoard>());
+			Assert.Equal(CurrentScreen.eCS_MainMenu, mainMenuNew.m_ActiveScreen);
+			Assert.Empty(Engine.Exceptions);
+			s.Run("click LEADERBOARDS\nframes 90\nclick LogIn\nframes 60");
+			Assert.Equal("GSlogin", Application.loadedLevelName);
+		}
+
+		[Fact]
+		public void ALevelsScoreReachesTheMenuLeaderboardWithThePlayersRank()
+		{
+			using var server = new Server();
+			using var s = new Session("GSlogin");
+			Directory.CreateDirectory(Path.Combine(s.DataPath, "JSONData"));	// as the start path's version check leaves it
+			SignUp(s, "eve@mail.test", "eve", "pw1");
+			s.Run("click Register0_N\nframes 20");
+			PlayerPrefs.SetInt("ShootingType", 1);
+			Application.LoadLevel("CourtRoom_Lvl01");
+			s.Run("frames 200\nclick AI_HeadCollider\nframes 60");
+			GameObject.FindWithTag("Player").GetComponent<KCDNController>().ChangePlayerState(KCDNController.CharacterState.Victory);
+			s.Run("frames 30");
+			Application.LoadLevel("MainMenu");
+			string board = s.Run("frames 60\nclick LEADERBOARDS\nframes 120\nscreen");
+			Assert.Contains("gui Label \"eve\" at (518", board);
+			Assert.Contains("gui Label \"1\" at (845", board);
+			Assert.Contains("gui Label \"eve\" at (1011", board);
 			Assert.Empty(Engine.Exceptions);
 		}
 	}

@@ -49,11 +49,40 @@ namespace Game.Tests
 		public void AnAchievementShowsOnceAndPaysOnce()
 		{
 			using var s = new Session("CourtRoom_Lvl01");
+			PlayerPrefs.SetInt("IsThisRunForTheFirstTime", 1);
 			Assert.Contains("text Title: First blood", s.Run("frames 10\nkey J\nframes 2\nscreen"));
 			Assert.Equal(200, PlayerPrefs.GetInt("TotalCoins"));
 			Assert.Equal(1, PlayerPrefs.GetInt("First blood"));
 			Assert.DoesNotContain("Title: First blood", s.Run("frames 130\nkey J\nframes 2\nscreen"));
 			Assert.Equal(200, PlayerPrefs.GetInt("TotalCoins"));
+			string list = s.Run("click pause\nclick quit\nclick yes\nframes 200\nclick 3d:ACHIEVMENTS\nframes 10\nscreen");
+			Assert.Contains("text coins: 200\ntext heading: Bloodlust", list);
+			Assert.Contains("text coins: 3000\ntext locked: LOCKED", list);
+			Assert.Empty(Engine.Exceptions);
+		}
+
+		[Fact]
+		public void ATaskDoneInALevelIsClaimedInTheRewardsScreenForItsCoins()
+		{
+			using var server = new Server();
+			using var s = new Session("Splash");
+			s.Run("frames 200");
+			PlayerPrefs.SetInt("ShootingType", 1);
+			PlayerPrefs.SetInt("ArchersKilled", 9);
+			PlayerPrefs.SetInt("IsThisRunForTheFirstTime", 1);
+			Application.LoadLevel("CourtRoom_Lvl01");
+			s.Run("frames 200\nclick AI_HeadCollider\nframes 60\nclick pause\nclick quit\nclick yes\nframes 200");
+			int coins = PlayerPrefs.GetInt("TotalCoins");
+			Assert.Contains("ui button ClaimBtn", s.Run("click REWARDS\nframes 5\nscreen"));
+			// The list is the server's, as the version check downloaded it.
+			Assert.Contains(Engine.Log, l => l.Contains("proceeding with local data"));
+			string claimed = s.Run("click ClaimBtn\nframes 2\nscreen");
+			Assert.Equal(coins + 100, PlayerPrefs.GetInt("TotalCoins"));
+			Assert.Contains("ui text \"Kill 50 archers\"", claimed);
+			Assert.Contains("ui text \"10/50\"", claimed);
+			Assert.DoesNotContain("ClaimBtn", claimed);
+			Assert.StartsWith("1_2_0_0,", PlayerPrefs.GetString("RewarrdsStatus"));
+			Assert.Contains("ui button REWARDS", s.Run("click Back\nframes 2\nscreen"));
 			Assert.Empty(Engine.Exceptions);
 		}
 	}

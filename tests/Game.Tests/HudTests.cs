@@ -73,14 +73,14 @@ namespace Game.Tests
 		public void PotionHealsAndTheSupportsSpendOneOrOpenTheArmoury()
 		{
 			using var s = Level("CourtRoom_Lvl01", ("healthPotionCount", 1), ("reginofFireCount", 1));
-			while (healthControl.health > 90) s.Run("frames 30");
+			for (int i = 0; i < 100 && healthControl.health > 90; i++) s.Run("frames 30");
 			float health = healthControl.health;
 			Assert.Contains("healthPotionCount: +", s.Run("click healthpotionButtonHUD\nscreen"));
 			Assert.Equal(Mathf.Min(100f, health + 25f), healthControl.health);
 			s.Run("frames 10\nclick reginoffireButtonHUD");
 			Assert.Equal(KCDNController.CharacterState.SupportRainofArrows, State);
 			Assert.Equal(0, PlayerPrefs.GetInt("reginofFireCount"));
-			while (State != KCDNController.CharacterState.Aim) s.Run("frames 30");
+			for (int i = 0; i < 100 && State != KCDNController.CharacterState.Aim; i++) s.Run("frames 30");
 			Assert.Contains("collider catapultButton", s.Run("frames 10\nclick catapultButtonHUD\nscreen"));
 			Assert.Empty(Engine.Exceptions);
 		}
@@ -116,17 +116,20 @@ namespace Game.Tests
 		[Fact]
 		public void TutorialComicThenTheEnemiesAndThePowerupPopup()
 		{
-			using (var s = new Session("Tutorial_Level"))
+			using (var s = Level("Tutorial_Level", ("ShootingType", 1)))
 			{
-				s.Run("frames 250");
+				s.Run("frames 50");
 				var wall = GameObject.Find("TutorialBGWall").GetComponent<Renderer>();
 				Assert.Equal("Comic2", s.Run("click NextButton\nframes 20") + wall.material.mainTexture.name);
 				Assert.Equal("Comic1", s.Run("click PrevButton\nframes 20") + wall.material.mainTexture.name);
 				Assert.Contains("collider pause", s.Run("click SkipButton\nframes 20\nscreen"));
 				Assert.DoesNotContain("NextButton", s.Run("screen"));
-				Object.FindObjectOfType<TutorialUIMgr>().ShowTutorialPowerupPopup();
-				PlayerPrefs.SetInt("catapultCount", 1);
-				s.Run("frames 2\nclick Powerup\nframes 2");
+				// The first wave's archer down, the next wave's first one in sight brings the catapult's popup.
+				var stats = GameObject.FindWithTag("HUD").GetComponent<StatTracker>();
+				for (int i = 0; i < 100 && stats.TotalKills == 0; i++) s.Run("click AI_HeadCollider\nframes 10");
+				for (int i = 0; i < 100 && !s.Run("frames 10\nscreen").Contains("ui button Powerup"); i++) { }
+				Assert.Equal(0f, Time.timeScale);
+				s.Run("click Powerup\nframes 2");
 				Assert.Equal(KCDNController.CharacterState.SupportCatapult, State);
 			}
 			using (var s = new Session("PalaceGrounds_Lvl04"))
