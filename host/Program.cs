@@ -11,6 +11,8 @@ namespace Host
 		{
 			string data = Environment.GetEnvironmentVariable("GAME_DATA") ?? Path.Combine(Player.RepoRoot(), ".data");
 			Player.Start(args.Length > 0 ? args[0] : null, data);
+			// The player shows the first frame before anyone can touch it.
+			UnityEngine.Engine.Step();
 			Console.Write(Shell.Run("scene"));
 			string line;
 			while (!UnityEngine.Engine.HasQuit && (line = Console.ReadLine()) != null)
