@@ -7,7 +7,7 @@ namespace Game.Tests
 {
 	public class EndTests
 	{
-		static KCDNController Hero { get { return GameObject.FindWithTag("Player").GetComponent<KCDNController>(); } }
+		static KCDNController Hero { get { return Session.Hero.GetComponent<KCDNController>(); } }
 
 		[Fact]
 		public void VictoryShowsTheScorecardAndNextLevelGoesOnAfterTheShareOffer()

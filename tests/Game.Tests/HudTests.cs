@@ -4,21 +4,17 @@ using System.Linq;
 using GooglePlayGames;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Session;
 
 namespace Game.Tests
 {
 	public class HudTests
 	{
-		static GameObject Hero { get { return GameObject.FindWithTag("Player"); } }
-		static KCDNController.CharacterState State { get { return Hero.GetComponent<KCDNController>().GetState(); } }
-
-		// Loads the level again after setting the prefs it reads when it starts, and lets the hero run into cover.
-		static Session Level(string scene, params (string key, int value)[] prefs)
+		// A level with the hero in cover.
+		static Session InCover(string scene, params (string key, int value)[] prefs)
 		{
-			var s = new Session(scene);
-			foreach (var p in prefs) PlayerPrefs.SetInt(p.key, p.value);
-			Application.LoadLevel(scene);
-			s.Run("frames 200");
+			var s = Level(scene, prefs);
+			s.Run("frames 199");
 			return s;
 		}
 
@@ -27,7 +23,7 @@ namespace Game.Tests
 		[Fact]
 		public void CrosshairAndShootButtonFollowTheArrowAndEachShotSpendsOne()
 		{
-			using var s = Level("CourtRoom_Lvl01", ("explosiveTipCount", 1), ("splitShotCount", 1), ("rapidFireCount", 1));
+			using var s = InCover("CourtRoom_Lvl01", ("explosiveTipCount", 1), ("splitShotCount", 1), ("rapidFireCount", 1));
 			Assert.Equal("CrossHair", Crosshair);
 			Assert.Contains("explosiveTipCount: 1", s.Run("click swap\nframes 10\nscreen"));
 			Assert.Equal("ExplosiveCrossHair", Crosshair);
@@ -43,7 +39,7 @@ namespace Game.Tests
 		[Fact]
 		public void PauseMenuOptionsAndEscapeThenQuitToTheMenu()
 		{
-			using var s = Level("CourtRoom_Lvl01");
+			using var s = InCover("CourtRoom_Lvl01");
 			Assert.Contains("collider resume", s.Run("click pause\nscreen"));
 			Assert.Equal(0f, Time.timeScale);
 			s.Run("click options\nclick Muzik\nclick GameMode\nclick sound");
@@ -60,7 +56,7 @@ namespace Game.Tests
 		[Fact]
 		public void ArmouryBuysOnTheSecondTapAndPromptsWhenCoinsAreShort()
 		{
-			using var s = Level("CourtRoom_Lvl01", ("TotalCoins", 300));
+			using var s = InCover("CourtRoom_Lvl01", ("TotalCoins", 300));
 			s.Run("click pause\nclick weapons\nclick explosiveTipButton");
 			Assert.Equal(0, PlayerPrefs.GetInt("explosiveTipCount"));
 			Assert.Contains("explosiveTipCount: 1", s.Run("click explosiveTipButton\nscreen"));
@@ -72,7 +68,7 @@ namespace Game.Tests
 		[Fact]
 		public void PotionHealsAndTheSupportsSpendOneOrOpenTheArmoury()
 		{
-			using var s = Level("CourtRoom_Lvl01", ("healthPotionCount", 1), ("reginofFireCount", 1));
+			using var s = InCover("CourtRoom_Lvl01", ("healthPotionCount", 1), ("reginofFireCount", 1));
 			for (int i = 0; i < 100 && healthControl.health > 90; i++) s.Run("frames 30");
 			float health = healthControl.health;
 			Assert.Contains("healthPotionCount: +", s.Run("click healthpotionButtonHUD\nscreen"));
@@ -88,7 +84,7 @@ namespace Game.Tests
 		[Fact]
 		public void StatsAreSavedWhenTheLevelEndsAndAchievementsGoToPlayGames()
 		{
-			using var s = Level("CourtRoom_Lvl01", ("ShootingType", 1));
+			using var s = InCover("CourtRoom_Lvl01", ("ShootingType", 1));
 			s.Run("click AI_HeadCollider\nframes 90");
 			var stats = GameObject.FindWithTag("HUD").GetComponent<StatTracker>();
 			Assert.Equal(1, stats.GetArcherKillCount());
@@ -102,7 +98,7 @@ namespace Game.Tests
 		[Fact]
 		public void MessagesShowOneAtATimeAndACoinPopupPaysOnce()
 		{
-			using var s = Level("CourtRoom_Lvl01", ("ShootingType", 1));
+			using var s = InCover("CourtRoom_Lvl01", ("ShootingType", 1));
 			Assert.Contains("gui Label \"Headshot!\"", s.Run("click AI_HeadCollider\nframes 40\nscreen"));
 			Hero.GetComponent<PlayerGratification>().GratificationMessage("Destroy Catapults", 80, 25);
 			string later = s.Run("frames 100\nscreen");
@@ -116,7 +112,7 @@ namespace Game.Tests
 		[Fact]
 		public void TutorialComicThenTheEnemiesAndThePowerupPopup()
 		{
-			using (var s = Level("Tutorial_Level", ("ShootingType", 1)))
+			using (var s = InCover("Tutorial_Level", ("ShootingType", 1)))
 			{
 				s.Run("frames 50");
 				var wall = GameObject.Find("TutorialBGWall").GetComponent<Renderer>();

@@ -3,13 +3,12 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Session;
 
 namespace Game.Tests
 {
 	public class LevelTests
 	{
-		static GameObject Hero { get { return GameObject.FindWithTag("Player"); } }
-		static KCDNController.CharacterState State { get { return Hero.GetComponent<KCDNController>().GetState(); } }
 		static GameObject[] Units { get { return GameObject.FindGameObjectsWithTag("AIUnit"); } }
 		static float Health(GameObject u)
 		{
@@ -24,16 +23,6 @@ namespace Game.Tests
 			float flat = new Vector2(d.x, d.z).magnitude;
 			float yaw = (Mathf.Atan2(d.x, d.z) - Mathf.Asin(0.4f / flat)) * Mathf.Rad2Deg, pitch = Mathf.Atan2(d.y - 1.5f, flat + 1.5f) * Mathf.Rad2Deg;
 			s.Run("drag 640 400 " + (640f + yaw / 0.3f) + " " + (400f - pitch / 0.3f) + "\nframes 20");
-		}
-
-		// Loads the level again after setting the prefs its hero reads when he wakes.
-		static Session Level(string scene, params (string key, int value)[] prefs)
-		{
-			var s = new Session(scene);
-			foreach (var p in prefs) PlayerPrefs.SetInt(p.key, p.value);
-			Application.LoadLevel(scene);
-			s.Run("frames 1");
-			return s;
 		}
 
 		[Fact]

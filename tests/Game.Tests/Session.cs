@@ -40,6 +40,18 @@ namespace Game.Tests
 			}
 		}
 
+		// The level jobs' hero, and a level loaded again after setting the prefs it reads when it starts.
+		public static GameObject Hero { get { return GameObject.FindWithTag("Player"); } }
+		public static KCDNController.CharacterState State { get { return Hero.GetComponent<KCDNController>().GetState(); } }
+		public static Session Level(string scene, params (string key, int value)[] prefs)
+		{
+			var s = new Session(scene);
+			foreach (var p in prefs) PlayerPrefs.SetInt(p.key, p.value);
+			Application.LoadLevel(scene);
+			s.Run("frames 1");
+			return s;
+		}
+
 		public string Run(string commands)
 		{
 			var o = new System.Text.StringBuilder();
