@@ -229,7 +229,14 @@ namespace Host
 				go.SetActive(true);
 				Set(spawner.GetComponent<AISpawnSystem>(), go.name, go);
 			}
-			if (scene == "Tutorial_Level") spawner.GetComponent<AISpawnSystem>().tutorialUIManager = UnityEngine.Object.FindObjectOfType<TutorialUIMgr>();
+			// In the tutorial the spawner waits, inactive, until the comic ends (TutorialLvlMgr activates it).
+			if (scene == "Tutorial_Level")
+			{
+				spawner.GetComponent<AISpawnSystem>().tutorialUIManager = UnityEngine.Object.FindObjectOfType<TutorialUIMgr>();
+				// A wave's first archer reaches cover before the next one comes, so its power-up popup can show.
+				spawner.GetComponent<AISpawnSystem>().m_SpawnDelayForEachAI = 4f;
+				spawner.SetActive(false);
+			}
 		}
 
 		// The hero: body, armour pieces, spine, bow and arrow attach points, hit collider.

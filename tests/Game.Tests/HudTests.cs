@@ -112,7 +112,7 @@ namespace Game.Tests
 		[Fact]
 		public void TutorialComicThenTheEnemiesAndThePowerupPopup()
 		{
-			using (var s = InCover("Tutorial_Level", ("ShootingType", 1)))
+			using (var s = InCover("Tutorial_Level", ("reginofFireCount", 1)))
 			{
 				s.Run("frames 50");
 				var wall = GameObject.Find("TutorialBGWall").GetComponent<Renderer>();
@@ -122,7 +122,9 @@ namespace Game.Tests
 				Assert.DoesNotContain("NextButton", s.Run("screen"));
 				// The first wave's archer down, the next wave's first one in sight brings the catapult's popup.
 				var stats = GameObject.FindWithTag("HUD").GetComponent<StatTracker>();
-				for (int i = 0; i < 100 && stats.TotalKills == 0; i++) s.Run("click AI_HeadCollider\nframes 10");
+				for (int i = 0; i < 30 && GameObject.FindWithTag("AIUnit") == null; i++) s.Run("frames 30");
+				s.Run("frames 60\nclick reginoffireButtonHUD\nframes 240");
+				Assert.Equal(1, stats.TotalKills);
 				for (int i = 0; i < 100 && !s.Run("frames 10\nscreen").Contains("ui button Powerup"); i++) { }
 				Assert.Equal(0f, Time.timeScale);
 				s.Run("click Powerup\nframes 2");

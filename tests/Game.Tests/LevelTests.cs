@@ -16,15 +16,6 @@ namespace Game.Tests
 				: u.GetComponent<Bomber>() ? u.GetComponent<Bomber>().m_Behaviours.Health : u.GetComponent<Spearmen>().m_Behaviours.Health;
 		}
 
-		// Swipes the view until the crosshair (the camera's centre ray, 0.4 right of the hero) meets the target.
-		static void Aim(Session s, Vector3 target)
-		{
-			Vector3 d = target - Hero.transform.position;
-			float flat = new Vector2(d.x, d.z).magnitude;
-			float yaw = (Mathf.Atan2(d.x, d.z) - Mathf.Asin(0.4f / flat)) * Mathf.Rad2Deg, pitch = Mathf.Atan2(d.y - 1.5f, flat + 1.5f) * Mathf.Rad2Deg;
-			s.Run("drag 640 400 " + (640f + yaw / 0.3f) + " " + (400f - pitch / 0.3f) + "\nframes 20");
-		}
-
 		[Fact]
 		public void HeroRunsInTakesCoverAndWearsHisUpgrades()
 		{
