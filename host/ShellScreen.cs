@@ -17,6 +17,8 @@ namespace Host
 			foreach (var d in GUIRecord.LastFrame) o.AppendLine("gui " + d);
 			foreach (var line in UIRecord.Describe()) o.AppendLine("ui " + line);
 			foreach (var line in TextMesh.Showing()) o.AppendLine("text " + line);
+			foreach (var t in UnityEngine.Object.FindObjectsOfType<GUITexture>())
+				if (t.texture != null && t.color.a > 0f) o.AppendLine("texture " + t.name + ": " + t.texture.name);
 			foreach (var c in Clickable()) o.AppendLine("collider " + c.Key);
 			return o.ToString();
 		}
