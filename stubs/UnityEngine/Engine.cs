@@ -107,7 +107,6 @@ namespace UnityEngine
 			EndGUIFrame();
 			RunCoroutines(true);
 			RunDestroys();
-			Input.EndFrame();
 			if (s_PendingLoad >= 0)
 			{
 				int index = s_PendingLoad;

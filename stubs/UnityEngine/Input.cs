@@ -25,9 +25,8 @@ namespace UnityEngine
 		static readonly Queue<Frame> s_Queue = new Queue<Frame>();
 		static Frame s_Current = new Frame();
 		static Vector2 s_Pointer, s_PrevPointer;
-		static bool s_Held;
 
-		internal static void Reset() { s_Queue.Clear(); s_Current = new Frame(); s_Held = false; s_Pointer = s_PrevPointer = Vector2.zero; }
+		internal static void Reset() { s_Queue.Clear(); s_Current = new Frame(); s_Pointer = s_PrevPointer = Vector2.zero; }
 		public static bool Pending { get { return s_Queue.Count > 0; } }
 
 		static Vector2 ToScreen(float x, float y) { return new Vector2(x, Screen.height - y); }
@@ -62,10 +61,7 @@ namespace UnityEngine
 			s_Current = s_Queue.Count > 0 ? s_Queue.Dequeue() : new Frame();
 			s_PrevPointer = s_Pointer;
 			if (s_Current.pointer.HasValue) s_Pointer = s_Current.pointer.Value;
-			if (!s_Current.pointer.HasValue) s_PrevPointer = s_Pointer;
-			s_Held = s_Current.held;
 		}
-		internal static void EndFrame() { }
 		internal static bool MouseDownThisFrame { get { return s_Current.down; } }
 		internal static bool MouseUpThisFrame { get { return s_Current.up; } }
 		internal static bool MouseHeldThisFrame { get { return s_Current.held; } }
