@@ -1,8 +1,10 @@
 // Stand-in for the Android Java bridge (AndroidJavaClass/AndroidJavaObject): the device's part, plain. The
-// permission plug-in answers from a set of granted permissions (empty at first); a grant request grants the
-// permission and answers by SendMessage to the PermissionGranter object on the next frame, as the Java side does.
+// permission plug-in answers from a set of granted permissions (empty in a new data folder, and kept there, as the
+// device keeps them across launches); a grant request grants the permission and answers by SendMessage to the
+// PermissionGranter object on the next frame, as the Java side does.
 using System;
 using System.Collections.Generic;
+using System.IO;
 
 namespace UnityEngine
 {
@@ -32,6 +34,13 @@ namespace UnityEngine
 	{
 		public static readonly HashSet<string> GrantedPermissions = new HashSet<string>();
 		public static readonly List<string> Requests = new List<string>();
+		static string FilePath { get { return Path.Combine(Application.persistentDataPath ?? ".", "permissions.txt"); } }
+
+		internal static void Load()
+		{
+			GrantedPermissions.Clear(); Requests.Clear();
+			if (File.Exists(FilePath)) GrantedPermissions.UnionWith(File.ReadAllLines(FilePath));
+		}
 
 		internal static object CallStatic(string className, string method, object[] args)
 		{
@@ -43,6 +52,7 @@ namespace UnityEngine
 				{
 					Requests.Add(permission);
 					GrantedPermissions.Add(permission);
+					File.WriteAllLines(FilePath, GrantedPermissions);
 					Engine.NextFrame(() =>
 					{
 						var target = GameObject.Find("PermissionGranter");

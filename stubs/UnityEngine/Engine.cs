@@ -39,12 +39,13 @@ namespace UnityEngine
 			s_Objects.Clear(); s_Behaviours.Clear(); s_PendingStart.Clear(); s_Coroutines.Clear();
 			s_Invokes.Clear(); s_Destroys.Clear(); s_Assets.Clear(); s_Scenes.Clear();
 			s_PendingLoad = -1; s_PendingOp = null; s_LoadedLevel = -1; FrameCount = 0; HasQuit = false;
-			Log.Clear(); Exceptions.Clear(); s_NextFrame.Clear(); Device.GrantedPermissions.Clear(); Device.Requests.Clear(); Application.OpenedURLs.Clear(); SceneManagement.SceneManager.ResetEvents();
+			Log.Clear(); Exceptions.Clear(); s_NextFrame.Clear(); Application.OpenedURLs.Clear(); SceneManagement.SceneManager.ResetEvents();
 			Random.s_Rng = new System.Random(1);
 			Time.Reset();
 			Application.persistentDataPath = dataPath;
 			ResourcesRoot = resourcesRoot;
 			PlayerPrefs.Load();
+			Device.Load();
 			Input.Reset();
 			Screen.width = 1280; Screen.height = 720;
 			if (OnReset != null) OnReset();

@@ -1,4 +1,5 @@
 using System.IO;
+using Host;
 using UnityEngine;
 using Xunit;
 
@@ -16,6 +17,18 @@ namespace Game.Tests
 			Assert.Equal(new[] { "android_permission_READ_EXTERNAL_STORAGE", "android_permission_ACCESS_COARSE_LOCATION", "android_permission_READ_PHONE_STATE" }, Device.Requests);
 			Assert.Equal("Splash", Application.loadedLevelName);
 			Assert.Empty(Engine.Exceptions);
+		}
+
+		[Fact]
+		public void ASecondLaunchWithTheSameDataKeepsTheGrantsAndGoesOnToSplash()
+		{
+			using var s = new Session();
+			s.Run("frames 2\nclick okBtn\nframes 150");
+			Session.ResetStatics();
+			Player.Start(null, s.DataPath);
+			Assert.DoesNotContain("okBtn", s.Run("frames 2\nscreen"));
+			Assert.Empty(Device.Requests);
+			Assert.Equal("Splash", Application.loadedLevelName);
 		}
 
 		[Fact]
