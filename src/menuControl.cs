@@ -309,8 +309,8 @@ public class menuControl : MonoBehaviour {
 			if(camTrans.position.z==-33f)
 			{
 				// On release the pressed button gets its saved texture back, unless a store
-				// confirmation popup is open.
-				if (clickedObject != null && clickedObject.GetComponent<Renderer> () != null && !storeConfirPopup_Weapons.activeInHierarchy && !storeConfirPopup_Upgrades.activeInHierarchy) {
+				// confirmation popup or the coin shop is open.
+				if (clickedObject != null && clickedObject.GetComponent<Renderer> () != null && !storeConfirPopup_Weapons.activeInHierarchy && !storeConfirPopup_Upgrades.activeInHierarchy && !inAppObject.activeInHierarchy) {
 					clickedObject.GetComponent<Renderer> ().material.mainTexture = lastPowerTexture;
 				}
 

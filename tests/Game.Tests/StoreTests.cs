@@ -72,6 +72,18 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ArmouryCoinPanelBuysAPackOnTheSecondTap()
+		{
+			using var s = new Session("store");
+			PlayerPrefs.SetInt("TotalCoins", 10);
+			s.Run("frames 5\nclick weaponsButton\nframes 40\nclick catapultButton\nframes 3\nclick storeConfrYes\nframes 70");
+			Prime31.GoogleIAB.TestPaid.Add("pouch_of_coins");
+			s.Run("click pouchOfCoins\nframes 40\nclick pouchOfCoins\nframes 40");
+			Assert.Equal(3010, PlayerPrefs.GetInt("TotalCoins"));
+			Assert.Empty(Engine.Exceptions);
+		}
+
+		[Fact]
 		public void ImguiStoreSwitchesToUpgradesAndBack()
 		{
 			using var s = new Session("EmptyScene");
