@@ -175,7 +175,7 @@ namespace Host
 			return prompt;
 		}
 
-		// The coin shop panel: three packs, the partner-app download, and the billing listener that credits a paid pack.
+		// The coin shop panel: three packs, the partner-app download, the email offer, and the billing listener that credits a paid pack.
 		// Its back button is the scene's: the caller sets backButton and bloodRender.
 		static GameObject CoinShop(Transform parent, Vector3 local, Camera cam, TextMesh coins)
 		{
@@ -194,6 +194,7 @@ namespace Host
 			purchases.potOfcoins = ShopBox("potOfCoins", paper.transform, new Vector3(0f, 0f, 0f), new Vector3(2f, 2f, 0.1f), purchases.potOfcoinsTex[0]);
 			purchases.pouchOfcoins = ShopBox("pouchOfCoins", paper.transform, new Vector3(3f, 0f, 0f), new Vector3(2f, 2f, 0.1f), purchases.pouchOfcoinsTex[0]);
 			ShopBox("download", paper.transform, new Vector3(0f, -2.5f, 0f), new Vector3(4f, 1f, 0.1f));
+			ShopBox("submit", paper.transform, new Vector3(0f, -4f, 0f), new Vector3(4f, 1f, 0.1f));
 			purchases.screen1 = paper;
 			purchases.coinText = coins;
 			purchases.targetCamera = cam;

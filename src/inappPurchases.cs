@@ -273,6 +273,7 @@ public class inappPurchases : MonoBehaviour
 					GCManager.CheckInternet();
 					if(GCInfo._internetAvailable && PlayerPrefs.GetInt("EmailShared",0) == 0)
 					{
+						StartCoroutine(submitData());
 					}
 					else
 					{

@@ -84,6 +84,19 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void EmailOfferPostsToTheServerAndPaysThirtyCoinsOnce()
+		{
+			using var server = new Server();
+			using var s = new Session("inAppScene");
+			PlayerPrefs.SetInt("TotalCoins", 10);
+			s.Run("frames 40\nclick submit\nframes 30");
+			Assert.Contains(Engine.Log, l => l.Contains("\"status\":\"OK\""));
+			Assert.Equal(40, PlayerPrefs.GetInt("TotalCoins"));
+			Assert.DoesNotContain("collider submit", s.Run("screen"));
+			Assert.Empty(Engine.Exceptions);
+		}
+
+		[Fact]
 		public void ImguiStoreSwitchesToUpgradesAndBack()
 		{
 			using var s = new Session("EmptyScene");
