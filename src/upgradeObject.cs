@@ -87,13 +87,14 @@ public class upgradeObject : MonoBehaviour
 		{
 			GetComponent<Renderer> ().material.mainTexture = normalTex;
 
-			// Tier 3 is terminal. Returning here skips all input, so no more coins can be spent.
+			// Tier 3 is terminal. The object itself takes no more presses, so no more coins can be
+			// spent, but the store prompt's buttons are still handled below.
 			if (state >= 3) {
 				upgradeIndicator.text = "Fully Upgraded";
 				scaler.transform.localScale = new Vector3 (1, 1, 1);
 				upgradeIndicator.GetComponent<Renderer> ().material.color = Color.red;
 				nextPowerUpObject.SetActive (false);
-				return;
+				canScale = false;
 			} else if(state > 2) {
 				nextPowerUpObject.SetActive(false);
 			}
@@ -103,7 +104,7 @@ public class upgradeObject : MonoBehaviour
 				Debug.DrawRay (ray.origin, ray.direction * 50, Color.green, 3f);
 				if (Physics.Raycast (ray.origin, ray.direction, out hit)) {
 					name2 = hit.collider.name;
-					if (name2 == objName) {
+					if (name2 == objName && state < 3) {
 						clickedObject = hit.collider.gameObject;
 						clickedMat = clickedObject.GetComponent<Renderer> ().material;
 						clickedMat.mainTexture = activeTex;
@@ -209,9 +210,8 @@ public class upgradeObject : MonoBehaviour
 					Debug.Log("Health Upgrade gameObj.name " + gameObject.name + " State " + state);
 
 					PlayerPrefs.SetInt (gameObject.name, state);
-					// Resets only the in-memory count. The saved progress key keeps its last value
-					// until the next spend.
 					presentUpgradeCount = 0;
+					PlayerPrefs.SetInt ("healthPresentUpgrade", presentUpgradeCount);
 					scaler.transform.localScale = Vector3.zero;
 
 					// Health per tier: 125 at tier 1, 150 at tier 2, 200 from tier 3 on.

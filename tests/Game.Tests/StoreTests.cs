@@ -97,6 +97,20 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ArmourTierUpClearsItsSavedProgressAndAtTheLastTierTheBowPromptStillCloses()
+		{
+			using var s = Session.Level("store", ("TotalCoins", 4), ("healthUpgrade", 2), ("healthPresentUpgrade", 99));
+			s.Run("frames 5\nclick upgradeButton\nframes 40\nclick healthUpgrade\nframes 2");
+			Assert.Equal(3, PlayerPrefs.GetInt("healthUpgrade"));
+			Assert.Equal(0, PlayerPrefs.GetInt("healthPresentUpgrade"));
+			Assert.Contains("Not enough coins. Get more coins?", s.Run("click bowUpgrade\nframes 2\nscreen"));
+			string screen = s.Run("click storeConfrYes\nframes 70\nscreen");
+			Assert.Contains("collider pouchOfCoins", screen);
+			Assert.DoesNotContain("Get more coins?", screen);
+			Assert.Empty(Engine.Exceptions);
+		}
+
+		[Fact]
 		public void ImguiStoreSwitchesToUpgradesAndBack()
 		{
 			using var s = new Session("EmptyScene");
