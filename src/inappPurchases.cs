@@ -102,6 +102,13 @@ public class inappPurchases : MonoBehaviour
 		}
 		currtime += iterator;
 		
+		// The balance can change while this screen is not shown (a rewarded video, the armoury),
+		// so it is shown again whenever it differs from the saved one.
+		if(coinText != null && coinText.text != string.Empty + PlayerPrefs.GetInt("TotalCoins"))
+		{
+			updateCoinsText();
+		}
+		
 		// The flag is static, so the handler is added once per app run rather than once per
 		// instance. Each successful query replaces _products.
 		if(!inventoryListenerAdded)
