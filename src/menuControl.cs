@@ -150,6 +150,7 @@ public class menuControl : MonoBehaviour {
 			iTween.RotateTo (gameObject, iTween.Hash ("rotation", new Vector3 (0, 0, 0), "islocal", false, "easetype", iTween.EaseType.easeInOutExpo, "time", 1f));
 
 			iTween.ScaleTo (inAppObject, iTween.Hash ("scale", new Vector3 (0,0,0), "easetype", iTween.EaseType.easeInOutExpo, "time", 1f));
+			Invoke ("showChactersIcons",1f);
 		}
 		else
 		{
@@ -179,6 +180,7 @@ public class menuControl : MonoBehaviour {
 
 	void showChactersIcons()
 	{
+		characterParent.SetActive (true);
 	}
 
 	void lateLoadtoMainMenu()
