@@ -698,6 +698,7 @@ public class three3dHud : MonoBehaviour {
 
                     pauseMenu.SetActive(true);
                     weaponContainer.SetActive(false);
+                    storeConfirmationPopup.SetActive(false);
                     coinsContainer.SetActive(true);
 
 
