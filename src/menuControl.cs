@@ -150,6 +150,7 @@ public class menuControl : MonoBehaviour {
 			iTween.RotateTo (gameObject, iTween.Hash ("rotation", new Vector3 (0, 0, 0), "islocal", false, "easetype", iTween.EaseType.easeInOutExpo, "time", 1f));
 
 			iTween.ScaleTo (inAppObject, iTween.Hash ("scale", new Vector3 (0,0,0), "easetype", iTween.EaseType.easeInOutExpo, "time", 1f));
+			Invoke ("showChactersIcons",1f);
 		}
 		else
 		{
@@ -179,6 +180,7 @@ public class menuControl : MonoBehaviour {
 
 	void showChactersIcons()
 	{
+		characterParent.SetActive (true);
 	}
 
 	void lateLoadtoMainMenu()
@@ -309,8 +311,8 @@ public class menuControl : MonoBehaviour {
 			if(camTrans.position.z==-33f)
 			{
 				// On release the pressed button gets its saved texture back, unless a store
-				// confirmation popup is open.
-				if (clickedObject != null && clickedObject.GetComponent<Renderer> () != null && !storeConfirPopup_Weapons.activeInHierarchy && !storeConfirPopup_Upgrades.activeInHierarchy) {
+				// confirmation popup or the coin shop is open.
+				if (clickedObject != null && clickedObject.GetComponent<Renderer> () != null && !storeConfirPopup_Weapons.activeInHierarchy && !storeConfirPopup_Upgrades.activeInHierarchy && !inAppObject.activeInHierarchy) {
 					clickedObject.GetComponent<Renderer> ().material.mainTexture = lastPowerTexture;
 				}
 

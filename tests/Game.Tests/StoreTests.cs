@@ -72,6 +72,45 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ArmouryCoinPanelBuysAPackOnTheSecondTap()
+		{
+			using var s = new Session("store");
+			PlayerPrefs.SetInt("TotalCoins", 10);
+			s.Run("frames 5\nclick weaponsButton\nframes 40\nclick catapultButton\nframes 3\nclick storeConfrYes\nframes 70");
+			Prime31.GoogleIAB.TestPaid.Add("pouch_of_coins");
+			s.Run("click pouchOfCoins\nframes 40\nclick pouchOfCoins\nframes 40");
+			Assert.Equal(3010, PlayerPrefs.GetInt("TotalCoins"));
+			Assert.Empty(Engine.Exceptions);
+		}
+
+		[Fact]
+		public void EmailOfferPostsToTheServerAndPaysThirtyCoinsOnce()
+		{
+			using var server = new Server();
+			using var s = new Session("inAppScene");
+			PlayerPrefs.SetInt("TotalCoins", 10);
+			s.Run("frames 40\nclick submit\nframes 30");
+			Assert.Contains(Engine.Log, l => l.Contains("\"status\":\"OK\""));
+			Assert.Equal(40, PlayerPrefs.GetInt("TotalCoins"));
+			Assert.DoesNotContain("collider submit", s.Run("screen"));
+			Assert.Empty(Engine.Exceptions);
+		}
+
+		[Fact]
+		public void ArmourTierUpClearsItsSavedProgressAndAtTheLastTierTheBowPromptStillCloses()
+		{
+			using var s = Session.Level("store", ("TotalCoins", 4), ("healthUpgrade", 2), ("healthPresentUpgrade", 99));
+			s.Run("frames 5\nclick upgradeButton\nframes 40\nclick healthUpgrade\nframes 2");
+			Assert.Equal(3, PlayerPrefs.GetInt("healthUpgrade"));
+			Assert.Equal(0, PlayerPrefs.GetInt("healthPresentUpgrade"));
+			Assert.Contains("Not enough coins. Get more coins?", s.Run("click bowUpgrade\nframes 2\nscreen"));
+			string screen = s.Run("click storeConfrYes\nframes 70\nscreen");
+			Assert.Contains("collider pouchOfCoins", screen);
+			Assert.DoesNotContain("Get more coins?", screen);
+			Assert.Empty(Engine.Exceptions);
+		}
+
+		[Fact]
 		public void ImguiStoreSwitchesToUpgradesAndBack()
 		{
 			using var s = new Session("EmptyScene");
