@@ -120,6 +120,7 @@ namespace UnityEngine
 		static GUISkin s_Skin, s_DefaultSkin;
 		static Vector2 s_Mouse, s_PrevMouse, s_Press, s_Offset;
 		static Rect? s_Clip;
+		static bool s_PressTaken;
 		static readonly Stack<(Vector2 offset, Rect? clip)> s_Views = new Stack<(Vector2, Rect?)>();
 
 		static GUI() { Engine.OnReset += () => { s_Skin = null; s_Press = s_Mouse = s_PrevMouse = Vector2.zero; GUIRecord.LastFrame = new GUIDrawn[0]; }; }
@@ -146,7 +147,7 @@ namespace UnityEngine
 			s_PrevMouse = s_Mouse;
 			s_Mouse = new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y);
 			var e = new Event { type = EventType.Repaint };
-			if (Input.MouseDownThisFrame) { e.type = EventType.MouseDown; s_Press = s_Mouse; }
+			if (Input.MouseDownThisFrame) { e.type = EventType.MouseDown; s_Press = s_Mouse; s_PressTaken = false; }
 			else if (Input.MouseUpThisFrame) e.type = EventType.MouseUp;
 			else if (Input.MouseHeldThisFrame && Input.PointerMoved) e.type = EventType.MouseDrag;
 			Event.current = e;
@@ -189,13 +190,14 @@ namespace UnityEngine
 				GUIRecord.s_Frame?.Add(new GUIDrawn { Kind = kind, Rect = screen, Text = text ?? "", Texture = texture != null ? texture.name : null, Alpha = color.a });
 			return screen;
 		}
-		// A press on an enabled control takes the event; its release inside the control is the click.
+		// A press on an enabled control takes the event; its release inside the control is the click (a control that
+		// shows only after the press is not clicked by its release).
 		static bool Clicked(Rect screen)
 		{
 			Event e = Event.current;
 			if (!enabled || e == null || !screen.Contains(s_Mouse)) return false;
-			if (e.type == EventType.MouseDown) e.type = EventType.Used;
-			if (e.type != EventType.MouseUp || !screen.Contains(s_Press)) return false;
+			if (e.type == EventType.MouseDown) { e.type = EventType.Used; s_PressTaken = true; }
+			if (e.type != EventType.MouseUp || !s_PressTaken || !screen.Contains(s_Press)) return false;
 			e.type = EventType.Used;
 			return true;
 		}
