@@ -1,21 +1,11 @@
-// The common board's scene (GSlogin): the board manager, kept across loads, that draws the board's pages; after the
-// board the game goes on to the main menu. Also the menu's leaderboard screen prefab.
+// The menu's leaderboard screen prefab. The common board's scene (GSlogin) holds nothing of its own: the board's
+// manager is one of the first scene's persistent objects (Persistent.cs), and draws the board's pages there.
 using UnityEngine;
 
 namespace Host
 {
 	public static partial class Scenes
 	{
-		static partial void RegisterBoard()
-		{
-			s_Builders["GSlogin"] = BuildBoard;
-		}
-
-		static void BuildBoard()
-		{
-			Set(Make("GCManager", null, typeof(GCManager)).GetComponent<GCManager>(), "nextScene", "MainMenu");
-		}
-
 		// The menu's leaderboard screen, which mainMenuNew instantiates at LEADERBOARDS. Its rects are fractions of the
 		// screen with x and y at the centre; the buttons' x comes from the screen's slide-in.
 		static partial void BuildLeaderboardPrefab(ref GameObject prefab)

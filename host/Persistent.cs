@@ -1,6 +1,8 @@
 // The wrappers the first scene holds and keeps across loads: interstitials, rewarded video, banner, analytics,
-// Facebook, Play Games, and the first ad requests. Each keeps itself (DontDestroyOnLoad) in its own Awake; the
-// Mobvista bridges (rewardwallBridge, interstitialBridge) are made by the code when Mobvista starts.
+// Facebook, Play Games, the first ad requests, and the common board's manager (it answers the network checks that the
+// menu, the shops and the board make, and draws the board's pages; after the board the game goes on to the main
+// menu). Each keeps itself (DontDestroyOnLoad) in its own Awake; the Mobvista bridges (rewardwallBridge,
+// interstitialBridge) are made by the code when Mobvista starts.
 using MeldeLia;
 using UnityEngine;
 
@@ -17,6 +19,7 @@ namespace Host
 			new GameObject("PrivadorFb", typeof(PrivadorFb));
 			new GameObject("PrivadorInit", typeof(PrivadorInit));
 			new GameObject("PrivadorGPGS", typeof(Privador.PrivadorGPGS));
+			new GameObject("GCManager", typeof(GCManager)).GetComponent<GCManager>().nextScene = "MainMenu";
 		}
 	}
 }

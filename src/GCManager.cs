@@ -264,7 +264,6 @@ static List<APICall> apiList;
 		GCUserDetails.GetInstance().inAppDetails=new Dictionary<string, string>();
 		  print(Application.persistentDataPath);
 		GCInfo._nextScene = nextScene;
-		GoToPage(PageName.Main_Page);
 	}
 	
 public void GetVersionNumber(){
@@ -699,7 +698,7 @@ public void GetVersionNumber(){
 
 				loading = false;
 			}
-			if(GCUserDetails.GetInstance().skipLogin) internetPopUp=false;
+			if(GCUserDetails.GetInstance().skipLogin || currentPage == PageName.None) internetPopUp=false;
 
 		}
 	}

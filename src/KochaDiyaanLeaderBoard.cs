@@ -205,6 +205,7 @@ public class KochaDiyaanLeaderBoard : MonoBehaviour
 				// loading.
 				PlayerPrefs.SetInt("IsNotLoggedIn",1);
 				isIntro=false;
+				GCManager.GoToPage(GCManager.PageName.Main_Page);
 				Application.LoadLevel("GSlogin");
 			}
 			else if(ButtonPressed=="Continue")

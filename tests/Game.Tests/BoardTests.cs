@@ -10,6 +10,21 @@ namespace Game.Tests
 	// game opens are opened with the board's own GoToPage, as the game's other code would.
 	public class BoardTests
 	{
+		// The board as the menu leaderboard's LogIn opens it: its first page, in the board's scene.
+		static Session Board()
+		{
+			var s = new Session("GSlogin");
+			GCManager.GoToPage(GCManager.PageName.Main_Page);
+			return s;
+		}
+
+		static void Relaunch(Session s)
+		{
+			Session.ResetStatics();
+			Host.Player.Start("GSlogin", s.DataPath);
+			GCManager.GoToPage(GCManager.PageName.Main_Page);
+		}
+
 		// Taps the field showing the text (its label while empty) and types into it with the host's keys.
 		static string Typed(string field, string text)
 		{
@@ -29,7 +44,7 @@ namespace Game.Tests
 		[Fact]
 		public void BoardStartShowsTheOfflinePopupAndTheMainPageOnceTheServerAnswers()
 		{
-			using var s = new Session("GSlogin");
+			using var s = Board();
 			Assert.Contains("Please check your internet connection and try again", s.Run("frames 10\nscreen"));
 			using var server = new Server();
 			string screen = s.Run("click Register0_N\nclick Register0_N\nframes 10\nscreen");
@@ -45,7 +60,7 @@ namespace Game.Tests
 		public void RegisterChecksTheFormThenTheNextLaunchSignsOnAsTheSavedUser()
 		{
 			using var server = new Server();
-			using var s = new Session("GSlogin");
+			using var s = Board();
 			SignUp(s, "ann", "archer", "pw1");
 			Assert.Contains("Please enter a valid email id", s.Run("screen"));
 			s.Run("click Register0_N\nframes 2");
@@ -54,8 +69,7 @@ namespace Game.Tests
 			Assert.Contains("Partner Racer", s.Run("click Register0_N\nframes 20\nscreen"));
 			Application.Quit();
 
-			Session.ResetStatics();
-			Host.Player.Start("GSlogin", s.DataPath);
+			Relaunch(s);
 			s.Run("frames 10\nclick archer\nframes 20");
 			Assert.True(GCUserDetails.GetInstance().isLoggedIn);
 			Assert.Contains("Partner App", s.Run("screen"));
@@ -66,13 +80,12 @@ namespace Game.Tests
 		public void LogInAsADifferentUserWithResetAndWrongPasswordMessages()
 		{
 			using var server = new Server();
-			using var s = new Session("GSlogin");
+			using var s = Board();
 			SignUp(s, "bob@mail.test", "bob", "pw1");
 			s.Run("click Register0_N\nframes 20");
 			Application.Quit();
 
-			Session.ResetStatics();
-			Host.Player.Start("GSlogin", s.DataPath);
+			Relaunch(s);
 			s.Run("frames 10\nclick loginDiff_off\nframes 2\nclick Engage_off\nframes 2\nclick resetpassword\nframes 2");
 			s.Run(Typed("Email ID", "bob@mail.test"));
 			Assert.Contains("Email Sent", s.Run("click Register0_N\nframes 5\nscreen"));
@@ -92,7 +105,7 @@ namespace Game.Tests
 		public void MerchandiseSkipShowsTheCrossPromotionThenTheGameGoesOn()
 		{
 			using var server = new Server();
-			using var s = new Session("GSlogin");
+			using var s = Board();
 			s.Run("frames 10");
 			GCManager.GoToPage(GCManager.PageName.SuggestedItem_Page);
 			Assert.Contains("New_MerchandisesLand", s.Run("frames 5\nscreen"));
@@ -107,7 +120,7 @@ namespace Game.Tests
 		public void LeaderboardTabsAndRewardsShowTheServersLists()
 		{
 			using var server = new Server();
-			using var s = new Session("GSlogin");
+			using var s = Board();
 			SignUp(s, "cy@mail.test", "cy", "pw1");
 			s.Run("click Register0_N\nframes 20");
 			new WWW("http://203.0.113.10/GSCommonBoardDev/scoreManager.php?action=update&uid=" + GCManager.gc_token + "&value=40&daily=true&monthly=true");
@@ -129,7 +142,7 @@ namespace Game.Tests
 		public void ContestTermsOpenTheContestLeaderboardAndPayThroughTheStore()
 		{
 			using var server = new Server();
-			using var s = new Session("GSlogin");
+			using var s = Board();
 			s.Run("frames 10");
 			GCManager.GoToPage(GCManager.PageName.GSContestTC_Page);
 			Assert.Contains("Terms and condition apply", s.Run("frames 5\nscreen"));
@@ -144,7 +157,7 @@ namespace Game.Tests
 		public void TestPageTalliesPointsMovesCurrencySyncsPowersAndTheProfileShowsThePoints()
 		{
 			using var server = new Server();
-			using var s = new Session("GSlogin");
+			using var s = Board();
 			SignUp(s, "di@mail.test", "di", "pw1");
 			s.Run("click Register0_N\nframes 20");
 			GCManager.GoToPage(GCManager.PageName.TestSample_Page);
@@ -161,7 +174,7 @@ namespace Game.Tests
 		}
 	
 		[Fact]
-		public void MenuLeaderboardShowsDashesUntilSignedInSharesGoesBackAndOffersTheLogIn()
+		public void MenuLeaderboardShowsDashesUntilSignedInSharesGoesBackAndItsLogInOpensTheBoardEachVisit()
 		{
 			using var server = new Server();
 			using var s = new Session("MainMenu");
@@ -175,13 +188,18 @@ namespace Game.Tests
 			Assert.Empty(Engine.Exceptions);
 			s.Run("click LEADERBOARDS\nframes 90\nclick LogIn\nframes 60");
 			Assert.Equal("GSlogin", Application.loadedLevelName);
+			// The board's one manager, kept from the first scene, opens the board again on a second visit.
+			s.Run("click Not now_off\nframes 120\nclick LEADERBOARDS\nframes 90\nclick LogIn\nframes 60");
+			Assert.Contains("Engage_off", s.Run("screen"));
+			Assert.Single(Object.FindObjectsOfType<GCManager>());
+			Assert.Empty(Engine.Exceptions);
 		}
 
 		[Fact]
 		public void ALevelsScoreReachesTheMenuLeaderboardWithThePlayersRank()
 		{
 			using var server = new Server();
-			using var s = new Session("GSlogin");
+			using var s = Board();
 			Directory.CreateDirectory(Path.Combine(s.DataPath, "JSONData"));	// as the start path's version check leaves it
 			SignUp(s, "eve@mail.test", "eve", "pw1");
 			s.Run("click Register0_N\nframes 20");

@@ -56,6 +56,7 @@ namespace Game.Tests
 		[Fact]
 		public void CoinShopCreditsOnlyAPaidPackOnceAndThePartnerAppOnce()
 		{
+			using var server = new Server();
 			using var s = new Session("store");
 			PlayerPrefs.SetInt("TotalCoins", 10);
 			Assert.Contains("scene: inAppScene", s.Run("frames 5\nclick TotalCoinsIcon\nframes 40\nscene"));
@@ -69,6 +70,20 @@ namespace Game.Tests
 			Assert.DoesNotContain("collider download", s.Run("screen"));
 			Assert.Contains("scene: store", s.Run("click backButton\nframes 40\nscene"));
 			Assert.Empty(Engine.Exceptions);
+		}
+
+		[Fact]
+		public void OfflineThePartnerAppPaysNothingAndTheBoardsManagerSaysTheNetworkIsNeeded()
+		{
+			using var s = new Session("MainMenu");
+			// The board's manager checked the network as the game started; its popup of the failed check is closed first.
+			s.Run("frames 2\nclick Register0_N\nclick ui:Yes\nclick ui:TotalCoinsIcon\nframes 40");
+			Assert.Contains("Network is needed for the activity", s.Run("click download\nframes 5\nscreen"));
+			Assert.Equal(50, PlayerPrefs.GetInt("TotalCoins"));
+			Assert.Equal(0, PlayerPrefs.GetInt("isDownloaded"));
+			// Its popups close without opening the board over the menu.
+			Assert.DoesNotContain("gui", s.Run("click Register0_N\nframes 5\nscreen"));
+			Assert.Equal(GCManager.PageName.None, GCManager.currentPage);
 		}
 
 		[Fact]
