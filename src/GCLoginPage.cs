@@ -196,6 +196,7 @@ public class GCLoginPage : ScriptableObject
             if (GCManager.resetAPIDone)
             {
                 resetClick = false;
+                GCManager.resetAPIDone = false;
                 // Only a server message containing "Sent" closes the reset popup. On any other
                 // message the popup stays open so the player can retry.
                 if (GCManager.errorMsg.Contains("Sent"))
@@ -217,6 +218,7 @@ public class GCLoginPage : ScriptableObject
 
                 }
                 registerClick = false;
+                GCManager.registerAPIDone = false;
             }
         }
 

@@ -77,7 +77,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void LogInAsADifferentUserWithResetAndWrongPasswordMessages()
+		public void LogInAsADifferentUserWithAResetRetriedAndWrongPasswordMessages()
 		{
 			using var server = new Server();
 			using var s = Board();
@@ -87,9 +87,12 @@ namespace Game.Tests
 
 			Relaunch(s);
 			s.Run("frames 10\nclick loginDiff_off\nframes 2\nclick Engage_off\nframes 2\nclick resetpassword\nframes 2");
+			s.Run(Typed("Email ID", "rob@mail.test"));
+			Assert.Contains("No account has this email", s.Run("click Register0_N\nframes 5\nscreen"));
+			s.Run("click Register0_N\nframes 2");
 			s.Run(Typed("Email ID", "bob@mail.test"));
 			Assert.Contains("Email Sent", s.Run("click Register0_N\nframes 5\nscreen"));
-			s.Run("click Register0_N\nframes 2");
+			Assert.DoesNotContain("Reset_box", s.Run("click Register0_N\nframes 2\nscreen"));
 			s.Run(Typed("Email ID", "bob@mail.test"));
 			s.Run(Typed("Password", "pw2"));
 			Assert.Contains("Check the credentials and try again", s.Run("click Login_on\nframes 5\nscreen"));
