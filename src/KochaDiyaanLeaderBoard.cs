@@ -318,7 +318,7 @@ public class KochaDiyaanLeaderBoard : MonoBehaviour
 
 			
 			if (GCUserDetails.GetInstance().isLoggedIn == true) {
-				StartCoroutine ("getYourRank");
+				StartCoroutine ("getYourDailyRank");
 			} else {
 				// Without a login there is no uid for the rank request, so all three stats show
 				// "--".

@@ -211,6 +211,8 @@ namespace Game.Tests
 			s.Run("frames 200\nclick AI_HeadCollider\nframes 60");
 			GameObject.FindWithTag("Player").GetComponent<KCDNController>().ChangePlayerState(KCDNController.CharacterState.Victory);
 			s.Run("frames 30");
+			// A rival leads the all-time board only: the board opens on the Daily list, with the daily rank.
+			new WWW("http://203.0.113.10/GSCommonBoardDev/scoreManager.php?action=update&uid=rival&value=900");
 			Application.LoadLevel("MainMenu");
 			string board = s.Run("frames 60\nclick LEADERBOARDS\nframes 120\nscreen");
 			Assert.Contains("gui Label \"eve\" at (518", board);
