@@ -223,7 +223,7 @@ public class RewardsUI : UIScreen
 				InitRewardsList();
                 break;
             case "FBLogin":
-                MeldeLia.PrivadorFb.GetInstance().CallFBLogin(null);                
+                MeldeLia.PrivadorFb.GetInstance().CallFBLogin( b => EnableFBButtons() );
 				break;    
 				
 			case "FBShare":

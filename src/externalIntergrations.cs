@@ -103,6 +103,7 @@ public class externalIntergrations : MonoBehaviour
 	{
 		GCManager.CheckInternet();
 		if (GCInfo._internetAvailable) {
+			MeldeLia.PrivadorFb.Instance.StartCoroutine(MeldeLia.PrivadorFb.Instance.FBShare(link, linkName, linkDescription, picUrl));
 		} else {
 			GCManager.errorMsg = "Network is needed for the activity";
 			GCManager.errorPopup = true;

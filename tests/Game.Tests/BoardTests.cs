@@ -185,6 +185,7 @@ namespace Game.Tests
 			Assert.Contains("LogIn To Get Your Leaderboard Details", s.Run("frames 60\nclick LEADERBOARDS\nframes 90\nscreen"));
 			s.Run("click Continue\nframes 60\ntap 150 300\nframes 10\ntap 150 490\nframes 10");
 			Assert.Contains("gui Label \"--\" at (845", s.Run("screen"));
+			Assert.Single(Facebook.Unity.FB.Shares);
 			s.Run("tap 150 648\nframes 90");
 			Assert.Null(Object.FindObjectOfType<KochaDiyaanLeaderBoard>());
 			Assert.Equal(CurrentScreen.eCS_MainMenu, mainMenuNew.m_ActiveScreen);

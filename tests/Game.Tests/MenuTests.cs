@@ -127,6 +127,17 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void RewardsLoginShowsShareAndInviteOnceFacebookAnswers()
+		{
+			using var s = new Session("MainMenu");
+			Assert.Contains("button FBLogin", s.Run("frames 2\nclick ui:Yes\nclick ui:REWARDS\nframes 2\nscreen"));
+			string screen = s.Run("click ui:FBLogin\nframes 2\nscreen");
+			Assert.Contains("button FBShare", screen);
+			Assert.Contains("button FBInvite", screen);
+			Assert.DoesNotContain("button FBLogin", screen);
+		}
+
+		[Fact]
 		public void CampaignMapUIBackCollapsesTheStripsThenReturnsAndATileLoadsItsLevel()
 		{
 			using var s = new Session("MainMenu");
