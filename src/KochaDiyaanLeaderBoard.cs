@@ -205,6 +205,7 @@ public class KochaDiyaanLeaderBoard : MonoBehaviour
 				// loading.
 				PlayerPrefs.SetInt("IsNotLoggedIn",1);
 				isIntro=false;
+				GCManager.GoToPage(GCManager.PageName.Main_Page);
 				Application.LoadLevel("GSlogin");
 			}
 			else if(ButtonPressed=="Continue")
@@ -317,7 +318,7 @@ public class KochaDiyaanLeaderBoard : MonoBehaviour
 
 			
 			if (GCUserDetails.GetInstance().isLoggedIn == true) {
-				StartCoroutine ("getYourRank");
+				StartCoroutine ("getYourDailyRank");
 			} else {
 				// Without a login there is no uid for the rank request, so all three stats show
 				// "--".
