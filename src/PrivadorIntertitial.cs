@@ -148,15 +148,16 @@ public class PrivadorIntertitial : MonoBehaviour {
     /// <summary>
     /// Determines whether this instance is interstitial available.
     /// </summary>
+    /// <param name="includeAdmob">As ShowInterstitial's: with false AdMob's answer is not asked.</param>
     /// <returns><c>true</c> if this instance is interstitial available; otherwise, <c>false</c>.</returns>
-    public bool IsInterstitialAvailable(){
+    public bool IsInterstitialAvailable(bool includeAdmob = true){
         if (MeldeLia.PrivadorAdView.Instance != null)
         {
             if (MeldeLia.PrivadorAdView.Instance.IsInterstitialReady) return true;
         }
         #region Admob Intertitial
 
-        if (MeldeLia.PrivadorAdMob.Instance != null) {
+        if (includeAdmob && MeldeLia.PrivadorAdMob.Instance != null) {
 			if (MeldeLia.PrivadorAdMob.Instance.IsInterstitialLoaded) return true;
 		}
 		#endregion

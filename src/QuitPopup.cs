@@ -89,7 +89,7 @@ public class QuitPopup : MonoBehaviour {
 	void CloseApplication()
 	{
 		// First call shows the ad if one is ready; a second call, or no ad, quits directly.
-		if (PrivadorIntertitial.GetInstance ().IsInterstitialAvailable () && !isGameEndInterstitial) {
+		if (PrivadorIntertitial.GetInstance ().IsInterstitialAvailable (false) && !isGameEndInterstitial) {
 			isGameEndInterstitial = true;
 			PrivadorIntertitial.GetInstance ().ShowInterstitial (false);
 		} else {

@@ -37,6 +37,19 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheQuitPopupsYesQuitsAtOnceWhenOnlyAdMobHoldsAnInterstitial()
+		{
+			using var s = new Session("MainMenu");
+			s.Run("frames 40\nclick ui:Yes\nkey Escape\nframes 2");
+			Assert.True(PrivadorAdMob.Instance.IsInterstitialLoaded);
+			// InMobi's next ad is still loading and Mobvista has none: YES, pressed now, has nothing to show.
+			PrivadorInMobi.Instance.RequestInterstitial("");
+			PrivadorMobvista.Instance.IsInterstitialAdAvailable = false;
+			GameObject.Find("Canvas/QuitPopup/Yes").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+			Assert.True(Engine.HasQuit);
+		}
+
+		[Fact]
 		public void WatchVideoCreditsFiftyCoinsOncePerFinishedVideo()
 		{
 			using var s = new Session("MainMenu");
