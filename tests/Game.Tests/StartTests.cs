@@ -40,6 +40,10 @@ namespace Game.Tests
 			Assert.Contains("NEW VERSION IS AVAILABLE", screen);
 			Assert.Contains("ForceUpdate", screen);
 			Assert.DoesNotContain("Skip", screen);
+			// The menus under it take no press.
+			Assert.DoesNotContain("button WatchVideo", screen);
+			s.Run("click 3d:CAMPAIGN\nframes 60");
+			Assert.Equal(-100f, Camera.main.transform.position.z);
 			s.Run("click ForceUpdate");
 			Assert.Contains("https://play.google.com/store/apps/details?id=com.example.archer", Application.OpenedURLs);
 		}
