@@ -130,7 +130,9 @@ namespace Host
 			map.transform.localPosition = new Vector3(10000f, 10001f, 10070f);
 			var level1 = MenuBox("level1Button", map.transform, new Vector3(-8.5f, 0f, -2f), new Vector3(22f, 6f, 1f));
 			var level2 = MenuBox("level2Button", map.transform, new Vector3(12f, 5f, -2f), new Vector3(12f, 5f, 1f));
-			var mapLock = MenuBox("lock", map.transform, new Vector3(19.5f, 5f, -3f), new Vector3(2.5f, 2.5f, 1f));
+			// Area 2 waits behind its lock until the Courtroom is finished (mainMenuNew.level1Lock), and its strip for the
+			// level pack.
+			var mapLock = MenuBox("lock", map.transform, new Vector3(12f, 5f, -3f), new Vector3(12f, 5f, 1f));
 			var lockText = MenuLabel("LockMessage", mapLock.transform, new Vector3(0f, 2f, 0f), "Finish the Courtroom to unlock this area").GetComponent<TextMesh>();
 			lockText.color = new Color(1f, 1f, 1f, 0f);
 			mapLock.AddComponent<LockObjMessage>().TextMessage = lockText;
@@ -155,6 +157,10 @@ namespace Host
 				stat.SetActive(false);
 				stats.Add(stat);
 			}
+			// The strips open from their area's button; levelmoverTwo has woken (ReturnInstanceOfGameobject) for the pack
+			// download to show it.
+			strip1.SetActive(false);
+			strip2.SetActive(false);
 			var tileLocks = new GameObject[10];
 			for (int i = 0; i < 10; i++) tileLocks[i] = Make("levelLock", tiles[i + 1].transform);
 			var unlock = map.AddComponent<levelUnlockControl>();
@@ -214,6 +220,7 @@ namespace Host
 			menu.level2 = level2;
 			menu.level1Buttons = strip1;
 			menu.level2Buttons = strip2;
+			menu.level1Lock = mapLock;
 			menu.level1Render = tiles.GetRange(0, 6).ConvertAll(t => t.GetComponent<Renderer>()).ToArray();
 			menu.level2Render = tiles.GetRange(6, 5).ConvertAll(t => t.GetComponent<Renderer>()).ToArray();
 			menu.level1normal = level1Normal;

@@ -195,6 +195,8 @@ public class DownloadAssetBundles : MonoBehaviour {
 					PlayerPrefs.SetInt("IsDownloadedVersion" + versionCode, 1);
 					
 					m_IsDone = true;
+					// Done, no longer under way: reopening the map no longer shows the download view.
+					isStarted = false;
 				}
 			}
 		}

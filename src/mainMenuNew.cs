@@ -156,6 +156,8 @@ public class mainMenuNew : MonoBehaviour
 			PlayerPrefs.SetInt("IsThisRunForTheFirstTime", 1);
 		}
 		m_ActiveScreen = CurrentScreen.eCS_MainMenu;
+		// Area 2's lock stays until the Courtroom is finished, the key its tile is restored on.
+		level1Lock.SetActive(PlayerPrefs.GetInt("CourtRoom_Lvl05_unLock") != 1);
 		// This key is read once and reset to 0, so reopening the menu after the flag was set jumps
 		// straight into the campaign map and the Palace Grounds area a single time.
 		if (PlayerPrefs.GetInt("UnlockedPalaceGround") == 1)

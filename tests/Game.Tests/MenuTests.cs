@@ -21,7 +21,8 @@ namespace Game.Tests
 			s.Run("click 3d:SETTINGS\nframes 40\nkey Escape\nframes 40");
 			Assert.Equal(CurrentScreen.eCS_MainMenu, mainMenuNew.m_ActiveScreen);
 			int shown = Engine.Log.Count(l => l.Contains("interstitial show called"));
-			s.Run("click 3d:CAMPAIGN\nframes 60\nclick 3d:backButton\nframes 5\nclick 3d:backButton\nframes 40");
+			// On a first visit no strip is open, so the map's back returns to the menu.
+			s.Run("click 3d:CAMPAIGN\nframes 60\nclick 3d:backButton\nframes 40");
 			Assert.Equal(shown + 1, Engine.Log.Count(l => l.Contains("interstitial show called")));
 			Assert.Equal(-100f, Camera.main.transform.position.z);
 			s.Run("click 3d:WatchVideo\nframes 5");
@@ -30,20 +31,29 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AfterTheCourtroomTheMapOpensOnThePalaceGroundsWithStatsAndATileLoadsOnItsSecondTap()
+		public void AreaTwoWaitsBehindItsLockUntilTheCourtroomAndTheMapShowsStatsAndATileLoadsOnItsSecondTap()
 		{
 			using var s = new Session("MainMenu");
+			// A new player: the area 2 button stays under its lock, beside the first strip too.
+			string map = s.Run("frames 40\nclick 3d:CAMPAIGN\nframes 60\nclick 3d:level1Button\nframes 30\nscreen");
+			Assert.Contains("collider lock", map);
+			Assert.DoesNotContain("collider level2Button", map);
+			s.Run("click 3d:lock\nframes 20");
+			Assert.Equal(1f, Find("LockMessage").GetComponent<TextMesh>().color.a);
 			PlayerPrefs.SetInt("UnlockedPalaceGround", 1);
 			PlayerPrefs.SetInt("CourtRoom_Lvl05_unLock", 1);
 			PlayerPrefs.SetInt("CourtRoom_Lvl05MedalRating", 3);
 			PlayerPrefs.SetInt("CourtRoom_Lvl05Time", 125);
-			string map = s.Run("frames 60\nscreen");
-			Assert.Contains("text Time: 02:05", map);
-			Assert.Contains("collider LevelSelection_PalaceGrounds_Level1", map);
-			Assert.Contains("collider level1Button", s.Run("key Escape\nframes 30\nscreen"));
-			s.Run("click 3d:lock\nframes 20");
-			Assert.Equal(1f, Find("LockMessage").GetComponent<TextMesh>().color.a);
-			s.Run("click 3d:level1Button\nframes 30\ndrag 900 600 100 600\nframes 5");
+			Application.LoadLevel("MainMenu");
+			// Back from the Courtroom the menu opens on area 2, whose strip waits for the level pack; the lock is gone.
+			s.Run("frames 60");
+			Assert.Equal(CurrentScreen.eCS_LevelSelect, mainMenuNew.m_ActiveScreen);
+			Assert.DoesNotContain("collider LevelSelection_PalaceGrounds", s.Run("screen"));
+			map = s.Run("click 3d:backButton\nframes 40\nclick 3d:CAMPAIGN\nframes 60\nscreen");
+			Assert.Contains("collider level2Button", map);
+			Assert.DoesNotContain("collider lock", map);
+			Assert.Contains("text Time: 02:05", s.Run("click 3d:level1Button\nframes 30\nscreen"));
+			s.Run("drag 900 600 100 600\nframes 5");
 			Assert.Equal(new Vector3(0f, 0f, 11f), Find("mapMover").position);
 			s.Run("click 3d:LevelSelection_Courtroom_Level2\nframes 10");
 			Assert.Equal("MainMenu", Application.loadedLevelName);
@@ -127,12 +137,12 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void CampaignMapUIBackCollapsesTheStripsThenReturnsAndATileLoadsItsLevel()
+		public void CampaignMapUIBackCollapsesTheStripThenReturnsAndATileLoadsItsLevel()
 		{
 			using var s = new Session("MainMenu");
 			s.Run("frames 2\nclick ui:Yes\nclick ui:CAMPAIGN\nframes 60\nclick 3d:level1Button\nframes 30");
 			Assert.Contains("collider LevelSelection_Courtroom_Level6_A", s.Run("screen"));
-			s.Run("click ui:Back\nclick ui:Back\nclick ui:Back\nframes 2");
+			s.Run("click ui:Back\nclick ui:Back\nframes 2");
 			Assert.Contains("button CAMPAIGN", s.Run("screen"));
 			Assert.Equal(-100f, Camera.main.transform.position.z);
 			s.Run("click ui:CAMPAIGN\nframes 60\nclick 3d:level1Button\nframes 30\nclick 3d:LevelSelection_Courtroom_Level6_A\nframes 20");

@@ -49,22 +49,36 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheAreaTwoPackDownloadsFromTheVersionFilesLinkOrSaysItIsOffline()
+		public void AfterTheCourtroomTheAreaTwoPackDownloadsFromTheVersionFilesLinkOrSaysItIsOffline()
 		{
 			using (var server = new Server())
 			using (var s = new Session("Splash"))
 			{
+				CourtroomFinished();
 				s.Run("frames 200\ntap 640 360\nframes 60\nclick 3d:CAMPAIGN\nframes 60\nclick 3d:level2Button");
-				Assert.DoesNotContain("text downloading", s.Run("frames 5\nscreen"));
+				string pack = s.Run("frames 5\nscreen");
+				Assert.DoesNotContain("text downloading", pack);
+				Assert.Contains("collider LevelSelection_PalaceGrounds_Level1", pack);
 				Assert.Equal(1, PlayerPrefs.GetInt("IsDownloadedVersion10"));
+				// Reopened, the map no longer shows the download.
+				Assert.DoesNotContain("text downloading", s.Run("click 3d:backButton\nframes 40\nclick 3d:backButton\nframes 40\nclick 3d:CAMPAIGN\nframes 60\nscreen"));
 			}
 			using (var s = new Session("Splash"))
 			{
+				CourtroomFinished();
 				s.Run("frames 400\ntap 640 360\nframes 60\nclick 3d:CAMPAIGN\nframes 60\nclick 3d:level2Button");
-				Assert.Contains("Connection to the internet could not be established", s.Run("frames 5\nscreen"));
+				string offline = s.Run("frames 5\nscreen");
+				Assert.Contains("Connection to the internet could not be established", offline);
+				Assert.DoesNotContain("collider LevelSelection_PalaceGrounds", offline);
 				Assert.Equal(0, PlayerPrefs.GetInt("IsDownloadedVersion10"));
 				Assert.Empty(Engine.Exceptions);
 			}
+		}
+
+		static void CourtroomFinished()
+		{
+			PlayerPrefs.SetInt("IsThisRunForTheFirstTime", 1);
+			PlayerPrefs.SetInt("CourtRoom_Lvl05_unLock", 1);
 		}
 
 		[Fact]
