@@ -451,8 +451,6 @@ public class mainMenuNew : MonoBehaviour
 		{
 			switch (m_ActiveScreen)
 			{
-				case CurrentScreen.eCS_Achievements:
-					break;
 				// From the campaign map the first step closes an open level strip; the early
 				// return skips the back count and MoveStoreButton for this frame. Only with no
 				// strip open does the map zoom back out to the main menu.
@@ -597,6 +595,8 @@ public class mainMenuNew : MonoBehaviour
 
 					backBtnPressCount += 1;
 					break;
+				// Achievements go back as their achievementbackButton does.
+				case CurrentScreen.eCS_Achievements:
 				case CurrentScreen.eCS_InApp:
 					{
 

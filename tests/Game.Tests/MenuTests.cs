@@ -14,7 +14,7 @@ namespace Game.Tests
 		// ---- the 3D menu (mainMenuNew) ----
 
 		[Fact]
-		public void FreshInstallShowsFiftyCoinsAndTheMenuButtonsStepBackWithAnInterstitialEverySecondBack()
+		public void FreshInstallShowsFiftyCoinsAndTheMenusScreensStepBackWithAnInterstitialEverySecondBack()
 		{
 			using var s = new Session("MainMenu");
 			Assert.Contains("text CoinsText: 50", s.Run("frames 40\nscreen"));
@@ -27,6 +27,9 @@ namespace Game.Tests
 			Assert.Equal(-100f, Camera.main.transform.position.z);
 			s.Run("click 3d:WatchVideo\nframes 5");
 			Assert.Equal(150, PlayerPrefs.GetInt("TotalCoins"));
+			s.Run("click 3d:ACHIEVMENTS\nframes 40\nkey Escape\nframes 40");
+			Assert.Equal(CurrentScreen.eCS_MainMenu, mainMenuNew.m_ActiveScreen);
+			Assert.DoesNotContain("achievementbackButton", s.Run("screen"));
 			Assert.Empty(Engine.Exceptions);
 		}
 
