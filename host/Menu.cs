@@ -78,7 +78,6 @@ namespace Host
 			string[] names = { "CAMPAIGN", "SETTINGS", "LEADERBOARDS", "ACHIEVMENTS", "REWARDS", "GPGSBtn" };
 			var menuButtons = new Dictionary<string, GameObject>();
 			for (int i = 0; i < names.Length; i++) menuButtons[names[i]] = MenuBox(names[i], container.transform, new Vector3(0f, 9f - 3f * i, 0f), size);
-			MenuBox("WatchVideo", container.transform, new Vector3(12f, -9f, 0f), size);
 			var store = MenuBox("STORE", menuRoot, new Vector3(24.95434f, -7.570f, 0f), size);
 			var coins = MenuBox("TotalCoinsIcon", menuRoot, new Vector3(-14.82935f, 8.87138f, 0f), size);
 			var coinText = MenuLabel("CoinsText", coins.transform, Vector3.zero, "").GetComponent<TextMesh>();
@@ -183,6 +182,8 @@ namespace Host
 			quit.ButtonRect = new Rect(0.35f, 0.65f, 0.2f, 0.1f);
 			quit.BgTexture = MenuTex("quitBg");
 			quit.SmearTexture = MenuTex("bloodSmear");
+			// The main screen's Escape opens MenuUI's quit popup; this overlay, which answered the same press, is held off.
+			quit.enabled = false;
 
 			// The 3D menu's code sits on the main camera, beside the map's drag.
 			var drag = cam.AddComponent<mapMover>();
@@ -237,12 +238,13 @@ namespace Host
 
 			var menuUI = MenuScreen<MenuUI>("MenuUI", UIScreenID.MenuUI, canvas.transform, s =>
 			{
-				foreach (var name in new[] { "CAMPAIGN", "SETTINGS", "REWARDS", "STORE" }) UIButton(name, name, s);
-				UIButton("TotalCoinsIcon", "", s).transform.Find("Text").name = "CoinsText";
-				Make("controller_Image", UIButton("GPGSBtn", "PLAY GAMES", s).transform, typeof(RectTransform), typeof(Image));
+				// The buttons both menus name are the 3D menu's; MenuUI holds WATCH VIDEO, and shows the coins and the Play
+				// Games sign beside the 3D buttons.
+				UIText("CoinsText", "", s);
+				Make("controller_Image", s, typeof(RectTransform), typeof(Image));
 				UIButton("WatchVideo", "WATCH VIDEO +50", s);
 				var popup = Make("ControlsPopup", s, typeof(RectTransform));
-				UIText("Message", "Swipe or tap to shoot; change it in SETTINGS.", popup.transform);
+				UIText("Message", "Swipe or tap to shoot; change it in a level's pause OPTIONS.", popup.transform);
 				UIButton("Yes", "OK", popup.transform);
 				popup.SetActive(false);
 			});
@@ -291,6 +293,7 @@ namespace Host
 			UIButton("No", "NO", quitPopup.transform);
 
 			BuildMenuRewards(canvas);
+			canvas.transform.Find("RewardsPanel/Back").GetComponent<Button>().onClick.AddListener(menu.RewardScreenBackButton);
 			BuildVersionCheckerUI(canvas);
 			menuUI.gameObject.SetActive(true);
 		}

@@ -99,7 +99,8 @@ public class MenuUI : UIScreen {
 
 	/// <summary>
 	/// Back closes the controls popup first; a second back opens the quit popup, and further
-	/// presses do nothing while it is open.
+	/// presses do nothing while it is open. The quit popup opens on the 3D menu's main screen only,
+	/// a second after it is shown, so the back press that returns there opens nothing.
 	/// </summary>
 	void OnEscape()
 	{
@@ -107,7 +108,7 @@ public class MenuUI : UIScreen {
 			controlsPopup.gameObject.SetActive(false);
 			return;
 		}
-		if(quitPopup.activeInHierarchy==true){
+		if(quitPopup.activeInHierarchy==true || mainMenuNew.m_ActiveScreen!=CurrentScreen.eCS_MainMenu || mainMenuNew.time<1.0f){
 			return;
 		}
 		quitPopup.SetActive(true);

@@ -55,7 +55,7 @@ namespace Game.Tests
 			using var s = new Session("MainMenu");
 			s.Run("frames 40\nclick ui:Yes");
 			Assert.Equal(50, PlayerPrefs.GetInt("TotalCoins"));
-			Assert.Contains("ui button TotalCoinsIcon \"100\"", s.Run("click ui:WatchVideo\nframes 30\nscreen"));
+			Assert.Contains("ui text \"100\"", s.Run("click ui:WatchVideo\nframes 30\nscreen"));
 			Assert.Equal(100, PlayerPrefs.GetInt("TotalCoins"));
 			s.Run("frames 90\nclick ui:WatchVideo\nframes 30");
 			Assert.Equal(150, PlayerPrefs.GetInt("TotalCoins"));
@@ -111,12 +111,10 @@ namespace Game.Tests
 		public void PlayGamesSignsInReportsAndShowsItsScreens()
 		{
 			using var s = new Session("MainMenu");
-			s.Run("frames 40\nclick ui:Yes\nclick ui:GPGSBtn");
 			var gpgs = PrivadorGPGS.Instance;
-			Assert.True(gpgs.isLoggedIn());
 			gpgs.SignOut();
 			// Signed out, the screen asked for opens once the sign-in it starts succeeds.
-			s.Run("click ui:GPGS_Achievements\nclick ui:GPGS_Leaderboards");
+			s.Run("frames 40\nclick ui:Yes\nclick 3d:GPGSBtn\nframes 40\nclick 3d:GPGS_Achievements\nframes 5\nclick 3d:GPGS_Leaderboards\nframes 5");
 			Assert.True(gpgs.isLoggedIn());
 			Assert.Equal(1, Logged("Social: achievements UI shown"));
 			Assert.Equal(1, Logged("Social: leaderboards UI shown"));

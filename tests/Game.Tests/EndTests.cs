@@ -82,7 +82,9 @@ namespace Game.Tests
 			Assert.Contains("ui text \"10/50\"", claimed);
 			Assert.DoesNotContain("ClaimBtn", claimed);
 			Assert.StartsWith("1_2_0_0,", PlayerPrefs.GetString("RewarrdsStatus"));
-			Assert.Contains("ui button REWARDS", s.Run("click Back\nframes 2\nscreen"));
+			// Its Back returns the 3D menu that opened it, too.
+			Assert.DoesNotContain("ClaimBtn", s.Run("click Back\nframes 2\nscreen"));
+			Assert.Equal(CurrentScreen.eCS_MainMenu, mainMenuNew.m_ActiveScreen);
 			Assert.Empty(Engine.Exceptions);
 		}
 	}

@@ -1,6 +1,7 @@
 using System.Linq;
 using Host;
 using Privador.UI;
+using Privador.UI.UIEnums;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -25,8 +26,6 @@ namespace Game.Tests
 			s.Run("click 3d:CAMPAIGN\nframes 60\nclick 3d:backButton\nframes 40");
 			Assert.Equal(shown + 1, Engine.Log.Count(l => l.Contains("interstitial show called")));
 			Assert.Equal(-100f, Camera.main.transform.position.z);
-			s.Run("click 3d:WatchVideo\nframes 5");
-			Assert.Equal(150, PlayerPrefs.GetInt("TotalCoins"));
 			s.Run("click 3d:ACHIEVMENTS\nframes 40\nkey Escape\nframes 40");
 			Assert.Equal(CurrentScreen.eCS_MainMenu, mainMenuNew.m_ActiveScreen);
 			Assert.DoesNotContain("achievementbackButton", s.Run("screen"));
@@ -67,10 +66,10 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void SettingsTogglesMuteTheAudioAndCreditsScroll()
+		public void SettingsTogglesMuteTheAudioCreditsScrollAndEscapeThereStepsBackWithoutTheQuitPopup()
 		{
 			using var s = new Session("MainMenu");
-			s.Run("frames 40\nclick 3d:SETTINGS\nframes 40\nclick 3d:MusicButton\nclick 3d:SoundButton\nframes 2");
+			s.Run("frames 40\nclick ui:Yes\nclick 3d:SETTINGS\nframes 40\nclick 3d:MusicButton\nclick 3d:SoundButton\nframes 2");
 			Assert.Equal(0, PlayerPrefs.GetInt("music") + PlayerPrefs.GetInt("sound"));
 			Assert.Equal(0f, Camera.main.GetComponent<AudioSource>().volume);
 			Assert.Equal(0f, Find("AudioObject").GetComponent<AudioSource>().volume);
@@ -78,16 +77,22 @@ namespace Game.Tests
 			float y = Find("CreditsText").localPosition.y;
 			s.Run("frames 30");
 			Assert.True(Find("CreditsText").localPosition.y > y);
-			s.Run("click 3d:Back_Credits\nframes 40\nclick 3d:ControlsButton\nframes 40\nclick 3d:Back_Controls\nframes 40\nclick 3d:Back_Settings\nframes 40");
+			s.Run("click 3d:Back_Credits\nframes 40\nclick 3d:ControlsButton\nframes 40\nkey Escape\nframes 40");
+			Assert.Equal(CurrentScreen.eCS_Settings, mainMenuNew.m_ActiveScreen);
+			Assert.DoesNotContain("Quit Game", s.Run("screen"));
+			// The second back shows an interstitial; its close quits only from an open quit popup.
+			s.Run("click 3d:Back_Settings\nframes 40");
+			Assert.False(Engine.HasQuit);
 			Assert.Equal(CurrentScreen.eCS_MainMenu, mainMenuNew.m_ActiveScreen);
 			Assert.Contains("collider CAMPAIGN", s.Run("screen"));
 			Assert.Empty(Engine.Exceptions);
 		}
 
 		[Fact]
-		public void EscapeOnTheMenuOpensTheQuitOverlayNoClosesItAndYesQuits()
+		public void TheQuitOverlayOnceOnOpensOnEscapeNoClosesItAndYesQuits()
 		{
 			using var s = new Session("MainMenu");
+			GameObject.Find("QuitApplication").GetComponent<QuitApplication>().enabled = true;
 			s.Run("frames 40\nkey Escape\nframes 150");
 			Assert.Contains("gui Button \"No\"", s.Run("screen"));
 			s.Run("click gui:No\nframes 150");
@@ -119,7 +124,7 @@ namespace Game.Tests
 			Assert.DoesNotContain("button WatchVideo", first);
 			Assert.Contains("button WatchVideo", s.Run("frames 30\nscreen"));
 			s.Run("click ui:WatchVideo\nframes 5");
-			Assert.Contains("button TotalCoinsIcon \"100\"", s.Run("screen"));
+			Assert.Contains("ui text \"100\"", s.Run("screen"));
 			s.Run("key Escape\nframes 2");
 			Assert.False(Find("Canvas").Find("MenuUI/ControlsPopup").gameObject.activeSelf);
 			Assert.Contains("ui text \"Quit Game\"", s.Run("key Escape\nframes 2\nscreen"));
@@ -130,12 +135,14 @@ namespace Game.Tests
 		public void SettingsUITogglesWriteThePrefsAndBackReturnsToTheMenu()
 		{
 			using var s = new Session("MainMenu");
-			s.Run("frames 2\nclick ui:SETTINGS\nclick ui:Sound\nclick ui:Music\nclick ui:ShootMech");
+			s.Run("frames 2");
+			UIScreenManager.Instance.GoToScreen(UIScreenID.Settings, true);
+			s.Run("click ui:Sound\nclick ui:Music\nclick ui:ShootMech");
 			Assert.Equal(new[] { 0, 0, 1 }, new[] { PlayerPrefs.GetInt("sound"), PlayerPrefs.GetInt("music"), PlayerPrefs.GetInt("ShootingType") });
 			Assert.Contains("button ShootMech \"TAP\"", s.Run("screen"));
 			Assert.DoesNotContain("button Sound", s.Run("click ui:Controls\nscreen"));
 			Assert.Contains("button Sound", s.Run("click ui:Back\nscreen"));
-			Assert.Contains("button CAMPAIGN", s.Run("click ui:Back\nscreen"));
+			Assert.Contains("ui text \"50\"", s.Run("click ui:Back\nscreen"));
 			Assert.Empty(Engine.Exceptions);
 		}
 
@@ -143,31 +150,40 @@ namespace Game.Tests
 		public void CampaignMapUIBackCollapsesTheStripThenReturnsAndATileLoadsItsLevel()
 		{
 			using var s = new Session("MainMenu");
-			s.Run("frames 2\nclick ui:Yes\nclick ui:CAMPAIGN\nframes 60\nclick 3d:level1Button\nframes 30");
+			s.Run("frames 2\nclick ui:Yes");
+			MenuUI.Instance.SendMessage("showLevelSelection");
+			s.Run("frames 2\nclick 3d:level1Button\nframes 30");
 			Assert.Contains("collider LevelSelection_Courtroom_Level6_A", s.Run("screen"));
 			s.Run("click ui:Back\nclick ui:Back\nframes 2");
-			Assert.Contains("button CAMPAIGN", s.Run("screen"));
+			Assert.True(MenuUI.Instance.gameObject.activeSelf);
 			Assert.Equal(-100f, Camera.main.transform.position.z);
-			s.Run("click ui:CAMPAIGN\nframes 60\nclick 3d:level1Button\nframes 30\nclick 3d:LevelSelection_Courtroom_Level6_A\nframes 20");
+			MenuUI.Instance.SendMessage("showLevelSelection");
+			s.Run("frames 2\nclick 3d:level1Button\nframes 30\nclick 3d:LevelSelection_Courtroom_Level6_A\nframes 20");
 			Assert.Equal("CourtRoom_Lvl05", Application.loadedLevelName);
 		}
 
 		[Fact]
-		public void TheCoinIconOpensTheCoinShopAndPlayGamesItsPanelAndBackReturns()
+		public void TheCoinIconOpensTheCoinShopAndPlayGamesItsPanelAndEscapeReturnsWithoutTheQuitPopup()
 		{
 			using var s = new Session("MainMenu");
-			s.Run("frames 2\nclick ui:Yes\nclick ui:TotalCoinsIcon");
+			s.Run("frames 40\nclick ui:Yes\nclick 3d:TotalCoinsIcon\nframes 40");
 			Assert.Equal(20000f, Camera.main.transform.position.x);
-			s.Run("key Escape\nframes 2\nclick ui:GPGSBtn\nframes 2");
-			Assert.Contains("button GPGS_Leaderboards", s.Run("screen"));
-			Assert.Contains("button CAMPAIGN", s.Run("click ui:Back\nscreen"));
+			Assert.DoesNotContain("Quit Game", s.Run("key Escape\nframes 40\nscreen"));
+			s.Run("click 3d:GPGSBtn\nframes 40");
+			Assert.Contains("collider GPGS_Leaderboards", s.Run("screen"));
+			Assert.DoesNotContain("Quit Game", s.Run("key Escape\nframes 40\nscreen"));
+			Assert.Equal(CurrentScreen.eCS_MainMenu, mainMenuNew.m_ActiveScreen);
+			Assert.Equal(-100f, Camera.main.transform.position.z);
 		}
 
 		[Fact]
 		public void TheQuitPopupClosesOnNoAndEscapeAndYesShowsOneInterstitialThenQuits()
 		{
 			using var s = new Session("MainMenu");
-			s.Run("frames 2\nclick ui:Yes\nkey Escape\nframes 2\nclick ui:No");
+			string quit = s.Run("frames 40\nclick ui:Yes\nkey Escape\nframes 30\nscreen");
+			Assert.Contains("ui text \"Quit Game\"", quit);
+			Assert.DoesNotContain("gui", quit);
+			s.Run("click ui:No");
 			Assert.DoesNotContain("Quit Game", s.Run("screen"));
 			int shown = Engine.Log.Count(l => l.Contains("interstitial show called"));
 			s.Run("key Escape\nframes 2\nkey Escape\nframes 2\nkey Escape\nframes 2\nclick ui:YES\nframes 30");
