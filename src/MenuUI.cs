@@ -200,6 +200,8 @@ public class MenuUI : UIScreen {
             // Each completed video adds 50 coins; an unplayed or skipped video adds nothing.
             PlayerPrefs.SetInt("TotalCoins", PlayerPrefs.GetInt("TotalCoins", 0) + 50);
             coinText.text = PlayerPrefs.GetInt("TotalCoins", 0).ToString();
+            // The 3D menu beside this one shows the coins too.
+            mainMenuNew.Instance.coinText.text = coinText.text;
         }
     }
 

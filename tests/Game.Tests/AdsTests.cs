@@ -55,7 +55,10 @@ namespace Game.Tests
 			using var s = new Session("MainMenu");
 			s.Run("frames 40\nclick ui:Yes");
 			Assert.Equal(50, PlayerPrefs.GetInt("TotalCoins"));
-			Assert.Contains("ui text \"100\"", s.Run("click ui:WatchVideo\nframes 30\nscreen"));
+			// Both menus show the coins.
+			string menu = s.Run("click ui:WatchVideo\nframes 30\nscreen");
+			Assert.Contains("ui text \"100\"", menu);
+			Assert.Contains("text CoinsText: 100", menu);
 			Assert.Equal(100, PlayerPrefs.GetInt("TotalCoins"));
 			s.Run("frames 90\nclick ui:WatchVideo\nframes 30");
 			Assert.Equal(150, PlayerPrefs.GetInt("TotalCoins"));
