@@ -53,10 +53,6 @@ public class MenuUI : UIScreen {
 
 	void Start () {
 
-        if(PrivadorAnalytics.GetInstance() != null)
-        {
-            PrivadorAnalytics.GetInstance().LogEvent("Game Opened");
-        }
 		// The quit popup lives under the screen manager, not this screen, so it is looked up from
 		// the manager's transform.
 		quitPopup = GlobalHelper.FindChildGameObject(UIScreenManager.Instance.transform, "QuitPopup", true);
@@ -76,11 +72,12 @@ public class MenuUI : UIScreen {
 		}
 
         PrivadorBannerAds.Instance.ShowBanner ();
-        PrivadorIntertitial.GetInstance().ShowInterstitial(false);
 	}
 
 	void OnEnable()
 	{	
+		// A return here is a back from a screen this menu opened; Start clears the first enable's count.
+		backBtnPressCount += 1;
 		CheckGPGSButtons ();
 
 		if (coinText == null)

@@ -33,6 +33,18 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void BackFromALevelTheMenuShowsOneInterstitialAndLogsGameOpenedOnce()
+		{
+			using var s = Session.Level("CourtRoom_Lvl01");
+			s.Run("frames 100");
+			int shown = Engine.Log.Count(l => l.Contains("interstitial show called")), opened = Engine.Log.Count(l => l.Contains("\"Game Opened\""));
+			Application.LoadLevel("MainMenu");
+			s.Run("frames 60");
+			Assert.Equal(shown + 1, Engine.Log.Count(l => l.Contains("interstitial show called")));
+			Assert.Equal(opened + 1, Engine.Log.Count(l => l.Contains("\"Game Opened\"")));
+		}
+
+		[Fact]
 		public void AreaTwoWaitsBehindItsLockUntilTheCourtroomAndTheMapShowsStatsAndATileLoadsOnItsSecondTap()
 		{
 			using var s = new Session("MainMenu");
@@ -132,7 +144,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void SettingsUITogglesWriteThePrefsAndBackReturnsToTheMenu()
+		public void SettingsUITogglesWriteThePrefsAndEveryThirdBackToTheMenuShowsAnInterstitial()
 		{
 			using var s = new Session("MainMenu");
 			s.Run("frames 2");
@@ -143,6 +155,13 @@ namespace Game.Tests
 			Assert.DoesNotContain("button Sound", s.Run("click ui:Controls\nscreen"));
 			Assert.Contains("button Sound", s.Run("click ui:Back\nscreen"));
 			Assert.Contains("ui text \"50\"", s.Run("click ui:Back\nscreen"));
+			int shown = Engine.Log.Count(l => l.Contains("interstitial show called"));
+			for (int i = 0; i < 2; i++)
+			{
+				UIScreenManager.Instance.GoToScreen(UIScreenID.Settings, true);
+				s.Run("click ui:Back\nframes 2");
+			}
+			Assert.Equal(shown + 1, Engine.Log.Count(l => l.Contains("interstitial show called")));
 			Assert.Empty(Engine.Exceptions);
 		}
 
