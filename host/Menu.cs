@@ -78,7 +78,6 @@ namespace Host
 			string[] names = { "CAMPAIGN", "SETTINGS", "LEADERBOARDS", "ACHIEVMENTS", "REWARDS", "GPGSBtn" };
 			var menuButtons = new Dictionary<string, GameObject>();
 			for (int i = 0; i < names.Length; i++) menuButtons[names[i]] = MenuBox(names[i], container.transform, new Vector3(0f, 9f - 3f * i, 0f), size);
-			MenuBox("WatchVideo", container.transform, new Vector3(12f, -9f, 0f), size);
 			var store = MenuBox("STORE", menuRoot, new Vector3(24.95434f, -7.570f, 0f), size);
 			var coins = MenuBox("TotalCoinsIcon", menuRoot, new Vector3(-14.82935f, 8.87138f, 0f), size);
 			var coinText = MenuLabel("CoinsText", coins.transform, Vector3.zero, "").GetComponent<TextMesh>();
@@ -130,7 +129,9 @@ namespace Host
 			map.transform.localPosition = new Vector3(10000f, 10001f, 10070f);
 			var level1 = MenuBox("level1Button", map.transform, new Vector3(-8.5f, 0f, -2f), new Vector3(22f, 6f, 1f));
 			var level2 = MenuBox("level2Button", map.transform, new Vector3(12f, 5f, -2f), new Vector3(12f, 5f, 1f));
-			var mapLock = MenuBox("lock", map.transform, new Vector3(19.5f, 5f, -3f), new Vector3(2.5f, 2.5f, 1f));
+			// Area 2 waits behind its lock until the Courtroom is finished (mainMenuNew.level1Lock), and its strip for the
+			// level pack.
+			var mapLock = MenuBox("lock", map.transform, new Vector3(12f, 5f, -3f), new Vector3(12f, 5f, 1f));
 			var lockText = MenuLabel("LockMessage", mapLock.transform, new Vector3(0f, 2f, 0f), "Finish the Courtroom to unlock this area").GetComponent<TextMesh>();
 			lockText.color = new Color(1f, 1f, 1f, 0f);
 			mapLock.AddComponent<LockObjMessage>().TextMessage = lockText;
@@ -155,6 +156,10 @@ namespace Host
 				stat.SetActive(false);
 				stats.Add(stat);
 			}
+			// The strips open from their area's button; levelmoverTwo has woken (ReturnInstanceOfGameobject) for the pack
+			// download to show it.
+			strip1.SetActive(false);
+			strip2.SetActive(false);
 			var tileLocks = new GameObject[10];
 			for (int i = 0; i < 10; i++) tileLocks[i] = Make("levelLock", tiles[i + 1].transform);
 			var unlock = map.AddComponent<levelUnlockControl>();
@@ -177,6 +182,8 @@ namespace Host
 			quit.ButtonRect = new Rect(0.35f, 0.65f, 0.2f, 0.1f);
 			quit.BgTexture = MenuTex("quitBg");
 			quit.SmearTexture = MenuTex("bloodSmear");
+			// The main screen's Escape opens MenuUI's quit popup; this overlay, which answered the same press, is held off.
+			quit.enabled = false;
 
 			// The 3D menu's code sits on the main camera, beside the map's drag.
 			var drag = cam.AddComponent<mapMover>();
@@ -214,6 +221,7 @@ namespace Host
 			menu.level2 = level2;
 			menu.level1Buttons = strip1;
 			menu.level2Buttons = strip2;
+			menu.level1Lock = mapLock;
 			menu.level1Render = tiles.GetRange(0, 6).ConvertAll(t => t.GetComponent<Renderer>()).ToArray();
 			menu.level2Render = tiles.GetRange(6, 5).ConvertAll(t => t.GetComponent<Renderer>()).ToArray();
 			menu.level1normal = level1Normal;
@@ -230,12 +238,13 @@ namespace Host
 
 			var menuUI = MenuScreen<MenuUI>("MenuUI", UIScreenID.MenuUI, canvas.transform, s =>
 			{
-				foreach (var name in new[] { "CAMPAIGN", "SETTINGS", "REWARDS", "STORE" }) UIButton(name, name, s);
-				UIButton("TotalCoinsIcon", "", s).transform.Find("Text").name = "CoinsText";
-				Make("controller_Image", UIButton("GPGSBtn", "PLAY GAMES", s).transform, typeof(RectTransform), typeof(Image));
+				// The buttons both menus name are the 3D menu's; MenuUI holds WATCH VIDEO, and shows the coins and the Play
+				// Games sign beside the 3D buttons.
+				UIText("CoinsText", "", s);
+				Make("controller_Image", s, typeof(RectTransform), typeof(Image));
 				UIButton("WatchVideo", "WATCH VIDEO +50", s);
 				var popup = Make("ControlsPopup", s, typeof(RectTransform));
-				UIText("Message", "Swipe or tap to shoot; change it in SETTINGS.", popup.transform);
+				UIText("Message", "Swipe or tap to shoot; change it in a level's pause OPTIONS.", popup.transform);
 				UIButton("Yes", "OK", popup.transform);
 				popup.SetActive(false);
 			});
@@ -284,6 +293,7 @@ namespace Host
 			UIButton("No", "NO", quitPopup.transform);
 
 			BuildMenuRewards(canvas);
+			canvas.transform.Find("RewardsPanel/Back").GetComponent<Button>().onClick.AddListener(menu.RewardScreenBackButton);
 			BuildVersionCheckerUI(canvas);
 			menuUI.gameObject.SetActive(true);
 		}

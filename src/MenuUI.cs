@@ -53,10 +53,6 @@ public class MenuUI : UIScreen {
 
 	void Start () {
 
-        if(PrivadorAnalytics.GetInstance() != null)
-        {
-            PrivadorAnalytics.GetInstance().LogEvent("Game Opened");
-        }
 		// The quit popup lives under the screen manager, not this screen, so it is looked up from
 		// the manager's transform.
 		quitPopup = GlobalHelper.FindChildGameObject(UIScreenManager.Instance.transform, "QuitPopup", true);
@@ -76,11 +72,12 @@ public class MenuUI : UIScreen {
 		}
 
         PrivadorBannerAds.Instance.ShowBanner ();
-        PrivadorIntertitial.GetInstance().ShowInterstitial(false);
 	}
 
 	void OnEnable()
 	{	
+		// A return here is a back from a screen this menu opened; Start clears the first enable's count.
+		backBtnPressCount += 1;
 		CheckGPGSButtons ();
 
 		if (coinText == null)
@@ -99,7 +96,8 @@ public class MenuUI : UIScreen {
 
 	/// <summary>
 	/// Back closes the controls popup first; a second back opens the quit popup, and further
-	/// presses do nothing while it is open.
+	/// presses do nothing while it is open. The quit popup opens on the 3D menu's main screen only,
+	/// a second after it is shown, so the back press that returns there opens nothing.
 	/// </summary>
 	void OnEscape()
 	{
@@ -107,7 +105,7 @@ public class MenuUI : UIScreen {
 			controlsPopup.gameObject.SetActive(false);
 			return;
 		}
-		if(quitPopup.activeInHierarchy==true){
+		if(quitPopup.activeInHierarchy==true || mainMenuNew.m_ActiveScreen!=CurrentScreen.eCS_MainMenu || mainMenuNew.time<1.0f){
 			return;
 		}
 		quitPopup.SetActive(true);
@@ -199,6 +197,8 @@ public class MenuUI : UIScreen {
             // Each completed video adds 50 coins; an unplayed or skipped video adds nothing.
             PlayerPrefs.SetInt("TotalCoins", PlayerPrefs.GetInt("TotalCoins", 0) + 50);
             coinText.text = PlayerPrefs.GetInt("TotalCoins", 0).ToString();
+            // The 3D menu beside this one shows the coins too.
+            mainMenuNew.Instance.coinText.text = coinText.text;
         }
     }
 

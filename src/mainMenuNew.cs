@@ -156,6 +156,8 @@ public class mainMenuNew : MonoBehaviour
 			PlayerPrefs.SetInt("IsThisRunForTheFirstTime", 1);
 		}
 		m_ActiveScreen = CurrentScreen.eCS_MainMenu;
+		// Area 2's lock stays until the Courtroom is finished, the key its tile is restored on.
+		level1Lock.SetActive(PlayerPrefs.GetInt("CourtRoom_Lvl05_unLock") != 1);
 		// This key is read once and reset to 0, so reopening the menu after the flag was set jumps
 		// straight into the campaign map and the Palace Grounds area a single time.
 		if (PlayerPrefs.GetInt("UnlockedPalaceGround") == 1)
@@ -449,8 +451,6 @@ public class mainMenuNew : MonoBehaviour
 		{
 			switch (m_ActiveScreen)
 			{
-				case CurrentScreen.eCS_Achievements:
-					break;
 				// From the campaign map the first step closes an open level strip; the early
 				// return skips the back count and MoveStoreButton for this frame. Only with no
 				// strip open does the map zoom back out to the main menu.
@@ -595,6 +595,8 @@ public class mainMenuNew : MonoBehaviour
 
 					backBtnPressCount += 1;
 					break;
+				// Achievements go back as their achievementbackButton does.
+				case CurrentScreen.eCS_Achievements:
 				case CurrentScreen.eCS_InApp:
 					{
 

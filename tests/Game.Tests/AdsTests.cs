@@ -37,12 +37,28 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheQuitPopupsYesQuitsAtOnceWhenOnlyAdMobHoldsAnInterstitial()
+		{
+			using var s = new Session("MainMenu");
+			s.Run("frames 40\nclick ui:Yes\nkey Escape\nframes 2");
+			Assert.True(PrivadorAdMob.Instance.IsInterstitialLoaded);
+			// InMobi's next ad is still loading and Mobvista has none: YES, pressed now, has nothing to show.
+			PrivadorInMobi.Instance.RequestInterstitial("");
+			PrivadorMobvista.Instance.IsInterstitialAdAvailable = false;
+			GameObject.Find("Canvas/QuitPopup/Yes").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+			Assert.True(Engine.HasQuit);
+		}
+
+		[Fact]
 		public void WatchVideoCreditsFiftyCoinsOncePerFinishedVideo()
 		{
 			using var s = new Session("MainMenu");
 			s.Run("frames 40\nclick ui:Yes");
 			Assert.Equal(50, PlayerPrefs.GetInt("TotalCoins"));
-			Assert.Contains("ui button TotalCoinsIcon \"100\"", s.Run("click ui:WatchVideo\nframes 30\nscreen"));
+			// Both menus show the coins.
+			string menu = s.Run("click ui:WatchVideo\nframes 30\nscreen");
+			Assert.Contains("ui text \"100\"", menu);
+			Assert.Contains("text CoinsText: 100", menu);
 			Assert.Equal(100, PlayerPrefs.GetInt("TotalCoins"));
 			s.Run("frames 90\nclick ui:WatchVideo\nframes 30");
 			Assert.Equal(150, PlayerPrefs.GetInt("TotalCoins"));
@@ -98,12 +114,10 @@ namespace Game.Tests
 		public void PlayGamesSignsInReportsAndShowsItsScreens()
 		{
 			using var s = new Session("MainMenu");
-			s.Run("frames 40\nclick ui:Yes\nclick ui:GPGSBtn");
 			var gpgs = PrivadorGPGS.Instance;
-			Assert.True(gpgs.isLoggedIn());
 			gpgs.SignOut();
 			// Signed out, the screen asked for opens once the sign-in it starts succeeds.
-			s.Run("click ui:GPGS_Achievements\nclick ui:GPGS_Leaderboards");
+			s.Run("frames 40\nclick ui:Yes\nclick 3d:GPGSBtn\nframes 40\nclick 3d:GPGS_Achievements\nframes 5\nclick 3d:GPGS_Leaderboards\nframes 5");
 			Assert.True(gpgs.isLoggedIn());
 			Assert.Equal(1, Logged("Social: achievements UI shown"));
 			Assert.Equal(1, Logged("Social: leaderboards UI shown"));

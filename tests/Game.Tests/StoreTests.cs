@@ -116,7 +116,7 @@ namespace Game.Tests
 		{
 			using var s = new Session("MainMenu");
 			// The board's manager checked the network as the game started; its popup of the failed check is closed first.
-			s.Run("frames 2\nclick Register0_N\nclick ui:Yes\nclick ui:TotalCoinsIcon\nframes 40");
+			s.Run("frames 2\nclick Register0_N\nclick ui:Yes\nclick 3d:TotalCoinsIcon\nframes 40");
 			Assert.Contains("Network is needed for the activity", s.Run("click download\nframes 5\nscreen"));
 			Assert.Equal(50, PlayerPrefs.GetInt("TotalCoins"));
 			Assert.Equal(0, PlayerPrefs.GetInt("isDownloaded"));
