@@ -21,7 +21,7 @@ namespace Host
 		class LevelValues { public int Covers; public bool Tower; public Vector3[] Catapults = new Vector3[0]; public AITypes[][] Waves; }
 		static readonly Dictionary<string, LevelValues> s_Levels = new Dictionary<string, LevelValues>
 		{
-			{ "Tutorial_Level", new LevelValues { Covers = 3, Waves = new[] { new[] { A }, new[] { A, A }, new[] { A } } } },
+			{ "Tutorial_Level", new LevelValues { Covers = 3, Waves = new[] { new[] { A }, new[] { A, A }, new[] { A, A } } } },
 			{ "CourtRoom_Lvl01", new LevelValues { Covers = 3, Waves = new[] { new[] { A, A }, new[] { A, X }, new[] { A, X, A } } } },
 			{ "CourtRoom_Lvl02", new LevelValues { Covers = 3, Waves = new[] { new[] { A, X }, new[] { X, B }, new[] { A, B, X } } } },
 			{ "CourtRoom_Lvl03", new LevelValues { Covers = 5, Waves = new[] { new[] { AA }, new[] { B, S, A }, new[] { AA, X, S } } } },

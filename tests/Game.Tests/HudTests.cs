@@ -112,7 +112,7 @@ namespace Game.Tests
 		[Fact]
 		public void TutorialComicThenTheEnemiesAndThePowerupPopup()
 		{
-			using (var s = InCover("Tutorial_Level", ("reginofFireCount", 1)))
+			using (var s = InCover("Tutorial_Level", ("reginofFireCount", 2)))
 			{
 				s.Run("frames 50");
 				var wall = GameObject.Find("TutorialBGWall").GetComponent<Renderer>();
@@ -129,6 +129,14 @@ namespace Game.Tests
 				Assert.Equal(0f, Time.timeScale);
 				s.Run("click Powerup\nframes 2");
 				Assert.Equal(KCDNController.CharacterState.SupportCatapult, State);
+				s.Run("click ShootCatapult\nframes 150\nclick reginoffireButtonHUD\nframes 240");
+				Assert.Equal(3, stats.TotalKills);
+				// The last wave's popup shows once, and its rain of arrows ends the tutorial.
+				for (int i = 0; i < 100 && !s.Run("frames 10\nscreen").Contains("ui button Powerup"); i++) { }
+				Assert.DoesNotContain("Powerup", s.Run("click Powerup\nframes 2\nscreen"));
+				s.Run("frames 300");
+				Assert.Equal(KCDNController.CharacterState.Victory, State);
+				Assert.Empty(Engine.Exceptions);
 			}
 			using (var s = new Session("PalaceGrounds_Lvl04"))
 			{
