@@ -760,10 +760,12 @@ public class KCDNCameraController : MonoBehaviour
                 }
             }
         }
+        else if (Input.touchCount == 0)
+        {
+            _swipeInputNum = -1;
+        }
         else
         {
-            // While a finger is tracked, its index is used without checking touchCount; this
-            // relies on the touch still being present until its Ended phase clears the index.
             inputMouse = new Vector2(
                 Input.GetTouch(_swipeInputNum).position.x - _preTouchX,
                 Input.GetTouch(_swipeInputNum).position.y - _preTouchY

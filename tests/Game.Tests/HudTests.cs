@@ -127,7 +127,8 @@ namespace Game.Tests
 				Assert.Equal(1, stats.TotalKills);
 				for (int i = 0; i < 100 && !s.Run("frames 10\nscreen").Contains("ui button Powerup"); i++) { }
 				Assert.Equal(0f, Time.timeScale);
-				s.Run("click Powerup\nframes 2");
+				// A finger on the popup goes up while the game stands still, and the catapult is fired without a drag.
+				s.Run("tap 640 360\nclick Powerup\nframes 2");
 				Assert.Equal(KCDNController.CharacterState.SupportCatapult, State);
 				s.Run("click ShootCatapult\nframes 150\nclick reginoffireButtonHUD\nframes 240");
 				Assert.Equal(3, stats.TotalKills);
