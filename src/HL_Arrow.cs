@@ -359,6 +359,16 @@ public class HL_Arrow : MonoBehaviour
 		}
 	}
 	
+	//  a regular or rapid arrow from the player is spent on the first thing it hits: a unit's part
+	//  destroys the arrow's collider only at the end of the frame, when its other part has counted it too
+	void OnTriggerEnter(Collider hit)
+	{
+		if(_isArrowFromPlayer && (_currArrowType == ArrowType.RegularArrow || _currArrowType == ArrowType.RapidArrow))
+		{
+			GetComponent<BoxCollider>().enabled = false;
+		}
+	}
+	
 	private void SetState(ArrowState state)	
 	{
 		_arrowCurrState = state;

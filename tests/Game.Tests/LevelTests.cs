@@ -185,6 +185,16 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AnArrowThatMeetsHeadAndBodyIsOneHit()
+		{
+			using var s = Level("CourtRoom_Lvl01");
+			s.Run("frames 300");
+			Aim(s, Units.OrderBy(u => u.transform.position.x).Last().transform.position + Vector3.up * 1.55f);
+			s.Run("click ShootNormal\nframes 30\ndrag 640 400 640 200\nframes 10\nclick ShootNormal\nframes 30");
+			Assert.Equal(50f, GameObject.FindWithTag("HUD").GetComponent<StatTracker>().GetAccuracy());
+		}
+
+		[Fact]
 		public void EnemyCatapultFiresFallsAndPaysOnce()
 		{
 			using var s = Level("PalaceGrounds_Lvl04", ("catapultCount", 2));
