@@ -184,6 +184,8 @@ public class KCDNController : MonoBehaviour
         ArrowSpawned = Instantiate(Arrow, new Vector3(0.0f, 0.0f, 0.0f), transform.rotation) as Transform;
         ArrowSpawned.parent = ArrowAttachPt;
         ArrowSpawned.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
+        // The collider stays off while the arrow is held and is turned on in ChangeArrowState.
+        ArrowSpawned.GetComponent<BoxCollider>().enabled = false;
         _arrowInHand = true;
 
         //set the start point
@@ -1475,6 +1477,7 @@ public class KCDNController : MonoBehaviour
             ArrowSpawned.parent = ArrowAttachPt;
             ArrowSpawned.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
             ArrowSpawned.localRotation = new Quaternion(180.0f, 0.0f, 0.0f, 0.0f);
+            ArrowSpawned.GetComponent<BoxCollider>().enabled = false;
             // Re-applies the current type so the new arrow matches the selected one.
             ChangeCurrArrowType(_currArrowType);
             _arrowInHand = true;
@@ -1533,6 +1536,7 @@ public class KCDNController : MonoBehaviour
                 gameObject.GetComponent<AudioSource>().PlayOneShot(m_SplitShotSound);
             }
         }
+        ArrowSpawned.GetComponent<BoxCollider>().enabled = true;
         ArrowSpawned.SendMessage("SetState", HL_Arrow.ArrowState.FlyFromPlayer);
         // Releases everything under the attach point, and clearing the in-hand flag lets Aim spawn
         // a replacement.

@@ -148,9 +148,11 @@ namespace Game.Tests
 		{
 			using var s = Level("PalaceGrounds_Lvl02", ("reginofFireCount", 1));
 			var attacked = new System.Collections.Generic.HashSet<string>();
+			var damage = new System.Collections.Generic.HashSet<float>();
 			for (int i = 0; i < 300; i++)
 			{
 				s.Run("frames 2");
+				damage.Add(100f - healthControl.health);
 				healthControl.health = 100f;
 				foreach (var u in Units)
 				{
@@ -159,6 +161,9 @@ namespace Game.Tests
 				}
 			}
 			Assert.Equal(4, attacked.Count);
+			// Arrows, axes, spears and bombs all reach the hero: the arrow in his hand shoots nothing down.
+			Assert.Subset(damage, new System.Collections.Generic.HashSet<float> { 3f, 5f, 8f, 10f });
+			Assert.Equal(0, PlayerPrefs.GetInt("TotalCoins"));
 			var points = GameObject.FindGameObjectsWithTag("ArcherTraversePoint");
 			Assert.All(Units, u => Assert.Contains(points, p => Vector3.Distance(p.transform.position, u.transform.position) < 1f));
 			var wave = Units;
