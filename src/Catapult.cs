@@ -85,7 +85,7 @@ public class Catapult : MonoBehaviour {
 				int randomX = UnityEngine.Random.Range(-5,5);
 				int randomZ;
 
-				// Aims 5 units short of the player on the catapult's side along z. For example, a
+				// Aims 5 units past the player, away from the catapult along z. For example, a
 				// catapult at z=20 with the player at z=0 targets z=-5.
 				if(transform.position.z > _player.transform.position.z)
 				{

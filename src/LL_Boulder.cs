@@ -22,7 +22,7 @@ public class LL_Boulder : MonoBehaviour
 		RaycastHit hit;
 		// A short ray along the velocity detects an impact about to happen before physics resolves
 		// it.
-		if(Physics.Raycast(transform.position, GetComponent<Rigidbody>().velocity, out hit, 0.15f))
+		if(Physics.Raycast(transform.position, GetComponent<Rigidbody>().velocity, out hit, GetComponent<Rigidbody>().velocity.magnitude * 0.15f))
 		{
 			DestroyBoulder();
 		}

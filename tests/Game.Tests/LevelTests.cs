@@ -204,9 +204,15 @@ namespace Game.Tests
 		{
 			using var s = Level("PalaceGrounds_Lvl04", ("catapultCount", 2));
 			s.Run("frames 150\nclick Continue");
-			bool thrown = false;
-			for (int i = 0; i < 100; i++) { s.Run("frames 3"); thrown |= Object.FindObjectsOfType<Boulder>().Any(b => !b.GetPlayerOwned() && b.GetState() == 2); }
-			Assert.True(thrown);
+			bool thrown = false, hurt = false;
+			for (int i = 0; i < 100; i++)
+			{
+				healthControl.health = 100f;
+				s.Run("frames 3");
+				thrown |= Object.FindObjectsOfType<Boulder>().Any(b => !b.GetPlayerOwned() && b.GetState() == 2);
+				hurt |= healthControl.health <= 85f;
+			}
+			Assert.True(thrown && hurt);
 			var catapult = Object.FindObjectOfType<Catapult_AI>();
 			for (int i = 0; i < 2; i++)
 				s.Run("click catapultButtonHUD\nframes 20\ndrag 640 400 620 334\nframes 20\nclick ShootCatapult\nframes 120");
