@@ -174,7 +174,8 @@ namespace Host
 			if (v.Tower) spawns.Add(At("TowerSpawnPoint", null, new Vector3(0f, 6f, 26f)).transform);
 			var points = new List<Vector3>();
 			foreach (float z in new[] { 8f, 11f, 14f, 17f, 20f, 23f }) foreach (float x in new[] { -8f, 0f, 8f }) points.Add(new Vector3(x + z % 3f, 0f, z));
-			if (v.Tower) points.Add(new Vector3(0f, 6f, 26f));
+			// Two on the tower: a wave's spawns alternate points, so two of its units may come to the tower.
+			if (v.Tower) foreach (float x in new[] { 0f, 3f }) points.Add(new Vector3(x, 6f, 26f));
 			for (int i = 0; i < points.Count; i++)
 			{
 				var p = At("TraversePoint" + i, null, points[i], typeof(TraversalTrigger));
@@ -442,6 +443,10 @@ namespace Host
 						AddClips(g, "SP_Idle", "SP_Run", "SP_Crouch", "SP_GetUp", "SP_GetHit", "SP_Shoot", "AR_Death");
 						Make("SpearNode", hand);
 						Add<Spearmen>(g, u => { u.m_ArrowObject = ThrownPrefab("Spear", "AIWeapon"); u.m_ArmoredMaterial = Armour(); });
+						// The spearman's head takes every hit, so his helmet has its own trigger, which meets the arrow
+						// first; it ignores raycasts, so a tap on the head still aims at the head.
+						Add<SphereCollider>(helmet, c => { c.isTrigger = true; c.radius = 0.25f; });
+						helmet.layer = 2;
 						headType = typeof(SpearmanHeadCollider); bodyType = typeof(SpearmanBodyCollider);
 						break;
 				}

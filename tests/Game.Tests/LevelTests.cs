@@ -190,6 +190,21 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AnArmouredSpearmansHelmetTakesTheFirstHeadHit()
+		{
+			using var s = Level("CourtRoom_Lvl05", ("reginofFireCount", 1));
+			s.Run("frames 400\nclick reginoffireButtonHUD\nframes 400");
+			var spearman = Object.FindObjectsOfType<Spearmen>().Single(u => u.IsArmored);
+			Aim(s, spearman.transform.Find("AI_HeadCollider").position);
+			s.Run("click ShootNormal\nframes 30");
+			Assert.Equal(100f, spearman.m_Behaviours.Health);
+			Assert.Null(spearman.GetComponentInChildren<Helmets>());
+			s.Run("click ShootNormal\nframes 30");
+			Assert.True(spearman.m_Behaviours.Health <= 0f);
+			Assert.Empty(Engine.Exceptions);
+		}
+
+		[Fact]
 		public void AnArrowThatMeetsHeadAndBodyIsOneHit()
 		{
 			using var s = Level("CourtRoom_Lvl01");
@@ -197,6 +212,18 @@ namespace Game.Tests
 			Aim(s, Units.OrderBy(u => u.transform.position.x).Last().transform.position + Vector3.up * 1.55f);
 			s.Run("click ShootNormal\nframes 30\ndrag 640 400 640 200\nframes 10\nclick ShootNormal\nframes 30");
 			Assert.Equal(50f, GameObject.FindWithTag("HUD").GetComponent<StatTracker>().GetAccuracy());
+		}
+
+		[Fact]
+		public void TwoUnitsOnTheTowerEachFindAPoint()
+		{
+			using var s = Level("CourtRoom_Lvl05", ("ShootingType", 1));
+			for (int i = 0; i < 14; i++)
+			{
+				healthControl.health = 100f;
+				s.Run("frames 150\nclick AI_HeadCollider");
+			}
+			Assert.Empty(Engine.Exceptions);
 		}
 
 		[Fact]

@@ -52,12 +52,13 @@ namespace Game.Tests
 			return s;
 		}
 
-		// Swipes the view until the crosshair (the camera's centre ray, 0.4 right of the hero) meets the target.
+		// Swipes the view from where it looks until the crosshair (the camera's centre ray, 0.4 right of the hero) meets the target.
 		public static void Aim(Session s, Vector3 target)
 		{
-			Vector3 d = target - Hero.transform.position;
+			Vector3 d = target - Hero.transform.position, now = Camera.main.transform.eulerAngles;
 			float flat = new Vector2(d.x, d.z).magnitude;
-			float yaw = (Mathf.Atan2(d.x, d.z) - Mathf.Asin(0.4f / flat)) * Mathf.Rad2Deg, pitch = Mathf.Atan2(d.y - 1.5f, flat + 1.5f) * Mathf.Rad2Deg;
+			float yaw = (Mathf.Atan2(d.x, d.z) - Mathf.Asin(0.4f / flat)) * Mathf.Rad2Deg - (now.y > 180f ? now.y - 360f : now.y);
+			float pitch = Mathf.Atan2(d.y - 1.5f, flat + 1.5f) * Mathf.Rad2Deg + (now.x > 180f ? now.x - 360f : now.x);
 			s.Run("drag 640 400 " + (640f + yaw / 0.3f) + " " + (400f - pitch / 0.3f) + "\nframes 20");
 		}
 
