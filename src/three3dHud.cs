@@ -724,6 +724,7 @@ public class three3dHud : MonoBehaviour {
                         clickedObject.transform.Find("Text").GetComponent<TextMesh>().text = "SWIPE";
                         PlayerPrefs.SetInt("ShootingType", 0);
                     }
+                    _player.GetComponent<KCDNCameraController>().shootingType = (KCDNCameraController.ShootingType) PlayerPrefs.GetInt("ShootingType");
 
                     break;
 
@@ -845,7 +846,7 @@ public class three3dHud : MonoBehaviour {
 
 
                 case "sound":
-                    if (PlayerPrefs.GetInt("sound") == 1)
+                    if (PlayerPrefs.GetInt("sound", 1) == 1)
                     {
                         PlayerPrefs.SetInt("sound", 0);
                     }

@@ -42,12 +42,16 @@ namespace Game.Tests
 			using var s = InCover("CourtRoom_Lvl01");
 			Assert.Contains("collider resume", s.Run("click pause\nscreen"));
 			Assert.Equal(0f, Time.timeScale);
-			s.Run("click options\nclick Muzik\nclick GameMode\nclick sound");
+			s.Run("click sound\nclick options\nclick Muzik\nclick GameMode");
 			Assert.Equal(0, PlayerPrefs.GetInt("music"));
 			Assert.Equal(1, PlayerPrefs.GetInt("ShootingType"));
+			Assert.Equal(0, PlayerPrefs.GetInt("sound"));
 			Assert.Contains("collider resume", s.Run("key Escape\nscreen"));
 			Assert.Contains("collider pause", s.Run("key Escape\nframes 2\nscreen"));
 			Assert.Equal(1f, Time.timeScale);
+			// TAP applies at once: a tap on an enemy shoots at it.
+			s.Run("click AI_HeadCollider\nframes 40");
+			Assert.Equal(1, GameObject.FindWithTag("HUD").GetComponent<StatTracker>().GetHeadshotsCount());
 			s.Run("frames 10\nclick pause\nclick quit\nclick yes\nframes 2");
 			Assert.Equal("loading", Application.loadedLevelName);
 			Assert.Empty(Engine.Exceptions);
