@@ -100,6 +100,7 @@ public class KCDNController : MonoBehaviour
     private bool _boulderThrown = false;
     private bool _arrowInHand = false;
     private bool _approval = false;
+    private bool _swapToRegularArrow = false;
     private GameObject _HUD;
     private float _prevCoverPtDist = 0.0f;
     private bool _ROAArrowRotation = false;
@@ -623,7 +624,14 @@ public class KCDNController : MonoBehaviour
         case CharacterState.Aim:
             //spawn arrow
             if(!_arrowInHand)
+            {
                 SpawnNewArrow();
+                if(_swapToRegularArrow)
+                {
+                    _swapToRegularArrow = false;
+                    m_three3dHudScriptRef.SwapToRegularArrow();
+                }
+            }
             moveSpeed = 0.0f;
             break;
         case CharacterState.Shoot:
@@ -1590,7 +1598,8 @@ public class KCDNController : MonoBehaviour
 
     public void SwapToRegularArrow()
     {
-        m_three3dHudScriptRef.SwapToRegularArrow();
+        // The paid arrow is still in hand (or its rapid fire goes on), so the swap waits for the next arrow.
+        _swapToRegularArrow = true;
     }
 
     void FireShootLaunch()

@@ -37,6 +37,19 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void InTapModeTheLastPaidArrowFliesAsPaidThenRegularComes()
+		{
+			using var s = InCover("CourtRoom_Lvl01", ("ShootingType", 1), ("explosiveTipCount", 1));
+			var target = GameObject.FindGameObjectsWithTag("AIUnit").Select(u => u.GetComponent<Archer>()).ToArray();
+			// The tap after a HUD button is taken by that button.
+			s.Run("click swap\nframes 10\nclick AI_BodyCollider\nframes 10\nclick AI_BodyCollider\nframes 40");
+			Assert.Equal(0, PlayerPrefs.GetInt("explosiveTipCount"));
+			Assert.Contains(target, a => a.m_Behaviours.Health < -5000f);
+			Assert.Equal(HL_Arrow.ArrowType.RegularArrow, Hero.GetComponent<KCDNController>().GetCurrArrowType());
+			Assert.Empty(Engine.Exceptions);
+		}
+
+		[Fact]
 		public void PauseMenuOptionsAndEscapeThenQuitToTheMenu()
 		{
 			using var s = InCover("CourtRoom_Lvl01");
