@@ -100,6 +100,7 @@ public class KCDNController : MonoBehaviour
     private bool _boulderThrown = false;
     private bool _arrowInHand = false;
     private bool _approval = false;
+    private bool _swapToRegularArrow = false;
     private GameObject _HUD;
     private float _prevCoverPtDist = 0.0f;
     private bool _ROAArrowRotation = false;
@@ -184,6 +185,8 @@ public class KCDNController : MonoBehaviour
         ArrowSpawned = Instantiate(Arrow, new Vector3(0.0f, 0.0f, 0.0f), transform.rotation) as Transform;
         ArrowSpawned.parent = ArrowAttachPt;
         ArrowSpawned.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
+        // The collider stays off while the arrow is held and is turned on in ChangeArrowState.
+        ArrowSpawned.GetComponent<BoxCollider>().enabled = false;
         _arrowInHand = true;
 
         //set the start point
@@ -621,7 +624,14 @@ public class KCDNController : MonoBehaviour
         case CharacterState.Aim:
             //spawn arrow
             if(!_arrowInHand)
+            {
                 SpawnNewArrow();
+                if(_swapToRegularArrow)
+                {
+                    _swapToRegularArrow = false;
+                    m_three3dHudScriptRef.SwapToRegularArrow();
+                }
+            }
             moveSpeed = 0.0f;
             break;
         case CharacterState.Shoot:
@@ -1475,6 +1485,7 @@ public class KCDNController : MonoBehaviour
             ArrowSpawned.parent = ArrowAttachPt;
             ArrowSpawned.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
             ArrowSpawned.localRotation = new Quaternion(180.0f, 0.0f, 0.0f, 0.0f);
+            ArrowSpawned.GetComponent<BoxCollider>().enabled = false;
             // Re-applies the current type so the new arrow matches the selected one.
             ChangeCurrArrowType(_currArrowType);
             _arrowInHand = true;
@@ -1533,6 +1544,7 @@ public class KCDNController : MonoBehaviour
                 gameObject.GetComponent<AudioSource>().PlayOneShot(m_SplitShotSound);
             }
         }
+        ArrowSpawned.GetComponent<BoxCollider>().enabled = true;
         ArrowSpawned.SendMessage("SetState", HL_Arrow.ArrowState.FlyFromPlayer);
         // Releases everything under the attach point, and clearing the in-hand flag lets Aim spawn
         // a replacement.
@@ -1586,7 +1598,8 @@ public class KCDNController : MonoBehaviour
 
     public void SwapToRegularArrow()
     {
-        m_three3dHudScriptRef.SwapToRegularArrow();
+        // The paid arrow is still in hand (or its rapid fire goes on), so the swap waits for the next arrow.
+        _swapToRegularArrow = true;
     }
 
     void FireShootLaunch()

@@ -37,17 +37,34 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void InTapModeTheLastPaidArrowFliesAsPaidThenRegularComes()
+		{
+			using var s = InCover("CourtRoom_Lvl01", ("ShootingType", 1), ("explosiveTipCount", 1));
+			var target = GameObject.FindGameObjectsWithTag("AIUnit").Select(u => u.GetComponent<Archer>()).ToArray();
+			// The tap after a HUD button is taken by that button.
+			s.Run("click swap\nframes 10\nclick AI_BodyCollider\nframes 10\nclick AI_BodyCollider\nframes 40");
+			Assert.Equal(0, PlayerPrefs.GetInt("explosiveTipCount"));
+			Assert.Contains(target, a => a.m_Behaviours.Health < -5000f);
+			Assert.Equal(HL_Arrow.ArrowType.RegularArrow, Hero.GetComponent<KCDNController>().GetCurrArrowType());
+			Assert.Empty(Engine.Exceptions);
+		}
+
+		[Fact]
 		public void PauseMenuOptionsAndEscapeThenQuitToTheMenu()
 		{
 			using var s = InCover("CourtRoom_Lvl01");
 			Assert.Contains("collider resume", s.Run("click pause\nscreen"));
 			Assert.Equal(0f, Time.timeScale);
-			s.Run("click options\nclick Muzik\nclick GameMode\nclick sound");
+			s.Run("click sound\nclick options\nclick Muzik\nclick GameMode");
 			Assert.Equal(0, PlayerPrefs.GetInt("music"));
 			Assert.Equal(1, PlayerPrefs.GetInt("ShootingType"));
+			Assert.Equal(0, PlayerPrefs.GetInt("sound"));
 			Assert.Contains("collider resume", s.Run("key Escape\nscreen"));
 			Assert.Contains("collider pause", s.Run("key Escape\nframes 2\nscreen"));
 			Assert.Equal(1f, Time.timeScale);
+			// TAP applies at once: a tap on an enemy shoots at it.
+			s.Run("click AI_HeadCollider\nframes 40");
+			Assert.Equal(1, GameObject.FindWithTag("HUD").GetComponent<StatTracker>().GetHeadshotsCount());
 			s.Run("frames 10\nclick pause\nclick quit\nclick yes\nframes 2");
 			Assert.Equal("loading", Application.loadedLevelName);
 			Assert.Empty(Engine.Exceptions);
@@ -112,7 +129,7 @@ namespace Game.Tests
 		[Fact]
 		public void TutorialComicThenTheEnemiesAndThePowerupPopup()
 		{
-			using (var s = InCover("Tutorial_Level", ("reginofFireCount", 1)))
+			using (var s = InCover("Tutorial_Level", ("reginofFireCount", 2)))
 			{
 				s.Run("frames 50");
 				var wall = GameObject.Find("TutorialBGWall").GetComponent<Renderer>();
@@ -127,8 +144,17 @@ namespace Game.Tests
 				Assert.Equal(1, stats.TotalKills);
 				for (int i = 0; i < 100 && !s.Run("frames 10\nscreen").Contains("ui button Powerup"); i++) { }
 				Assert.Equal(0f, Time.timeScale);
-				s.Run("click Powerup\nframes 2");
+				// A finger on the popup goes up while the game stands still, and the catapult is fired without a drag.
+				s.Run("tap 640 360\nclick Powerup\nframes 2");
 				Assert.Equal(KCDNController.CharacterState.SupportCatapult, State);
+				s.Run("click ShootCatapult\nframes 150\nclick reginoffireButtonHUD\nframes 240");
+				Assert.Equal(3, stats.TotalKills);
+				// The last wave's popup shows once, and its rain of arrows ends the tutorial.
+				for (int i = 0; i < 100 && !s.Run("frames 10\nscreen").Contains("ui button Powerup"); i++) { }
+				Assert.DoesNotContain("Powerup", s.Run("click Powerup\nframes 2\nscreen"));
+				s.Run("frames 300");
+				Assert.Equal(KCDNController.CharacterState.Victory, State);
+				Assert.Empty(Engine.Exceptions);
 			}
 			using (var s = new Session("PalaceGrounds_Lvl04"))
 			{

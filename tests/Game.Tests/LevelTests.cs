@@ -148,9 +148,11 @@ namespace Game.Tests
 		{
 			using var s = Level("PalaceGrounds_Lvl02", ("reginofFireCount", 1));
 			var attacked = new System.Collections.Generic.HashSet<string>();
+			var damage = new System.Collections.Generic.HashSet<float>();
 			for (int i = 0; i < 300; i++)
 			{
 				s.Run("frames 2");
+				damage.Add(100f - healthControl.health);
 				healthControl.health = 100f;
 				foreach (var u in Units)
 				{
@@ -159,6 +161,9 @@ namespace Game.Tests
 				}
 			}
 			Assert.Equal(4, attacked.Count);
+			// Arrows, axes, spears and bombs all reach the hero: the arrow in his hand shoots nothing down.
+			Assert.Subset(damage, new System.Collections.Generic.HashSet<float> { 3f, 5f, 8f, 10f });
+			Assert.Equal(0, PlayerPrefs.GetInt("TotalCoins"));
 			var points = GameObject.FindGameObjectsWithTag("ArcherTraversePoint");
 			Assert.All(Units, u => Assert.Contains(points, p => Vector3.Distance(p.transform.position, u.transform.position) < 1f));
 			var wave = Units;
@@ -185,13 +190,56 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AnArmouredSpearmansHelmetTakesTheFirstHeadHit()
+		{
+			using var s = Level("CourtRoom_Lvl05", ("reginofFireCount", 1));
+			s.Run("frames 400\nclick reginoffireButtonHUD\nframes 400");
+			var spearman = Object.FindObjectsOfType<Spearmen>().Single(u => u.IsArmored);
+			Aim(s, spearman.transform.Find("AI_HeadCollider").position);
+			s.Run("click ShootNormal\nframes 30");
+			Assert.Equal(100f, spearman.m_Behaviours.Health);
+			Assert.Null(spearman.GetComponentInChildren<Helmets>());
+			s.Run("click ShootNormal\nframes 30");
+			Assert.True(spearman.m_Behaviours.Health <= 0f);
+			Assert.Empty(Engine.Exceptions);
+		}
+
+		[Fact]
+		public void AnArrowThatMeetsHeadAndBodyIsOneHit()
+		{
+			using var s = Level("CourtRoom_Lvl01");
+			s.Run("frames 300");
+			Aim(s, Units.OrderBy(u => u.transform.position.x).Last().transform.position + Vector3.up * 1.55f);
+			s.Run("click ShootNormal\nframes 30\ndrag 640 400 640 200\nframes 10\nclick ShootNormal\nframes 30");
+			Assert.Equal(50f, GameObject.FindWithTag("HUD").GetComponent<StatTracker>().GetAccuracy());
+		}
+
+		[Fact]
+		public void TwoUnitsOnTheTowerEachFindAPoint()
+		{
+			using var s = Level("CourtRoom_Lvl05", ("ShootingType", 1));
+			for (int i = 0; i < 14; i++)
+			{
+				healthControl.health = 100f;
+				s.Run("frames 150\nclick AI_HeadCollider");
+			}
+			Assert.Empty(Engine.Exceptions);
+		}
+
+		[Fact]
 		public void EnemyCatapultFiresFallsAndPaysOnce()
 		{
 			using var s = Level("PalaceGrounds_Lvl04", ("catapultCount", 2));
 			s.Run("frames 150\nclick Continue");
-			bool thrown = false;
-			for (int i = 0; i < 100; i++) { s.Run("frames 3"); thrown |= Object.FindObjectsOfType<Boulder>().Any(b => !b.GetPlayerOwned() && b.GetState() == 2); }
-			Assert.True(thrown);
+			bool thrown = false, hurt = false;
+			for (int i = 0; i < 100; i++)
+			{
+				healthControl.health = 100f;
+				s.Run("frames 3");
+				thrown |= Object.FindObjectsOfType<Boulder>().Any(b => !b.GetPlayerOwned() && b.GetState() == 2);
+				hurt |= healthControl.health <= 85f;
+			}
+			Assert.True(thrown && hurt);
 			var catapult = Object.FindObjectOfType<Catapult_AI>();
 			for (int i = 0; i < 2; i++)
 				s.Run("click catapultButtonHUD\nframes 20\ndrag 640 400 620 334\nframes 20\nclick ShootCatapult\nframes 120");
