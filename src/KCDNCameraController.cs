@@ -546,10 +546,13 @@ public class KCDNCameraController : MonoBehaviour
                 }
             }
 
-            // A release over a HUD button is consumed by the HUD, so the camera skips all aiming
-            // for that frame.
+            // The release of a press on a HUD button is the HUD's: the camera forgets that press, so
+            // the next tap shoots, and skips all aiming for that frame.
             if (Input.GetButtonUp("Fire1") && three3dHud.isAnyButtonClicked)
+            {
+                timeWhenMouseDown = -1;
                 return;
+            }
 
             
         }

@@ -41,12 +41,20 @@ namespace Game.Tests
 		{
 			using var s = InCover("CourtRoom_Lvl01", ("ShootingType", 1), ("explosiveTipCount", 1));
 			var target = GameObject.FindGameObjectsWithTag("AIUnit").Select(u => u.GetComponent<Archer>()).ToArray();
-			// The tap after a HUD button is taken by that button.
-			s.Run("click swap\nframes 10\nclick AI_BodyCollider\nframes 10\nclick AI_BodyCollider\nframes 40");
+			// The tap after a HUD button shoots.
+			s.Run("click swap\nframes 10\nclick AI_BodyCollider\nframes 40");
 			Assert.Equal(0, PlayerPrefs.GetInt("explosiveTipCount"));
 			Assert.Contains(target, a => a.m_Behaviours.Health < -5000f);
 			Assert.Equal(HL_Arrow.ArrowType.RegularArrow, Hero.GetComponent<KCDNController>().GetCurrArrowType());
 			Assert.Empty(Engine.Exceptions);
+		}
+
+		[Fact]
+		public void InTapModeOneTapAfterResumeShoots()
+		{
+			using var s = InCover("CourtRoom_Lvl01", ("ShootingType", 1));
+			s.Run("click pause\nclick resume\nframes 10\nclick AI_HeadCollider\nframes 40");
+			Assert.Equal(1, GameObject.FindWithTag("HUD").GetComponent<StatTracker>().GetHeadshotsCount());
 		}
 
 		[Fact]
