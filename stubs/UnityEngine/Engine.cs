@@ -93,6 +93,8 @@ namespace UnityEngine
 			RunStarts();
 			RunInvokes();
 			RunCoroutines(false);
+			// Unity runs these after Update: a destroy due with them is done before the next Update.
+			RunDestroys();
 			ForEachBehaviour("Update");
 			RunStarts();
 			ForEachBehaviour("LateUpdate");

@@ -80,6 +80,16 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ABoulderBurstsOnceAndTheSceneLooksNormalAgain()
+		{
+			using var s = Level("CourtRoom_Lvl01", ("catapultCount", 1));
+			// The hero ducks after the strike; a second burst, when the delayed destroy falls due, would stand him up.
+			s.Run("frames 300\nclick catapultButtonHUD\nframes 20\nclick ShootCatapult\nframes 60\nclick duck\nframes 60");
+			Assert.Equal(KCDNController.CharacterState.Crouch, State);
+			Assert.Equal(ChangeEnvironmentToGrey.Instance.courtRoomNormalTexture, ChangeEnvironmentToGrey.Instance.courtRoomMaterial.mainTexture);
+		}
+
+		[Fact]
 		public void RainOfArrowsKillsEveryUnit()
 		{
 			using var s = Level("CourtRoom_Lvl01", ("reginofFireCount", 1));
