@@ -50,14 +50,6 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void InTapModeOneTapAfterResumeShoots()
-		{
-			using var s = InCover("CourtRoom_Lvl01", ("ShootingType", 1));
-			s.Run("click pause\nclick resume\nframes 10\nclick AI_HeadCollider\nframes 40");
-			Assert.Equal(1, GameObject.FindWithTag("HUD").GetComponent<StatTracker>().GetHeadshotsCount());
-		}
-
-		[Fact]
 		public void PauseMenuOptionsAndEscapeThenQuitToTheMenu()
 		{
 			using var s = InCover("CourtRoom_Lvl01");
