@@ -194,6 +194,7 @@ namespace Host
 			purchases.potOfcoins = ShopBox("potOfCoins", paper.transform, new Vector3(0f, 0f, 0f), new Vector3(2f, 2f, 0.1f), purchases.potOfcoinsTex[0]);
 			purchases.pouchOfcoins = ShopBox("pouchOfCoins", paper.transform, new Vector3(3f, 0f, 0f), new Vector3(2f, 2f, 0.1f), purchases.pouchOfcoinsTex[0]);
 			ShopBox("download", paper.transform, new Vector3(0f, -2.5f, 0f), new Vector3(4f, 1f, 0.1f));
+			ShopBox("Textbox", paper.transform, new Vector3(-4.5f, -4f, 0f), new Vector3(4f, 1f, 0.1f));
 			ShopBox("submit", paper.transform, new Vector3(0f, -4f, 0f), new Vector3(4f, 1f, 0.1f));
 			purchases.screen1 = paper;
 			purchases.coinText = coins;

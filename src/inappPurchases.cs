@@ -326,6 +326,7 @@ public class inappPurchases : MonoBehaviour
 	{
 		if(isKeyboardIsOpened && PlayerPrefs.GetInt("EmailShared",0) == 0)
 		{
+			emailLink = GUI.TextField(new Rect(Screen.width * 0.3f, Screen.height * 0.05f, Screen.width * 0.4f, Screen.height * 0.1f), emailLink, GUI.skin.textField);
 		}
 		
 	}
@@ -334,6 +335,7 @@ public class inappPurchases : MonoBehaviour
 	IEnumerator submitData()
 	{
 		WWWForm form = new WWWForm ();
+		form.AddField ("email", emailLink);
 		if(GCUserDetails.GetInstance().isLoggedIn) {
 			GCManager.MakeCall (GCManager.APICall.GetUserDetail);
 			string NAME = GCUserDetails.GetInstance().GetName();

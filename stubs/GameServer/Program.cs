@@ -217,7 +217,7 @@ namespace GameServer
 				return new { status = "OK", score = s.Scores["all|" + uid].ToString() };
 			});
 			On("/GSCommonBoardDev/kcdn_archer_messenger.php", q => Results.Text(cfg["Messenger:Text"] ?? "Welcome back, archer!"));
-			On("/feedback/submit.php", q => new { status = "OK", name = G(q, "name") });
+			On("/feedback/submit.php", q => new { status = "OK", name = G(q, "name"), email = G(q, "email") });
 			On("/service/service.php", q => new Dictionary<string, object>(q.Select(k => new KeyValuePair<string, object>(k.Key, k.Value))) { ["status"] = "OK" });
 
 			// Score and rank board

@@ -72,8 +72,8 @@ namespace UnityEngine
 
 	public class GUISkin : ScriptableObject, IEnumerable
 	{
-		public GUIStyle box = new GUIStyle(), label = new GUIStyle(), button = new GUIStyle(), toggle = new GUIStyle();
-		public IEnumerator GetEnumerator() { return new[] { box, label, button, toggle }.GetEnumerator(); }
+		public GUIStyle box = new GUIStyle(), label = new GUIStyle(), button = new GUIStyle(), toggle = new GUIStyle(), textField = new GUIStyle();
+		public IEnumerator GetEnumerator() { return new[] { box, label, button, toggle, textField }.GetEnumerator(); }
 	}
 
 	public class GUIContent

@@ -85,13 +85,13 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void EmailOfferPostsToTheServerAndPaysThirtyCoinsOnce()
+		public void EmailOfferPostsTheTypedEmailToTheServerAndPaysThirtyCoinsOnce()
 		{
 			using var server = new Server();
 			using var s = new Session("inAppScene");
 			PlayerPrefs.SetInt("TotalCoins", 10);
-			s.Run("frames 40\nclick submit\nframes 30");
-			Assert.Contains(Engine.Log, l => l.Contains("\"status\":\"OK\""));
+			s.Run("frames 40\nclick Textbox\nframes 40\ntap 640 72\nkey A\nkey At\nkey B\nkey Period\nkey C\nclick submit\nframes 30");
+			Assert.Contains(Engine.Log, l => l.Contains("\"status\":\"OK\"") && l.Contains("\"email\":\"a@b.c\""));
 			Assert.Equal(40, PlayerPrefs.GetInt("TotalCoins"));
 			Assert.DoesNotContain("collider submit", s.Run("screen"));
 			Assert.Empty(Engine.Exceptions);
