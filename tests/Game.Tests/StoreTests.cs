@@ -98,6 +98,20 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void HoldingAnUpgradeShortOfCoinsPunchesTheCoinIconOnceSoThePanelsPackTapReachesBilling()
+		{
+			using var s = new Session("store");
+			PlayerPrefs.SetInt("TotalCoins", 1);
+			s.Run("frames 5\nclick upgradeButton\nframes 40");
+			for (int i = 0; i < 6; i++) s.Run("drag 502 332 502 332");
+			s.Run("frames 40\nclick storeConfrYes\nframes 70\nclick pouchOfCoins\nframes 40\nclick pouchOfCoins\nframes 40");
+			Assert.Equal(new Vector3(-4f, -4f, 4f), GameObject.Find("TotalCoinsIcon").transform.localScale);
+			Assert.Contains(Engine.Log, l => l.Contains("Purchase of pouch_of_coins not paid"));
+			Assert.Equal("store", Application.loadedLevelName);
+			Assert.Empty(Engine.Exceptions);
+		}
+
+		[Fact]
 		public void ArmourTierUpClearsItsSavedProgressAndAtTheLastTierTheBowPromptStillCloses()
 		{
 			using var s = Session.Level("store", ("TotalCoins", 4), ("healthUpgrade", 2), ("healthPresentUpgrade", 99));

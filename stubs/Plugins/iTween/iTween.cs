@@ -1,11 +1,13 @@
 // Stand-in for the iTween tweening library. Each call adds an iTween component to its target, which the engine's
 // Update steps by Time.deltaTime (unscaled with "ignoretimescale") after any "delay", eased roughly as "easetype"
 // asks, landing exactly on the target value. A tween that starts stops a running tween of the same property on
-// that object. Fades set the alpha of the renderers' material colour and of GUITextures on the object and its
-// children; CameraFadeAdd makes a full-screen black GUITexture that CameraFadeTo fades.
+// that object, but one that repeats a running tween (same call, same arguments) is dropped instead. Fades set the
+// alpha of the renderers' material colour and of GUITextures on the object and its children; CameraFadeAdd makes a
+// full-screen black GUITexture that CameraFadeTo fades.
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public class iTween : MonoBehaviour
@@ -80,16 +82,19 @@ public class iTween : MonoBehaviour
 		m_Clock += m_IgnoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
 		if (m_Clock < m_Delay) return;
 		if (m_Step == null) Begin();
+		if (!enabled) return;
 		float t = m_Time > 0f ? Mathf.Clamp01((m_Clock - m_Delay) / m_Time) : 1f;
 		m_Step(t);
 		if (t >= 1f) { enabled = false; Destroy(this); }
 	}
 
-	// Reads the start values when the delay is over, as the tween starts.
+	// Reads the start values when the delay is over, as the tween starts; a repeat of a running tween drops itself.
 	void Begin()
 	{
 		m_Property = m_Kind == "move" || m_Kind == "shake" ? "position" : m_Kind == "scale" || m_Kind == "punchscale" ? "scale"
 			: m_Kind == "rotate" || m_Kind == "rotateadd" ? "rotation" : "alpha";
+		foreach (iTween other in GetComponents<iTween>())
+			if (other != this && other.enabled && other.m_Step != null && other.m_Kind == m_Kind && other.m_Args.Count == m_Args.Count && m_Args.Keys.Cast<object>().All(k => Equals(other.m_Args[k], m_Args[k]))) { enabled = false; Destroy(this); return; }
 		foreach (iTween other in GetComponents<iTween>())
 			if (other != this && other.m_Step != null && other.m_Property == m_Property) { other.enabled = false; Destroy(other); }
 
