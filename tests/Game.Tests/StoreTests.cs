@@ -85,15 +85,29 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void EmailOfferPostsToTheServerAndPaysThirtyCoinsOnce()
+		public void EmailOfferPostsTheTypedEmailToTheServerAndPaysThirtyCoinsOnce()
 		{
 			using var server = new Server();
 			using var s = new Session("inAppScene");
 			PlayerPrefs.SetInt("TotalCoins", 10);
-			s.Run("frames 40\nclick submit\nframes 30");
-			Assert.Contains(Engine.Log, l => l.Contains("\"status\":\"OK\""));
+			s.Run("frames 40\nclick Textbox\nframes 40\ntap 640 72\nkey A\nkey At\nkey B\nkey Period\nkey C\nclick submit\nframes 30");
+			Assert.Contains(Engine.Log, l => l.Contains("\"status\":\"OK\"") && l.Contains("\"email\":\"a@b.c\""));
 			Assert.Equal(40, PlayerPrefs.GetInt("TotalCoins"));
 			Assert.DoesNotContain("collider submit", s.Run("screen"));
+			Assert.Empty(Engine.Exceptions);
+		}
+
+		[Fact]
+		public void HoldingAnUpgradeShortOfCoinsPunchesTheCoinIconOnceSoThePanelsPackTapReachesBilling()
+		{
+			using var s = new Session("store");
+			PlayerPrefs.SetInt("TotalCoins", 1);
+			s.Run("frames 5\nclick upgradeButton\nframes 40");
+			for (int i = 0; i < 6; i++) s.Run("drag 502 332 502 332");
+			s.Run("frames 40\nclick storeConfrYes\nframes 70\nclick pouchOfCoins\nframes 40\nclick pouchOfCoins\nframes 40");
+			Assert.Equal(new Vector3(-4f, -4f, 4f), GameObject.Find("TotalCoinsIcon").transform.localScale);
+			Assert.Contains(Engine.Log, l => l.Contains("Purchase of pouch_of_coins not paid"));
+			Assert.Equal("store", Application.loadedLevelName);
 			Assert.Empty(Engine.Exceptions);
 		}
 
