@@ -39,11 +39,16 @@ public class QuitPopup : MonoBehaviour {
 		// When the interstitial closes, CloseApplication runs again; the flag is then set, so it
 		// takes the quit branch.
 		PrivadorIntertitial.GetInstance ().OnInterstitialClosed += CloseApplication;
+		// Both menus under the popup take no press while it shows, as under the version popups.
+		mainMenuNew.Instance.enabled = false;
+		MenuUI.Instance.gameObject.SetActive (false);
 	}
 
 	void OnDisable()
 	{
 		PrivadorIntertitial.GetInstance ().OnInterstitialClosed -= CloseApplication;
+		mainMenuNew.Instance.enabled = true;
+		MenuUI.Instance.gameObject.SetActive (true);
 	}
 
 	void Update()

@@ -222,6 +222,21 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void UnderTheQuitPopupNeitherMenuTakesAPressAndNoBackCountQuitsTheGame()
+		{
+			using var s = new Session("MainMenu");
+			s.Run("frames 40\nclick ui:Yes\nkey Escape\nframes 2\nclick 3d:SETTINGS\nframes 40");
+			Assert.Equal(CurrentScreen.eCS_MainMenu, mainMenuNew.m_ActiveScreen);
+			// The 3D back count's interstitial, whose close the popup would take for YES's, never shows.
+			s.Run("click 3d:Back_Settings\nframes 40\nclick 3d:SETTINGS\nframes 40\nclick 3d:Back_Settings\nframes 200");
+			Assert.False(Engine.HasQuit);
+			Assert.Contains("nothing named WatchVideo", s.Run("click ui:WatchVideo"));
+			s.Run("click ui:NO\nframes 40\nclick 3d:SETTINGS\nframes 2");
+			Assert.Equal(CurrentScreen.eCS_Settings, mainMenuNew.m_ActiveScreen);
+			Assert.Contains("button WatchVideo", s.Run("screen"));
+		}
+
+		[Fact]
 		public void PopupsShowAndCloseAndACoolDownButtonLocksAndCountsDown()
 		{
 			using var s = new Session("MainMenu");
