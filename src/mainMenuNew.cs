@@ -179,14 +179,24 @@ public class mainMenuNew : MonoBehaviour
 			iTween.CameraFadeTo(iTween.Hash("amount", 0, "delay", 0.8f, "time", 1f));
 			Invoke("showLevelSelection", 1.1f);
 
-			if (DownloadAssetBundles.Get() && DownloadAssetBundles.isStarted)
+			// Area 2 opens as its button opens it: the strip once the pack is there, else the pack's download.
+			if (DownloadAssetBundles.Get() == null)
 			{
-				DownloadAssetBundles.Get().EnableView();
+				Instantiate(Resources.Load("downloadBarContainer") as GameObject);
+			}
+			else if (DownloadAssetBundles.m_IsDone)
+			{
+				level2Buttons.SetActive(true);
+			}
+			else
+			{
+				DownloadAssetBundles.Get().StartDownload();
 			}
 			// y 18.4 scrolls the map to the second area; the campaign back key sends mapMover back
 			// to zero.
 			iTween.MoveTo(GameObject.Find("mapMover"), new Vector3(8.39f, 18.4f, 0f), 0.6f);
 			mapMover refMM = gameObject.GetComponent<mapMover>();
+			refMM.onlyX = true;
 
 		}
 

@@ -47,9 +47,9 @@ namespace Game.Tests
 		[Fact]
 		public void AreaTwoWaitsBehindItsLockUntilTheCourtroomAndTheMapShowsStatsAndATileLoadsOnItsSecondTap()
 		{
-			using var s = new Session("MainMenu");
+			using var s = new Session("Splash");
 			// A new player: the area 2 button stays under its lock, beside the first strip too.
-			string map = s.Run("frames 40\nclick 3d:CAMPAIGN\nframes 60\nclick 3d:level1Button\nframes 30\nscreen");
+			string map = s.Run("frames 200\ntap 640 360\nframes 60\nclick 3d:CAMPAIGN\nframes 60\nclick 3d:level1Button\nframes 30\nscreen");
 			Assert.Contains("collider lock", map);
 			Assert.DoesNotContain("collider level2Button", map);
 			s.Run("click 3d:lock\nframes 20");
@@ -59,10 +59,9 @@ namespace Game.Tests
 			PlayerPrefs.SetInt("CourtRoom_Lvl05MedalRating", 3);
 			PlayerPrefs.SetInt("CourtRoom_Lvl05Time", 125);
 			Application.LoadLevel("MainMenu");
-			// Back from the Courtroom the menu opens on area 2, whose strip waits for the level pack; the lock is gone.
-			s.Run("frames 60");
+			// Back from the Courtroom the menu opens on area 2, whose pack's download (offline, its message) shows; the lock is gone.
+			Assert.Contains("text downloading: Connection to the internet", s.Run("frames 60\nscreen"));
 			Assert.Equal(CurrentScreen.eCS_LevelSelect, mainMenuNew.m_ActiveScreen);
-			Assert.DoesNotContain("collider LevelSelection_PalaceGrounds", s.Run("screen"));
 			map = s.Run("click 3d:backButton\nframes 40\nclick 3d:CAMPAIGN\nframes 60\nscreen");
 			Assert.Contains("collider level2Button", map);
 			Assert.DoesNotContain("collider lock", map);
@@ -75,6 +74,19 @@ namespace Game.Tests
 			Assert.Equal("loading", Application.loadedLevelName);
 			s.Run("frames 20");
 			Assert.Equal("CourtRoom_Lvl01", Application.loadedLevelName);
+		}
+
+		[Fact]
+		public void AfterTheCourtroomUnlockTheMenuOpensOnAreaTwosTilesWhenThePackDownloads()
+		{
+			using var server = new Server();
+			using var s = new Session("Splash");
+			s.Run("frames 200\ntap 640 360\nframes 60");
+			PlayerPrefs.SetInt("UnlockedPalaceGround", 1);
+			PlayerPrefs.SetInt("CourtRoom_Lvl05_unLock", 1);
+			Application.LoadLevel("MainMenu");
+			Assert.Contains("collider LevelSelection_PalaceGrounds_Level1", s.Run("frames 90\nscreen"));
+			Assert.Empty(Engine.Exceptions);
 		}
 
 		[Fact]
