@@ -99,6 +99,7 @@ public class mainMenuNew : MonoBehaviour
 				break;
 					
 			case SelectedOption.CampaignBack:
+				m_ArmouryButtonObject.SetActive (true);
 				iTween.MoveTo (m_ArmouryButtonObject, new Vector3 (24.95434f, -7.570f, 0.0f), 0.1f);
 				break;
 			
@@ -539,7 +540,7 @@ public class mainMenuNew : MonoBehaviour
 					}
 					backBtnPressCount += 1;
 					break;
-				// Same steps as the campaign case, but the screen becomes the campaign.
+				// Same steps as the campaign case, but closing a strip leaves the screen at the campaign.
 				case CurrentScreen.eCS_LevelSelect:
 					{
 						m_ActiveScreen = CurrentScreen.eCS_Campaign;
@@ -568,6 +569,7 @@ public class mainMenuNew : MonoBehaviour
 						}
 						else
 						{
+					m_ActiveScreen = CurrentScreen.eCS_MainMenu;
 					currentMenuSelectedOption = SelectedOption.CampaignBack;	
 					Camera.main.transform.position = new Vector3(0f, 0f, -100f);
 					iTween.MoveTo(GameObject.Find("TotalCoinsIcon"), new Vector3(-14.82935f, 8.87138f, 0f), 1f);
@@ -1137,6 +1139,7 @@ public class mainMenuNew : MonoBehaviour
 							level1.SetActive(true);
 						}
 						else{
+							m_ActiveScreen = CurrentScreen.eCS_MainMenu;
 							currentMenuSelectedOption = SelectedOption.CampaignBack;	
 							Camera.main.transform.position = new Vector3(0,0,-100);
 							iTween.MoveTo(GameObject.Find("TotalCoinsIcon"), new Vector3(-14.82935f, 8.87138f, 0f), 1f);

@@ -90,6 +90,27 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void LeavingTheMapFromAnAreaWithNoStripReturnsToTheMainScreenWithStoreAndTheQuitDialog()
+		{
+			using var s = new Session("Splash");
+			s.Run("frames 200");
+			PlayerPrefs.SetInt("IsThisRunForTheFirstTime", 1);
+			PlayerPrefs.SetInt("IsControlPopupShown", 1);
+			PlayerPrefs.SetInt("CourtRoom_Lvl05_unLock", 1);
+			// Offline the pack is missing: area 2 shows its download only, and STORE hides.
+			foreach (string back in new[] { "key Escape", "click 3d:backButton" })
+			{
+				Application.LoadLevel("MainMenu");
+				Assert.DoesNotContain("collider STORE", s.Run("frames 40\nclick 3d:CAMPAIGN\nframes 60\nclick 3d:level2Button\nframes 30\nscreen"));
+				s.Run(back + "\nframes 40");
+				Assert.Equal(CurrentScreen.eCS_MainMenu, mainMenuNew.m_ActiveScreen);
+				Assert.Contains("collider STORE", s.Run("screen"));
+				Assert.Contains("ui text \"Quit Game\"", s.Run("key Escape\nframes 2\nscreen"));
+				s.Run("click ui:NO");
+			}
+		}
+
+		[Fact]
 		public void SettingsTogglesMuteTheAudioCreditsScrollAndEscapeThereStepsBackWithoutTheQuitPopup()
 		{
 			using var s = new Session("MainMenu");
