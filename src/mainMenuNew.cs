@@ -99,6 +99,7 @@ public class mainMenuNew : MonoBehaviour
 				break;
 					
 			case SelectedOption.CampaignBack:
+				m_ArmouryButtonObject.SetActive (true);
 				iTween.MoveTo (m_ArmouryButtonObject, new Vector3 (24.95434f, -7.570f, 0.0f), 0.1f);
 				break;
 			
@@ -179,14 +180,24 @@ public class mainMenuNew : MonoBehaviour
 			iTween.CameraFadeTo(iTween.Hash("amount", 0, "delay", 0.8f, "time", 1f));
 			Invoke("showLevelSelection", 1.1f);
 
-			if (DownloadAssetBundles.Get() && DownloadAssetBundles.isStarted)
+			// Area 2 opens as its button opens it: the strip once the pack is there, else the pack's download.
+			if (DownloadAssetBundles.Get() == null)
 			{
-				DownloadAssetBundles.Get().EnableView();
+				Instantiate(Resources.Load("downloadBarContainer") as GameObject);
+			}
+			else if (DownloadAssetBundles.m_IsDone)
+			{
+				level2Buttons.SetActive(true);
+			}
+			else
+			{
+				DownloadAssetBundles.Get().StartDownload();
 			}
 			// y 18.4 scrolls the map to the second area; the campaign back key sends mapMover back
 			// to zero.
 			iTween.MoveTo(GameObject.Find("mapMover"), new Vector3(8.39f, 18.4f, 0f), 0.6f);
 			mapMover refMM = gameObject.GetComponent<mapMover>();
+			refMM.onlyX = true;
 
 		}
 
@@ -529,7 +540,7 @@ public class mainMenuNew : MonoBehaviour
 					}
 					backBtnPressCount += 1;
 					break;
-				// Same steps as the campaign case, but the screen becomes the campaign.
+				// Same steps as the campaign case, but closing a strip leaves the screen at the campaign.
 				case CurrentScreen.eCS_LevelSelect:
 					{
 						m_ActiveScreen = CurrentScreen.eCS_Campaign;
@@ -558,6 +569,7 @@ public class mainMenuNew : MonoBehaviour
 						}
 						else
 						{
+					m_ActiveScreen = CurrentScreen.eCS_MainMenu;
 					currentMenuSelectedOption = SelectedOption.CampaignBack;	
 					Camera.main.transform.position = new Vector3(0f, 0f, -100f);
 					iTween.MoveTo(GameObject.Find("TotalCoinsIcon"), new Vector3(-14.82935f, 8.87138f, 0f), 1f);
@@ -1127,6 +1139,7 @@ public class mainMenuNew : MonoBehaviour
 							level1.SetActive(true);
 						}
 						else{
+							m_ActiveScreen = CurrentScreen.eCS_MainMenu;
 							currentMenuSelectedOption = SelectedOption.CampaignBack;	
 							Camera.main.transform.position = new Vector3(0,0,-100);
 							iTween.MoveTo(GameObject.Find("TotalCoinsIcon"), new Vector3(-14.82935f, 8.87138f, 0f), 1f);

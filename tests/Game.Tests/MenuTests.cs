@@ -47,9 +47,9 @@ namespace Game.Tests
 		[Fact]
 		public void AreaTwoWaitsBehindItsLockUntilTheCourtroomAndTheMapShowsStatsAndATileLoadsOnItsSecondTap()
 		{
-			using var s = new Session("MainMenu");
+			using var s = new Session("Splash");
 			// A new player: the area 2 button stays under its lock, beside the first strip too.
-			string map = s.Run("frames 40\nclick 3d:CAMPAIGN\nframes 60\nclick 3d:level1Button\nframes 30\nscreen");
+			string map = s.Run("frames 200\ntap 640 360\nframes 60\nclick 3d:CAMPAIGN\nframes 60\nclick 3d:level1Button\nframes 30\nscreen");
 			Assert.Contains("collider lock", map);
 			Assert.DoesNotContain("collider level2Button", map);
 			s.Run("click 3d:lock\nframes 20");
@@ -59,10 +59,9 @@ namespace Game.Tests
 			PlayerPrefs.SetInt("CourtRoom_Lvl05MedalRating", 3);
 			PlayerPrefs.SetInt("CourtRoom_Lvl05Time", 125);
 			Application.LoadLevel("MainMenu");
-			// Back from the Courtroom the menu opens on area 2, whose strip waits for the level pack; the lock is gone.
-			s.Run("frames 60");
+			// Back from the Courtroom the menu opens on area 2, whose pack's download (offline, its message) shows; the lock is gone.
+			Assert.Contains("text downloading: Connection to the internet", s.Run("frames 60\nscreen"));
 			Assert.Equal(CurrentScreen.eCS_LevelSelect, mainMenuNew.m_ActiveScreen);
-			Assert.DoesNotContain("collider LevelSelection_PalaceGrounds", s.Run("screen"));
 			map = s.Run("click 3d:backButton\nframes 40\nclick 3d:CAMPAIGN\nframes 60\nscreen");
 			Assert.Contains("collider level2Button", map);
 			Assert.DoesNotContain("collider lock", map);
@@ -75,6 +74,40 @@ namespace Game.Tests
 			Assert.Equal("loading", Application.loadedLevelName);
 			s.Run("frames 20");
 			Assert.Equal("CourtRoom_Lvl01", Application.loadedLevelName);
+		}
+
+		[Fact]
+		public void AfterTheCourtroomUnlockTheMenuOpensOnAreaTwosTilesWhenThePackDownloads()
+		{
+			using var server = new Server();
+			using var s = new Session("Splash");
+			s.Run("frames 200\ntap 640 360\nframes 60");
+			PlayerPrefs.SetInt("UnlockedPalaceGround", 1);
+			PlayerPrefs.SetInt("CourtRoom_Lvl05_unLock", 1);
+			Application.LoadLevel("MainMenu");
+			Assert.Contains("collider LevelSelection_PalaceGrounds_Level1", s.Run("frames 90\nscreen"));
+			Assert.Empty(Engine.Exceptions);
+		}
+
+		[Fact]
+		public void LeavingTheMapFromAnAreaWithNoStripReturnsToTheMainScreenWithStoreAndTheQuitDialog()
+		{
+			using var s = new Session("Splash");
+			s.Run("frames 200");
+			PlayerPrefs.SetInt("IsThisRunForTheFirstTime", 1);
+			PlayerPrefs.SetInt("IsControlPopupShown", 1);
+			PlayerPrefs.SetInt("CourtRoom_Lvl05_unLock", 1);
+			// Offline the pack is missing: area 2 shows its download only, and STORE hides.
+			foreach (string back in new[] { "key Escape", "click 3d:backButton" })
+			{
+				Application.LoadLevel("MainMenu");
+				Assert.DoesNotContain("collider STORE", s.Run("frames 40\nclick 3d:CAMPAIGN\nframes 60\nclick 3d:level2Button\nframes 30\nscreen"));
+				s.Run(back + "\nframes 40");
+				Assert.Equal(CurrentScreen.eCS_MainMenu, mainMenuNew.m_ActiveScreen);
+				Assert.Contains("collider STORE", s.Run("screen"));
+				Assert.Contains("ui text \"Quit Game\"", s.Run("key Escape\nframes 2\nscreen"));
+				s.Run("click ui:NO");
+			}
 		}
 
 		[Fact]
@@ -219,6 +252,21 @@ namespace Game.Tests
 			s.Run("key Escape\nframes 2\nkey Escape\nframes 2\nkey Escape\nframes 2\nclick ui:YES\nframes 30");
 			Assert.Equal(shown + 1, Engine.Log.Count(l => l.Contains("interstitial show called")));
 			Assert.True(Engine.HasQuit);
+		}
+
+		[Fact]
+		public void UnderTheQuitPopupNeitherMenuTakesAPressAndNoBackCountQuitsTheGame()
+		{
+			using var s = new Session("MainMenu");
+			s.Run("frames 40\nclick ui:Yes\nkey Escape\nframes 2\nclick 3d:SETTINGS\nframes 40");
+			Assert.Equal(CurrentScreen.eCS_MainMenu, mainMenuNew.m_ActiveScreen);
+			// The 3D back count's interstitial, whose close the popup would take for YES's, never shows.
+			s.Run("click 3d:Back_Settings\nframes 40\nclick 3d:SETTINGS\nframes 40\nclick 3d:Back_Settings\nframes 200");
+			Assert.False(Engine.HasQuit);
+			Assert.Contains("nothing named WatchVideo", s.Run("click ui:WatchVideo"));
+			s.Run("click ui:NO\nframes 40\nclick 3d:SETTINGS\nframes 2");
+			Assert.Equal(CurrentScreen.eCS_Settings, mainMenuNew.m_ActiveScreen);
+			Assert.Contains("button WatchVideo", s.Run("screen"));
 		}
 
 		[Fact]
