@@ -180,19 +180,8 @@ public class mainMenuNew : MonoBehaviour
 			iTween.CameraFadeTo(iTween.Hash("amount", 0, "delay", 0.8f, "time", 1f));
 			Invoke("showLevelSelection", 1.1f);
 
-			// Area 2 opens as its button opens it: the strip once the pack is there, else the pack's download.
-			if (DownloadAssetBundles.Get() == null)
-			{
-				Instantiate(Resources.Load("downloadBarContainer") as GameObject);
-			}
-			else if (DownloadAssetBundles.m_IsDone)
-			{
-				level2Buttons.SetActive(true);
-			}
-			else
-			{
-				DownloadAssetBundles.Get().StartDownload();
-			}
+			// Area 2 opens as its button opens it.
+			OpenLevel2();
 			// y 18.4 scrolls the map to the second area; the campaign back key sends mapMover back
 			// to zero.
 			iTween.MoveTo(GameObject.Find("mapMover"), new Vector3(8.39f, 18.4f, 0f), 0.6f);
@@ -245,6 +234,28 @@ public class mainMenuNew : MonoBehaviour
 			gpgs_controllerObj.GetComponent<MeshRenderer>().sharedMaterial.mainTexture = gpgs_controllerTex[0];
 			gpgs_achivementObj.GetComponent<MeshRenderer>().sharedMaterial.mainTexture = gpgs_achivementTex[0];
 			gpgs_leaderboardObj.GetComponent<MeshRenderer>().sharedMaterial.mainTexture = gpgs_leaderboardTex[0];
+		}
+	}
+
+	// Area 2 is downloadable content: with no downloader present one is created
+	// from Resources, a finished download shows the buttons, and an unfinished one
+	// starts downloading.
+	void OpenLevel2()
+	{
+		if (DownloadAssetBundles.Get() == null)
+		{
+			GameObject dwnldBar = Instantiate(Resources.Load("downloadBarContainer") as GameObject) as GameObject;
+		}
+		else if (DownloadAssetBundles.m_IsDone)
+		{
+			if (!level2Buttons.activeSelf)
+			{
+				level2Buttons.SetActive(true);
+			}
+		}
+		else if (!DownloadAssetBundles.m_IsDone)
+		{
+			DownloadAssetBundles.Get().StartDownload();
 		}
 	}
 
@@ -1201,24 +1212,7 @@ public class mainMenuNew : MonoBehaviour
 
 					mapMover refMM = gameObject.GetComponent<mapMover>();
 					refMM.onlyX = true;
-					// Area 2 is downloadable content: with no downloader present one is created
-					// from Resources, a finished download shows the buttons, and an unfinished one
-					// starts downloading.
-					if (DownloadAssetBundles.Get() == null)
-					{
-						GameObject dwnldBar = Instantiate(Resources.Load("downloadBarContainer") as GameObject) as GameObject;
-					}
-					else if (DownloadAssetBundles.m_IsDone)
-					{
-						if (!level2Buttons.activeSelf)
-						{
-							level2Buttons.SetActive(true);
-						}
-					}
-					else if (!DownloadAssetBundles.m_IsDone)
-					{
-						DownloadAssetBundles.Get().StartDownload();
-					}
+					OpenLevel2();
 
 				}
 
