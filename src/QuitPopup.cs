@@ -40,15 +40,13 @@ public class QuitPopup : MonoBehaviour {
 		// takes the quit branch.
 		PrivadorIntertitial.GetInstance ().OnInterstitialClosed += CloseApplication;
 		// Both menus under the popup take no press while it shows, as under the version popups.
-		mainMenuNew.Instance.enabled = false;
-		MenuUI.Instance.gameObject.SetActive (false);
+		VersionCheckerUI.DisableMainMenuButtons (true);
 	}
 
 	void OnDisable()
 	{
 		PrivadorIntertitial.GetInstance ().OnInterstitialClosed -= CloseApplication;
-		mainMenuNew.Instance.enabled = true;
-		MenuUI.Instance.gameObject.SetActive (true);
+		VersionCheckerUI.DisableMainMenuButtons (false);
 	}
 
 	void Update()

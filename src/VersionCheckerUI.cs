@@ -87,7 +87,7 @@ public class VersionCheckerUI : MonoBehaviour
     /// <summary>
     /// The menus under the popup take no press while it shows: the 3D menu's taps and Escape, and the uGUI menu.
     /// </summary>
-    void DisableMainMenuButtons(bool disable)
+    public static void DisableMainMenuButtons(bool disable)
     {
         mainMenuNew.Instance.enabled = !disable;
         MenuUI.Instance.gameObject.SetActive(!disable);
