@@ -14,14 +14,15 @@ public class AIArrow:MonoBehaviour {
 			return;
 		}
 		if(m_StartShoot) {
-			// The fixed 0.25 factor puts the arrow a quarter of the way from source to
-			// destination, taking world x and z as the x and y of a 2D vector.
-			transform.position=Vector2.Lerp(new Vector2(m_Source.x,m_Source.z),new Vector2(m_Destination.x,m_Destination.z),0.25f);
+			// The fixed 0.25 factor moves the arrow a quarter of its remaining way to the
+			// destination each frame, so it travels from the source to the destination.
+			transform.position=Vector3.Lerp(transform.position,m_Destination,0.25f);
 		}
 	}
 	public void InitiateShoot(Vector3 source,Vector3 destination) {
 		m_Source=source;
 		m_Destination=destination;
+		transform.position=m_Source;
 		m_StartShoot=true;
 	}
 }
