@@ -236,6 +236,7 @@ public class AISpawnSystem:MonoBehaviour {
 					break;
 				}
 			}
+			SendUnitAttributes(m_CurrentSpawnIndex, m_CurrentWave[m_CurrentSpawnIndex]);
 			CategorizeArmoredUnits(m_CurrentSpawnIndex, m_CurrentWave[m_CurrentSpawnIndex]);
 			m_CurrentSpawnIndex++;
 			if(m_CurrentSpawnIndex>=m_CurrentWave.Length) {
