@@ -54,6 +54,10 @@ public class AITraversal : MonoBehaviour
 				m_CurrTraversePoint.GetComponent< TraversalTrigger >().IsAvailable = true;
 			}
 			m_CurrTraversePoint = getNextTraversePoint( firstTime );
+			if( m_CurrTraversePoint != null )
+			{
+				m_CurrTraversePoint.GetComponent< TraversalTrigger >().IsAvailable = false;
+			}
 		}
 	}
 	
