@@ -494,7 +494,7 @@ public class Archer : MonoBehaviour
 	{
 		transform.Find( "Archer" ).GetComponent< SkinnedMeshRenderer >().material = m_ArmoredMaterial;
 		m_IsArmored = true;
-		gameObject.GetComponentInChildren< Helmets >().gameObject.SetActive( true );
+		gameObject.GetComponentInChildren< Helmets >( true ).gameObject.SetActive( true );
 	}
 
 	public bool isEnemyVisible = false;
