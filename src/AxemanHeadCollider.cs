@@ -59,6 +59,12 @@ public class AxemanHeadCollider : MonoBehaviour {
 		}
 			// Runs for every weapon hit, so the head and its paired collider are removed after one
 			// hit.
+			AIHealth aiHealth = gameObject.transform.root.gameObject.GetComponent<AIHealth>();
+			if (aiHealth != null)
+			{
+				aiHealth.SetUltimate();
+			}
+			m_Hit = false;
 			Destroy(gameObject);
 			Destroy(m_OtherCollider);
 
