@@ -25,9 +25,13 @@ public class BomberHeadCollider : MonoBehaviour
 
 			m_Behaviours.Damage += 1000000000000.0f ;
 			m_Behaviours.Health -= 1000000000000.0f ;
-			// OnGUI reads this flag to call SetUltimate on the health bar for as long as AIHealth
-			// still exists.
+			// SetUltimate is called here because this object is destroyed below; OnGUI also reads
+			// this flag to call it for as long as AIHealth still exists.
 			m_Hit = true ;
+			if(transform.root.gameObject.GetComponent<AIHealth>() != null)
+			{
+				transform.root.gameObject.GetComponent<AIHealth>().SetUltimate();
+			}
 			InGameAudioManager.Get().PlayAudioOnGameObject(m_Root.gameObject, m_HeadshotAudio);
 			Instantiate(m_BloodSplatter,collision.gameObject.transform.position,Quaternion.identity) ;
 			// The headshot bonus is counted on every head hit, before the death check.
