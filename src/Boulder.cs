@@ -105,7 +105,10 @@ public class Boulder : MonoBehaviour
 
     void Fly()
     {
-        _state = 1;
+        if (_state != 2)
+        {
+            _state = 1;
+        }
     }
     void SetTargetLoc(Vector3 pos)
     {
