@@ -110,12 +110,13 @@ public class CampaignMapUI : UIScreen
 			if (Physics.Raycast(ray.origin, ray.direction, out hit))
 			{
 				string hitObjName = hit.collider.name;
+				dummyButton.name = "DummyButton";
 
 				Debug.Log("collider name : " + hitObjName);
 				if(hitObjName.Equals("level1Button"))
 				{
-					// The dummy button keeps its last name, so an unmatched hit repeats the
-					// previous action.
+					// The dummy button is renamed each tap, so an unmatched hit triggers no
+					// action.
 					dummyButton.name = "level1Button";
 				}
 				else if(hitObjName.Equals("levelmoverOne")) 		

@@ -220,8 +220,10 @@ namespace Game.Tests
 			s.Run("click ui:Back\nclick ui:Back\nframes 2");
 			Assert.True(MenuUI.Instance.gameObject.activeSelf);
 			Assert.Equal(-100f, Camera.main.transform.position.z);
+			// A tap on a collider the map doesn't name repeats nothing: the 3D back after a collapse goes back.
 			MenuUI.Instance.SendMessage("showLevelSelection");
-			s.Run("frames 2\nclick 3d:level1Button\nframes 30\nclick 3d:LevelSelection_Courtroom_Level6_A\nframes 20");
+			Assert.Contains("collider CAMPAIGN", s.Run("frames 2\nclick 3d:level1Button\nframes 30\nclick ui:Back\nframes 30\nclick 3d:backButton\nframes 30\nscreen"));
+			s.Run("click 3d:CAMPAIGN\nframes 60\nclick 3d:level1Button\nframes 30\nclick 3d:LevelSelection_Courtroom_Level6_A\nframes 20");
 			Assert.Equal("CourtRoom_Lvl05", Application.loadedLevelName);
 		}
 
