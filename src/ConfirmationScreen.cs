@@ -106,7 +106,7 @@ public class ConfirmationScreen : MonoBehaviour {
 	}
 	void Update () 
 	{
-		if (Input.GetKeyDown (KeyCode.Escape)) 
+		if (panel.activeSelf && Input.GetKeyDown (KeyCode.Escape)) 
 		{
 			this.OnNoClicked();
 		}

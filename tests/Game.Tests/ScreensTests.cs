@@ -54,7 +54,7 @@ namespace Game.Tests
 			confirm.ShowPage("Quit?", () => answer += "y", () => answer += "n");
 			s.Run("click No");
 			confirm.ShowPage("Quit?", () => answer += "y", () => answer += "n");
-			s.Run("key Escape");
+			s.Run("key Escape\nkey Escape");
 			Assert.Equal("ynn", answer);
 		}
 
