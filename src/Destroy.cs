@@ -48,7 +48,7 @@ public class Destroy : MonoBehaviour
 	// Update is called once per frame
 	void Update () 
 	{
-		if (Input.GetKeyDown(KeyCode.Space))
+		if (Input.GetKeyDown(KeyCode.Space) && m_BrokenObjects == null)
 		{
 			Explode();
 		}
@@ -198,8 +198,7 @@ public class Destroy : MonoBehaviour
 				//Sum the vertices for the center
 				center += m_Vertices[m_Triangles[i + j]];
 			}
-			center = center / m_Triangles.Length;
-			center = center / m_Triangles.Length;
+			center = center / m_SegmentIterator;
 
 			newMesh.vertices = newVertices;
 			newMesh.triangles = newTriangles;
