@@ -64,7 +64,8 @@ class FileVersionControl
 				Debug.Log("FILEVERSIONCONTROL : FectingFile Timeout!");
 				isVersionCheckCompleted = true;
 				ConfigFileInfo.Instance.IsFilesVersionCheckDone = true;
-				break;
+				file.Dispose();
+				yield break;
 			}
 			yield return null;
 		}
@@ -93,8 +94,8 @@ class FileVersionControl
 			}
 		}
 		
-		// Reached on success, error, empty text or timeout alike, so callers waiting on this flag
-		// are always released.
+		// Reached on success, error or empty text alike, and the timeout path sets the flag itself,
+		// so callers waiting on this flag are always released.
 		isVersionCheckCompleted = true;
 	}
 	
