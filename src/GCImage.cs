@@ -222,13 +222,16 @@ public class GCImage: ScriptableObject
         Matrix4x4 prevMatrix = GUI.matrix;
         
         //if there is rotation
-        if(_rotateAroundCenter)
+        if(_rotateAroundCenter || _angle != 0)
         {
           
           // The pivot is recomputed on every draw, so moving or resizing the image keeps it
           // spinning about its current centre.
-          _rotationPoint.x = _drawArea.x + _drawArea.width/2;
-          _rotationPoint.y = _drawArea.y + _drawArea.height/2;
+          if(_rotateAroundCenter)
+          {
+            _rotationPoint.x = _drawArea.x + _drawArea.width/2;
+            _rotationPoint.y = _drawArea.y + _drawArea.height/2;
+          }
             GUIUtility.RotateAroundPivot(_angle, _rotationPoint);
             
         }
@@ -239,7 +242,10 @@ public class GCImage: ScriptableObject
           GUI.color = _color;
         }
 
-        GUI.DrawTexture(_drawArea, _actualTexture);
+        if(_clipAreaRect.width > 0 && _clipAreaRect.height > 0)
+          ClipImage(_clipAreaRect);
+        else
+          GUI.DrawTexture(_drawArea, _actualTexture);
         // Records the last texture actually drawn. Callers can compare this with the current
         // texture to detect a swap.
         _prevTexture = _actualTexture;
@@ -272,6 +278,7 @@ public class GCImage: ScriptableObject
         angle = 0;
       this._angle = angle;
       _rotationPoint = position;
+      _rotateAroundCenter = false;
       
     }
 	
