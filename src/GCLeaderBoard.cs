@@ -138,6 +138,7 @@ public class GCLeaderBoard : ScriptableObject {
 		if (GCInfo.leaderTab == 0)
 		{
 			GCManager.MakeCall (GCManager.APICall.LeaderAllTime);
+			_leaderType = LeaderType.AllTime;
 			currentTab = State.leaderBoard;
 		}
 		else 
@@ -279,7 +280,7 @@ public class GCLeaderBoard : ScriptableObject {
 				                                     GCInfo.Converter(new Rect(0, 
 				                                                               100, 
 				                                                               760, 	
-				                                                posList[GCManager.rewardList.Count -1].itemPos.y+posList[GCManager.rewardList.Count -1].itemPos.height)));
+				                                                posList[Mathf.Max(GCManager.rewardList.Count -1, 0)].itemPos.y+posList[Mathf.Max(GCManager.rewardList.Count -1, 0)].itemPos.height)));
 				
 				leaderTabActive = leaderButton.normal.background;
 				achievTabActive = achieveButton.active.background;
@@ -442,14 +443,16 @@ public class GCLeaderBoard : ScriptableObject {
 	}
 
 	/// <summary>
-	/// Adds 25 placeholder rows on the same 115 px grid; only their positions are read, to size the
-	/// scroll content.
+	/// Adds a placeholder row for each entry of the longest list, at least 25, on the same 115 px
+	/// grid; only their positions are read, to size the scroll content.
 	/// </summary>
 	private void SetList()
 	{
 		Rect pos = startPos;
+		posList.Clear();
+		int rows = Mathf.Max(25, GCManager.alltimeList.Count, GCManager.weeklyList.Count, GCManager.monthlyList.Count, GCManager.rewardList.Count);
 
-		for (int i = 0; i < 25; i++)
+		for (int i = 0; i < rows; i++)
 		{
 			LBItem item = new LBItem();
 			
@@ -516,6 +519,10 @@ public class GCLeaderBoard : ScriptableObject {
 					diff = Screen.height - touch.position.y - _Y ;
 					_Y = Screen.height - touch.position.y;
 				}
+				else if(touch.phase == TouchPhase.Stationary) 
+				{
+					diff = 0f;
+				}
 				else if(touch.phase == TouchPhase.Ended) 
 				{
 					// Release speed is the last frame's drag distance per second; a value that
@@ -523,6 +530,8 @@ public class GCLeaderBoard : ScriptableObject {
 					_speed = Mathf.Abs(diff)  / Time.deltaTime;
 					if ((int)_speed != 0)
 						_autoSlide = true;
+					else
+						diff = 0f;
 				}
 			}
 		}
