@@ -173,13 +173,13 @@ public class GCListOfGames : ScriptableObject {
 			plist.Add(i);
 		}
 		
-		// The games are shuffled, and the first three are shown; this needs at least three games
-		// in the manager's list.
+		// The games are shuffled, and the first three are shown, or fewer when the manager's
+		// list holds fewer games.
 		plist.Shuffle();
 		// Items step 160 px to the right, and a new row 240 px lower starts only at an even,
 		// nonzero index that begins a row. In landscape with three per row, x is 420, 580, 740 on
 		// one row; in portrait the third item wraps to the next row.
-		for (int i = 0; i < 3; i++)
+		for (int i = 0; i < 3 && i < plist.Count; i++)
 		{
 			if (i%ObjectsPerRow != 0)
 			{
@@ -203,7 +203,8 @@ public class GCListOfGames : ScriptableObject {
 		}
 		
 		// The scroll content ends one label height below the last item, e.g. y 400 + 45 = 445.
-		scrollEndRect = new Rect(scrollRect.x,scrollRect.y-10,scrollRect.width-45,gameList[gameList.Count-1].itemPos.y+lableSize);
+		if (gameList.Count > 0)
+			scrollEndRect = new Rect(scrollRect.x,scrollRect.y-10,scrollRect.width-45,gameList[gameList.Count-1].itemPos.y+lableSize);
 
 
 		skipButton = new GUIStyle ();
