@@ -114,9 +114,9 @@ public class GCMainPage : ScriptableObject
         {
             if (GCGUIExt.Button(gcBtnRect, " ", GcButton))
             {
-                // The login page opens only when no name is saved under "User_Name". Otherwise the
-                // click does nothing.
-                if (PlayerPrefs.GetString("User_Name") == string.Empty)
+                // The login page opens when no name is saved under "User_Name", or when single
+                // sign-on has been cleared to sign in with another account.
+                if (PlayerPrefs.GetString("User_Name") == string.Empty || !GCManager.singleSignOn)
                 {
                     GCManager.GoToPage(GCManager.PageName.Login_Page);
                 }
