@@ -26,7 +26,7 @@ public class GameOver : MonoBehaviour {
 	_gameOverGUI.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
 	_gameOverGUI.texture = m_GameOverTexture;
 	Color _goColor = _gameOverGUI.color; _goColor.a = Mathf.Clamp(_alpha, 0.0f, 1.0f);  _gameOverGUI.color = _goColor;
-	_gameOverGUI.pixelInset = new Rect(Screen.width/2 - m_BackTexture.width/2, Screen.height/2 - m_BackTexture.height/2, m_BackTexture.width,m_BackTexture.height);
+	_gameOverGUI.pixelInset = new Rect(Screen.width/2 - m_GameOverTexture.width/2, Screen.height/2 - m_GameOverTexture.height/2, m_GameOverTexture.width,m_GameOverTexture.height);
 	}
 	
 	// Update is called once per frame
