@@ -563,6 +563,7 @@ public class HUD : MonoBehaviour {
 			newColor.a = Mathf.Clamp(m_ElapsedSinceDamage, 0.0f, 1.0f);
 			m_ActiveDamageGUI.color = newColor;
 			m_DamageGUI[4].color = newColor;
+			m_DamageGUI[4].enabled = true;
 		
 			
 			//Update elapsed time since damage

@@ -104,6 +104,8 @@ namespace Game.Tests
 		public void EnemyHitsCostHealthAndNoHealthIsDefeat()
 		{
 			using var s = Level("CourtRoom_Lvl01");
+			for (int i = 0; i < 400 && healthControl.health >= 100f; i++) s.Run("frames 1");
+			Assert.Contains("BloodSplatter", s.Run("frames 1\nscreen"));
 			s.Run("frames 400");
 			Assert.True(healthControl.health < 100f);
 			Assert.Equal(healthControl.health * 0.01f, GameObject.Find("HealthBar").transform.Find("RedBar").localScale.x, 2);
