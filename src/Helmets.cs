@@ -20,7 +20,8 @@ public class Helmets : MonoBehaviour {
 		{
 			// Unparenting makes the helmet leave the head; this call detaches every child of the
 			// parent, not just the helmet.
-			gameObject.transform.parent.DetachChildren();
+			if(gameObject.transform.parent != null)
+				gameObject.transform.parent.DetachChildren();
 			
 			GetComponent<Rigidbody>().isKinematic = false;
 			GetComponent<Rigidbody>().useGravity = true;
@@ -32,7 +33,8 @@ public class Helmets : MonoBehaviour {
 
 	public void LaunchHelmet()
 	{
-		gameObject.transform.parent.DetachChildren();
+		if(gameObject.transform.parent != null)
+			gameObject.transform.parent.DetachChildren();
 		
 		GetComponent<Rigidbody>().isKinematic = false;
 		GetComponent<Rigidbody>().useGravity = true;
