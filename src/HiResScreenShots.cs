@@ -57,6 +57,8 @@ public class HiResScreenShots : MonoBehaviour
 
             byte[] bytes = screenShot.EncodeToPNG();
             string filename = ScreenShotName(resWidth, resHeight);
+            System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(filename));
+            System.IO.File.WriteAllBytes(filename, bytes);
 
 
             //second screenshot 
@@ -66,6 +68,7 @@ public class HiResScreenShots : MonoBehaviour
             bytes = screenShot.EncodeToPNG();
 
             filename = ScreenShotName(resWidth1, resHeight1);
+            System.IO.File.WriteAllBytes(filename, bytes);
 
             //third screenshot 
             screenShot = new Texture2D(resWidth2, resHeight2, TextureFormat.RGB24, false);
@@ -74,6 +77,7 @@ public class HiResScreenShots : MonoBehaviour
             bytes = screenShot.EncodeToPNG();
 
             filename = ScreenShotName(resWidth2, resHeight2);
+            System.IO.File.WriteAllBytes(filename, bytes);
 
             // Only the last name is logged. Clearing the flag means each request is handled once.
             Debug.Log(string.Format("Took screenshot to: {0}", filename));

@@ -66,6 +66,7 @@ namespace Game.Tests
 			shots.resWidth2 = 1280; shots.resHeight2 = 720;
 			s.Run("frames 1\nkey K");
 			Assert.Single(Engine.Log, l => l.StartsWith("Took screenshot to: D:/screenshots/screen_1280x720_"));
+			Assert.True(System.IO.File.Exists(Engine.Log.Last(l => l.StartsWith("Took screenshot to:")).Substring(20)));
 			shots.TakeHiResShot();
 			s.Run("frames 1");
 			Assert.Equal(2, Engine.Log.Count(l => l.StartsWith("Took screenshot to:")));
