@@ -66,7 +66,7 @@ public class InGameAudioManager
             for (int index = 0; index < m_UsedSources.Count; index++)
             {
                 AudioSource source = m_UsedSources[index];
-                if (source != null)
+                if (source != null && source.isPlaying)
 				{
 					source.Pause();
 				}
@@ -109,11 +109,12 @@ public class InGameAudioManager
         // Stop is ignored while paused, so only Resume can leave the paused state.
         if (m_CurrentAudioState == AudioState.eAS_Playing || m_CurrentAudioState == AudioState.eAS_Stopped)
         {
+            bool wasPlaying = m_CurrentAudioState == AudioState.eAS_Playing;
             m_CurrentAudioState = AudioState.eAS_Stopped;
             for (int index = 0; index < m_UsedSources.Count; index++)
             {
                 AudioSource source = m_UsedSources[index];
-                if (source != null)
+                if (source != null && (source.isPlaying || !wasPlaying))
                 {
                     source.Stop();
                 }
