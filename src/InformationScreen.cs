@@ -58,9 +58,11 @@ public class InformationScreen : MonoBehaviour
 
 	void OnOkClicked()
 	{
-		if(OnOkbuttonClickedEvent != null)
+		UnityEngine.Events.UnityAction callback = OnOkbuttonClickedEvent;
+		OnOkbuttonClickedEvent = null;
+		if(callback != null)
 		{
-			OnOkbuttonClickedEvent();
+			callback();
 		}
 
 		SetGameObjectActive(false);

@@ -34,7 +34,7 @@ namespace Game.Tests
 			Assert.Equal(1, called);
 			Assert.False(panel.activeSelf);
 			info.ShowPage("Again", () => called++);
-			s.Run("key Escape");
+			s.Run("key Escape\nkey Escape");
 			Assert.Equal(2, called);
 			Assert.False(panel.activeSelf);
 		}
