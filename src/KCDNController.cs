@@ -782,8 +782,8 @@ public class KCDNController : MonoBehaviour
                 }
                 else{
                     m_CurrentArrowFromRain = 0;
-                    // Set directly, so none of the Aim entry work in ChangePlayerState runs here.
-                    _characterState = CharacterState.Aim;
+                    // Goes through ChangePlayerState, so the HUD and crosshair reset like a normal return to Aim.
+                    ChangePlayerState(CharacterState.Aim);
                     m_ElapsedSinceLastArrow_ROA = 0.0f;
                     // Every unit tagged AIUnit gets a damage amount large enough to remove any
                     // health.
