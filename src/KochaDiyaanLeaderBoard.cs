@@ -211,6 +211,7 @@ public class KochaDiyaanLeaderBoard : MonoBehaviour
 			else if(ButtonPressed=="Continue")
 			{
 				showPlayerLoggedInMessage=false;
+				ButtonPressed="None";
 			}
 		}
 		else
@@ -420,6 +421,11 @@ public class KochaDiyaanLeaderBoard : MonoBehaviour
 					_Y = Screen.height - t.position.y;
 				}
 				else
+				if(t.phase == TouchPhase.Stationary)
+				{
+					diff = 0;
+				}
+				else
 				if(t.phase == TouchPhase.Ended)
 				{
 					// This is the pixels per second of the last move. A tap with no movement
@@ -429,12 +435,14 @@ public class KochaDiyaanLeaderBoard : MonoBehaviour
 					{
 						_autoSlide = true;
 					}
+					else
+						diff = 0;
 				}
 			}
 		}
 		
-		// This runs every frame, including while a finger rests without moving, because diff keeps
-		// its last value until the slide stops.
+		// This runs every frame. diff is cleared while a finger rests without moving and when the
+		// slide stops.
 		scrollPosition.y -= diff;
 		
 	}
