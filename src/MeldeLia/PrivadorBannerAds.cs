@@ -37,6 +37,7 @@ namespace MeldeLia{
             if (_instance != this)
             {
                 Destroy(this.gameObject);
+                return;
             }
 
             RequestBanner();
@@ -101,7 +102,11 @@ namespace MeldeLia{
 
         void OnDisable()
         {
-            // Disabling or destroying this component takes the banner down with it.
+            // Disabling or destroying the surviving instance takes the banner down with it.
+            if (_instance != this)
+            {
+                return;
+            }
             DestoryBanner();
             Debug.Log("destory banner");
         }
