@@ -82,25 +82,31 @@ namespace MeldeLia
 		}
 	
 		/// <summary>
-		/// Polls once per frame until FB.IsLoggedIn, and posts the feed only after that.
+		/// Polls once per frame until the login finishes, and posts the feed only if logged in.
 		/// </summary>
 		public IEnumerator FBShare (string m_FeedLink = null, string m_FeedLinkName = null, string m_FeedLinkDescription = null, string m_imageURL = null)
 		{
+			bool loginDone = FB.IsLoggedIn;
 			if (!FB.IsLoggedIn)
-				CallFBLogin ();
-			while (!FB.IsLoggedIn) {
+				CallFBLogin (ok => loginDone = true);
+			while (!loginDone && !FB.IsLoggedIn) {
 				yield return null;
 			}
+			if (!FB.IsLoggedIn)
+				yield break;
 			CallFBFeed (m_FeedLink, m_FeedLinkName, m_FeedLinkDescription, m_imageURL);
 		}
 	
 		public IEnumerator FBInvite ()
 		{
+			bool loginDone = FB.IsLoggedIn;
 			if (!FB.IsLoggedIn)
-				CallFBLogin (null);
-			while (!FB.IsLoggedIn) {
+				CallFBLogin (ok => loginDone = true);
+			while (!loginDone && !FB.IsLoggedIn) {
 				yield return null;
 			}
+			if (!FB.IsLoggedIn)
+				yield break;
 			// The message is the store link, and the request allows at most one recipient.
 			FB.AppRequest (message: "https://play.google.com/store/apps/details?id=com.privador.brothersthegame", 
 			               filters: null, 
