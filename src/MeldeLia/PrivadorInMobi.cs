@@ -174,8 +174,7 @@ namespace MeldeLia
 		}
 
 		public bool IsInterstitialAdLoaded () {
-			if (_instance != null) {
-				// RequestInterstitial must have run first, since this reads the current ad object.
+			if (_instance != null && interstitialAd != null) {
 				return interstitialAd.isReady ();
 			} else {
 				return false;
@@ -184,7 +183,7 @@ namespace MeldeLia
 
 		public void ShowInterstitialAd () {
 			// When the ad is not ready this only logs and does not start a new load.
-			if (interstitialAd.isReady ()) {
+			if (interstitialAd != null && interstitialAd.isReady ()) {
 				interstitialAd.Show ();
 			} else {
 				Debug.Log ("PrivadorInMobi - Interstital is not ready yet");
