@@ -140,7 +140,7 @@ namespace Privador
         public string GetUserEmail()
         {
 
-            if (Social.Active.localUser.authenticated)
+            if (!Social.Active.localUser.authenticated)
             {
                 return null;
             }
