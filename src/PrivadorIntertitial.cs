@@ -97,7 +97,7 @@ public class PrivadorIntertitial : MonoBehaviour {
     public void Request_SplashInterstitial()
 	{
 		if (PrivadorAdMob.Instance != null) {
-			MeldeLia.PrivadorAdMob.Instance.RequestSplash (m_android_InterstitialAd_splash);
+			MeldeLia.PrivadorAdMob.Instance.RequestSplash (Application.platform == RuntimePlatform.IPhonePlayer ? m_iOS_InterstiatialAdUintId_splash : m_android_InterstitialAd_splash);
 		}
 	}
 
@@ -113,7 +113,7 @@ public class PrivadorIntertitial : MonoBehaviour {
 
 		/////Request InMobiInterstitial ads
 		if (MeldeLia.PrivadorInMobi.Instance != null) {
-			MeldeLia.PrivadorInMobi.Instance.RequestInterstitial (m_android_InMobiInterstitial);
+			MeldeLia.PrivadorInMobi.Instance.RequestInterstitial (Application.platform == RuntimePlatform.IPhonePlayer ? m_iOS_InMobiInterstitial : m_android_InMobiInterstitial);
 		}
 
 
@@ -121,7 +121,7 @@ public class PrivadorIntertitial : MonoBehaviour {
 
 		/////Request admob Interstitial ads
 		if (MeldeLia.PrivadorAdMob.Instance != null) {
-            MeldeLia.PrivadorAdMob.Instance.RequestInterstitial (m_android_InterstiatialAdUintId);
+            MeldeLia.PrivadorAdMob.Instance.RequestInterstitial (Application.platform == RuntimePlatform.IPhonePlayer ? m_iOS_InterstiatialAdUintId : m_android_InterstiatialAdUintId);
 		}
 
 
@@ -206,7 +206,7 @@ public class PrivadorIntertitial : MonoBehaviour {
 		// With includeAdmob false, both AdMob ads are skipped and the search starts at InMobi.
 		if (includeAdmob) {
 			Debug.LogError ("Admob is called");
-			if (MeldeLia.PrivadorAdMob.Instance.IsSplashInterstitialLoaded) {
+			if (MeldeLia.PrivadorAdMob.Instance != null && MeldeLia.PrivadorAdMob.Instance.IsSplashInterstitialLoaded) {
 				Debug.LogError ("Admob loaded");
 				Show_SplashInterstitial ();
 				adShown = true;
