@@ -62,6 +62,7 @@ public class RewardSystem : SingleTon<RewardSystem>
                 LoadRewardsData(rewardDataText);
                 yield break;
             }
+            Directory.CreateDirectory(Path.GetDirectoryName(localURL));
             File.WriteAllText(localURL, www.text);
             rewardDataText = www.text;
             RefreshFileSystem();
@@ -390,6 +391,10 @@ public class RewardSystem : SingleTon<RewardSystem>
             {
                 // The tier paid is always the current tier index.
                 int index = rewardsList[i].currentSubTaskIndex;
+                if (rewardsList[i].subTasks[index].status_Completion != RewardCompletionStatus.CompletedAndUnclaimed)
+                {
+                    continue;
+                }
 
                 // PlayerPrefs.GetInt returns 0 when the key is absent.
                 int totalCoins = PlayerPrefs.GetInt("TotalCoins");
