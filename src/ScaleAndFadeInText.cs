@@ -16,6 +16,7 @@ public class ScaleAndFadeInText
 	private GUIStyle m_style=null;
 	
 	private float TargetFontSize;
+	private float CurrentFontSize;
 	
 	public ScaleAndFadeInText()
 	{
@@ -44,15 +45,17 @@ public class ScaleAndFadeInText
 		if( m_style == null )
 		{
 			TargetFontSize = style.fontSize*2.0f;
+			CurrentFontSize = style.fontSize;
 			m_style = style;
 		}
 		
 		if(!Skip)
 		{				
-			float temp = m_style.fontSize;
-			// Step is half a point per second before the int cast, so a small per-frame step can
-			// truncate back to the same size.
+			float temp = CurrentFontSize;
+			// Step is half a point per second; the size is kept as a float so small per-frame
+			// steps add up before the int cast.
 			temp = Mathf.MoveTowards ( temp,TargetFontSize,Time.deltaTime*0.5f );
+			CurrentFontSize = temp;
 
 			m_style.fontSize = (int)temp;
 			
