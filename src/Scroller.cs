@@ -44,7 +44,7 @@ public class Scroller : MonoBehaviour
         {
             if (www.isDone)
             {
-                if (serverMessage == string.Empty)
+                if (www.text == string.Empty)
                 {
                     Destroy(gameObject);
                 }
@@ -54,19 +54,21 @@ public class Scroller : MonoBehaviour
 
                     if (serverMessage.Contains("ver"))
                     {
-                        serverMessage = serverMessage.Replace("ver", "^");
+                        int verIndex = serverMessage.LastIndexOf("ver");
+                        int serverVersion;
 
-                        isVersion = true;
-
-                        string[] vals = serverMessage.Split('^');
-
-                        serverMessage = vals[0];
-
-                        Debug.Log(vals[0]);
-
-                        if (int.Parse(vals[1]) <= mainMenuNew.Version)
+                        if (int.TryParse(serverMessage.Substring(verIndex + 3), out serverVersion))
                         {
-                            Destroy(gameObject);
+                            isVersion = true;
+
+                            serverMessage = serverMessage.Substring(0, verIndex);
+
+                            Debug.Log(serverMessage);
+
+                            if (serverVersion <= mainMenuNew.Version)
+                            {
+                                Destroy(gameObject);
+                            }
                         }
                     }
                     text.text = serverMessage;
