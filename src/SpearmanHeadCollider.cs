@@ -31,6 +31,10 @@ public class SpearmanHeadCollider : MonoBehaviour
 				m_Behaviours.Health -= 100000000000.0f;
 
 				m_Hit = true;
+				if (gameObject.transform.root.gameObject.GetComponent<AIHealth>() != null)
+				{
+					gameObject.transform.root.gameObject.GetComponent<AIHealth>().SetUltimate();
+				}
 
                 InGameAudioManager.Get().PlayAudioOnGameObject(m_Root.gameObject, m_HeadshotAudio, false);
 
