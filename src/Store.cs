@@ -42,18 +42,21 @@ public class Store : MonoBehaviour
 	{
 		GameObject goToScreen = new GameObject();
 		
-		// Achievements, leaderboards and settings keep the freshly created empty object, so only
-		// that object is activated and the store is still hidden.
+		// Each case replaces the freshly created empty object with the matching screen, which is
+		// activated while the store is hidden.
 		switch (nextScreen) 
 		{
 		case ScreenType.eST_Campaign:
 			goToScreen = m_Campaign;
 			break;
 		case ScreenType.eST_Achievements:
+			goToScreen = m_Achievements;
 			break;
 		case ScreenType.eST_Leaderboards:
+			goToScreen = m_Leaderboards;
 			break;
 		case ScreenType.eST_Settings:
+			goToScreen = m_Settings;
 			break;
 		case ScreenType.eST_Weapons:
 			goToScreen = m_Weapons;
