@@ -102,13 +102,14 @@ public class characterSelection : MonoBehaviour {
 		// Model swaps happen on release, using a fresh raycast from the current pointer position.
 		if (Input.GetKeyUp (KeyCode.Mouse0)) {
 
-			if(playerTrans.position.z==-33){
+			bool atSelectDepth = playerTrans.position.z == -33;
+			{
 				if (Physics.Raycast(ray.origin, ray.direction, out hit)) {
 					name2=hit.collider.name;
 					string tag;
 					tag=hit.collider.gameObject.tag;
 
-                    if (name2.Contains(characterButton.name))
+                    if (atSelectDepth && name2.Contains(characterButton.name))
                     {
                         ranaModel.SetActive(true);
                         rajniModel.SetActive(false);
@@ -121,7 +122,7 @@ public class characterSelection : MonoBehaviour {
                     }
                     // Not an else-if of the check above: if a collider name contains both button
                     // names, both blocks run and the second wins.
-                    if (name2.Contains(characterButton2.name))
+                    if (atSelectDepth && name2.Contains(characterButton2.name))
                     {
                         ranaModel.SetActive(false);
                         rajniModel.SetActive(true);
