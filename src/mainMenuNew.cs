@@ -530,7 +530,7 @@ public class mainMenuNew : MonoBehaviour
 						iTween.ScaleTo(optionContainer, iTween.Hash("scale", new Vector3(1, 1, 1), "easetype", iTween.EaseType.easeInExpo, "time", 1f));
 						iTween.ScaleTo(GameObject.Find("ControlScreen"), iTween.Hash("scale", new Vector3(0, 0, 0), "easetype", iTween.EaseType.easeInExpo, "time", 1f));
 
-						iTween.MoveTo(GameObject.Find("TotalCoinsIcon"), new Vector3(-40.43f, 8.02f, -115.94f), 1);
+						iTween.MoveTo(GameObject.Find("TotalCoinsIcon"), new Vector3(-14.82935f, 8.87138f, 0f), 1);
 						iTween.MoveTo(GameObject.Find("Back_Controls"), new Vector3(-120.97f, -7.33f, 25.027f), 1);
 
 						iTween.ScaleTo(optionContainer, iTween.Hash("scale", new Vector3(1, 1, 1), "easetype", iTween.EaseType.easeInExpo, "time", 1f));

@@ -124,6 +124,7 @@ namespace Game.Tests
 			Assert.True(Find("CreditsText").localPosition.y > y);
 			s.Run("click 3d:Back_Credits\nframes 40\nclick 3d:ControlsButton\nframes 40\nkey Escape\nframes 40");
 			Assert.Equal(CurrentScreen.eCS_Settings, mainMenuNew.m_ActiveScreen);
+			Assert.Equal(new Vector3(-14.82935f, 8.87138f, 0f), Find("TotalCoinsIcon").position);
 			Assert.DoesNotContain("Quit Game", s.Run("screen"));
 			// The second back shows an interstitial; its close quits only from an open quit popup.
 			s.Run("click 3d:Back_Settings\nframes 40");
