@@ -28,9 +28,13 @@ public class ArcherHeadCollider : MonoBehaviour {
 				m_Behaviours.Damage += 1e+12f;
 				m_Behaviours.Health -= 1e+12f;	
 				InGameAudioManager.Get().PlayAudioOnGameObject(m_Root.gameObject, m_HeadshotAudio, false);
-				// Read by OnGUI, which marks the root's AIHealth with SetUltimate after a
-				// headshot.
+				// SetUltimate is called here because this object is destroyed below; OnGUI also reads
+				// this flag to call it for as long as AIHealth still exists.
 				m_Hit = true;
+				if (gameObject.transform.root.gameObject.GetComponent<AIHealth>() != null)
+				{
+					gameObject.transform.root.gameObject.GetComponent<AIHealth>().SetUltimate();
+				}
 				GameObject.FindGameObjectWithTag("HUD").GetComponent<StatTracker>().AddBonus(BonusType.eBT_Headshot);
 				Instantiate(m_BloodSplatter, collision.gameObject.transform.position, Quaternion.identity);
 				if (collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.RegularArrow) {
