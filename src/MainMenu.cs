@@ -51,14 +51,17 @@ public class MainMenu : MonoBehaviour
 		}
 		case ScreenType.eST_Achievements :
 		{
+			Next = m_Achievements;
 			break;
 		}
 		case ScreenType.eST_Leaderboards :
 		{
+			Next = m_Leaderboards;
 			break;
 		}
 		case ScreenType.eST_Settings :
 		{
+			Next = m_Settings;
 			break;
 		}
 		case ScreenType.eST_Store :
