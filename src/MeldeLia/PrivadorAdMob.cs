@@ -123,7 +123,7 @@ namespace MeldeLia{
         /// </summary>
         public void ShowAdMob_InterstitialRewardVideoAd(UnityAction<bool> onAdCompletionEvent = null)
         {
-			if (m_interstitial_RewardVideo.IsLoaded ()) {
+			if (m_interstitial_RewardVideo != null && m_interstitial_RewardVideo.IsLoaded ()) {
 
 				if (onAdCompletionEvent != null) {
 					onInterstitialRewardVideoFinishedEvent = null;
@@ -167,9 +167,9 @@ namespace MeldeLia{
         {
             get
             {
-                // Needs RequestSplash to have run. Nothing in this class requests the splash again
-                // after it is shown.
-                return m_interstitiaAd_splash.IsLoaded();
+                // False until RequestSplash has run. Nothing in this class requests the splash
+                // again after it is shown.
+                return m_interstitiaAd_splash != null && m_interstitiaAd_splash.IsLoaded();
             }
         }
 
@@ -224,7 +224,7 @@ namespace MeldeLia{
 		/// </summary>
 		/// <returns><c>true</c> if this instance is interstitial loaded; otherwise, <c>false</c>.</returns>
 		public bool IsInterstitialLoaded{
-			get{ return m_interstitial.IsLoaded (); }
+			get{ return m_interstitial != null && m_interstitial.IsLoaded (); }
 		}
 
 		/// <summary>
