@@ -307,7 +307,7 @@ public class Bomber : MonoBehaviour
 						.Find("R_Elbow_J")
 						.Find("R_Wrist_J")
 						.Find("R_Middle_01_J")
-						.Find("BombNode") as Transform;
+						.Find("BombNode");
 		m_CurrentArrow.transform.parent = tmpTransform ;
 		m_CurrentArrow.transform.localPosition = Vector3.zero;
 		m_CurrentArrow.transform.localRotation = Quaternion.identity ;

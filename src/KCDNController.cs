@@ -212,23 +212,23 @@ public class KCDNController : MonoBehaviour
             case 0:
                 break;
             case 1:
-                ((SkinnedMeshRenderer)transform.Find("Geometry").Find("Lt_hand_Armour1").GetComponent<SkinnedMeshRenderer>()).enabled = true;
-                 ((SkinnedMeshRenderer)transform.Find("Geometry").Find("Rt_hand_Armour1").GetComponent<SkinnedMeshRenderer>()).enabled = true;
+                transform.Find("Geometry").Find("Lt_hand_Armour1").GetComponent<SkinnedMeshRenderer>().enabled = true;
+                 transform.Find("Geometry").Find("Rt_hand_Armour1").GetComponent<SkinnedMeshRenderer>().enabled = true;
                 break;
             case 2:
-                ((SkinnedMeshRenderer)transform.Find("Geometry").Find("Lt_hand_Armour1").GetComponent<SkinnedMeshRenderer>()).enabled = true;
-                 ((SkinnedMeshRenderer)transform.Find("Geometry").Find("Rt_hand_Armour1").GetComponent<SkinnedMeshRenderer>()).enabled = true;
-                 ((SkinnedMeshRenderer)transform.Find("Geometry").Find("Lt_leg_Armour").GetComponent<SkinnedMeshRenderer>()).enabled = true;
-                 ((SkinnedMeshRenderer)transform.Find("Geometry").Find("Rt_leg_Armour").GetComponent<SkinnedMeshRenderer>()).enabled = true;
+                transform.Find("Geometry").Find("Lt_hand_Armour1").GetComponent<SkinnedMeshRenderer>().enabled = true;
+                 transform.Find("Geometry").Find("Rt_hand_Armour1").GetComponent<SkinnedMeshRenderer>().enabled = true;
+                 transform.Find("Geometry").Find("Lt_leg_Armour").GetComponent<SkinnedMeshRenderer>().enabled = true;
+                 transform.Find("Geometry").Find("Rt_leg_Armour").GetComponent<SkinnedMeshRenderer>().enabled = true;
                 break;
             case 3:
-                ((SkinnedMeshRenderer)transform.Find("Geometry").Find("Lt_hand_Armour1").GetComponent<SkinnedMeshRenderer>()).enabled = true;
-                 ((SkinnedMeshRenderer)transform.Find("Geometry").Find("Rt_hand_Armour1").GetComponent<SkinnedMeshRenderer>()).enabled = true;
-                 ((SkinnedMeshRenderer)transform.Find("Geometry").Find("Lt_leg_Armour").GetComponent<SkinnedMeshRenderer>()).enabled = true;
-                 ((SkinnedMeshRenderer)transform.Find("Geometry").Find("Rt_leg_Armour").GetComponent<SkinnedMeshRenderer>()).enabled = true;
-                 ((SkinnedMeshRenderer)transform.Find("Geometry").Find("Lt_hand_Armour2").GetComponent<SkinnedMeshRenderer>()).enabled = true;
-                 ((SkinnedMeshRenderer)transform.Find("Geometry").Find("Rt_hand_Armour2").GetComponent<SkinnedMeshRenderer>()).enabled = true;
-                 ((SkinnedMeshRenderer)transform.Find("Geometry").Find("Armour1").GetComponent<SkinnedMeshRenderer>()).enabled = true;   
+                transform.Find("Geometry").Find("Lt_hand_Armour1").GetComponent<SkinnedMeshRenderer>().enabled = true;
+                 transform.Find("Geometry").Find("Rt_hand_Armour1").GetComponent<SkinnedMeshRenderer>().enabled = true;
+                 transform.Find("Geometry").Find("Lt_leg_Armour").GetComponent<SkinnedMeshRenderer>().enabled = true;
+                 transform.Find("Geometry").Find("Rt_leg_Armour").GetComponent<SkinnedMeshRenderer>().enabled = true;
+                 transform.Find("Geometry").Find("Lt_hand_Armour2").GetComponent<SkinnedMeshRenderer>().enabled = true;
+                 transform.Find("Geometry").Find("Rt_hand_Armour2").GetComponent<SkinnedMeshRenderer>().enabled = true;
+                 transform.Find("Geometry").Find("Armour1").GetComponent<SkinnedMeshRenderer>().enabled = true;   
                 break;
         }
         // Only an exact value of 1 shows Bow2; any other value, including a missing key, shows
@@ -979,8 +979,8 @@ public class KCDNController : MonoBehaviour
                     if(bCamFollow)
                     {
                         IsInSlowMotion=true;
-                        ((Transform)ArrowSpawned.Find("Arrow_front")).gameObject.SetActive(true);
-                        ((Transform)ArrowSpawned.Find("Fx")).gameObject.SetActive(true);
+                        ArrowSpawned.Find("Arrow_front").gameObject.SetActive(true);
+                        ArrowSpawned.Find("Fx").gameObject.SetActive(true);
                         
                     }
 
@@ -1201,7 +1201,7 @@ public class KCDNController : MonoBehaviour
                 transform.rotation = vRot;
                 _victoryCamAnimObject = Instantiate(_victoryCamAnimObjectRef, _camController.CameraTransform.position, _currCoverPt.rotation) as Transform;
                 _victoryCamAnimObject.GetComponent<Animation>().Play("Take 001");
-                ((SkinnedMeshRenderer)ArrowSpawned.transform.Find("Arrow").GetComponent<SkinnedMeshRenderer>()).enabled = false;
+                ArrowSpawned.transform.Find("Arrow").GetComponent<SkinnedMeshRenderer>().enabled = false;
                 BowSpawned.SendMessage("ChangeBowState", LL_Bow.BowState.Normal);
                 GameObject.FindGameObjectWithTag("HUD").SendMessage("CrosshairEnable",false);
                 // Time is logged in minutes and stored below in seconds. For example, 150 s is
@@ -1267,7 +1267,7 @@ public class KCDNController : MonoBehaviour
                 three3dHud.staticInGameUI.SetActive(false);
                 GetComponent<Animation>().CrossFade("Defeated", 0.5f);
                 BowSpawned.SendMessage("ChangeBowState", LL_Bow.BowState.Normal);
-                ((SkinnedMeshRenderer)ArrowSpawned.transform.Find("Arrow").GetComponent<SkinnedMeshRenderer>()).enabled = false;
+                ArrowSpawned.transform.Find("Arrow").GetComponent<SkinnedMeshRenderer>().enabled = false;
                 _defeatedCamAnimObject = Instantiate(_defeatedCamAnimObjectRef, _camController.CameraTransform.position, _currCoverPt.rotation) as Transform;
                 _defeatedCamAnimObject.GetComponent<Animation>().Play("Take 001");
                 float fLookAt = _currCoverPt.transform.rotation.y;

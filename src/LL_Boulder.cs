@@ -60,7 +60,7 @@ public class LL_Boulder : MonoBehaviour
 		Invoke("SetNormalEnvi", 2);
 
 		// Ownership is read before ResetState, which may clear it.
-		bool fromPlayer =((Boulder)transform.GetComponent<Boulder>()).GetPlayerOwned();
+		bool fromPlayer =transform.GetComponent<Boulder>().GetPlayerOwned();
 		gameObject.GetComponent<Boulder>().ResetState();
 		Destroy(gameObject, 2.0f);
 		
@@ -204,7 +204,7 @@ public class LL_Boulder : MonoBehaviour
 		else
 		{
 			// Any other trigger contact detonates a boulder only if the player owns it.
-			bool playerBoulder =((Boulder)transform.GetComponent<Boulder>()).GetPlayerOwned();
+			bool playerBoulder =transform.GetComponent<Boulder>().GetPlayerOwned();
 			if(playerBoulder)
 			{
 				DestroyBoulder();

@@ -178,7 +178,7 @@ public class ScorecardAttributesManager
 		}
 		else
 		{
-			m_AiSpawner = GameObject.FindGameObjectWithTag("AISpawn").GetComponent<AISpawnSystem>() as AISpawnSystem;
+			m_AiSpawner = GameObject.FindGameObjectWithTag("AISpawn").GetComponent<AISpawnSystem>();
 		}	
 
 		for(int iterator = 0; iterator < AttributesArray.Length; iterator++)

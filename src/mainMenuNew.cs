@@ -199,20 +199,20 @@ public class mainMenuNew : MonoBehaviour
 		// is the on look, index 0 the off look.
 		if (PlayerPrefs.GetInt("music", 1) == 1)
 		{
-			((TextMesh)musicText).transform.parent.GetComponent<Renderer>().material.mainTexture = musicTex[1];
+			musicText.transform.parent.GetComponent<Renderer>().material.mainTexture = musicTex[1];
 		}
 		else
 		{
-			((TextMesh)musicText).transform.parent.GetComponent<Renderer>().material.mainTexture = musicTex[0];
+			musicText.transform.parent.GetComponent<Renderer>().material.mainTexture = musicTex[0];
 		}
 
 		if (PlayerPrefs.GetInt("sound", 1) == 1)
 		{
-			((TextMesh)soundText).transform.parent.GetComponent<Renderer>().material.mainTexture = soundTex[1];
+			soundText.transform.parent.GetComponent<Renderer>().material.mainTexture = soundTex[1];
 		}
 		else
 		{
-			((TextMesh)soundText).transform.parent.GetComponent<Renderer>().material.mainTexture = soundTex[0];
+			soundText.transform.parent.GetComponent<Renderer>().material.mainTexture = soundTex[0];
 		}
 
 		// Cached here and not otherwise used in the shown code.
@@ -858,15 +858,15 @@ public class mainMenuNew : MonoBehaviour
                 {
                     // The toggle goes by which texture is showing, so texture and saved pref
                     // always flip together; a texture outside the pair changes nothing.
-                    if (((Renderer)hit.collider.GetComponent<Renderer>()).material.mainTexture == musicTex[0])
+                    if (hit.collider.GetComponent<Renderer>().material.mainTexture == musicTex[0])
                     {
-						((Renderer)hit.collider.GetComponent<Renderer>()).material.mainTexture = musicTex[1];
+						hit.collider.GetComponent<Renderer>().material.mainTexture = musicTex[1];
 						PlayerPrefs.SetInt("music", 1);
 
 					}
-                    else if (((Renderer)hit.collider.GetComponent<Renderer>()).material.mainTexture == musicTex[1])
+                    else if (hit.collider.GetComponent<Renderer>().material.mainTexture == musicTex[1])
                     {
-						((Renderer)hit.collider.GetComponent<Renderer>()).material.mainTexture = musicTex[0];
+						hit.collider.GetComponent<Renderer>().material.mainTexture = musicTex[0];
 						PlayerPrefs.SetInt("music", 0);
 
 					}
@@ -875,14 +875,14 @@ public class mainMenuNew : MonoBehaviour
 
 				else if (rayHitButton.Contains("Sound"))
 				{
-					if (((Renderer)hit.collider.GetComponent<Renderer>()).material.mainTexture == soundTex[0])
+					if (hit.collider.GetComponent<Renderer>().material.mainTexture == soundTex[0])
 					{
-						((Renderer)hit.collider.GetComponent<Renderer>()).material.mainTexture = soundTex[1];
+						hit.collider.GetComponent<Renderer>().material.mainTexture = soundTex[1];
 						PlayerPrefs.SetInt("sound", 1);
 					}
-					else if (((Renderer)hit.collider.GetComponent<Renderer>()).material.mainTexture == soundTex[1])
+					else if (hit.collider.GetComponent<Renderer>().material.mainTexture == soundTex[1])
 					{
-						((Renderer)hit.collider.GetComponent<Renderer>()).material.mainTexture = soundTex[0];
+						hit.collider.GetComponent<Renderer>().material.mainTexture = soundTex[0];
 						PlayerPrefs.SetInt("sound", 0);
 					}
 					AudioManager.Get().PlayAudio(AudioPlayType.eAPT_ButtonClick);
