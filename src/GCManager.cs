@@ -1475,7 +1475,7 @@ public void GetVersionNumber(){
 			
 				if(jsonObj.type == GCJSONObjects.Type.ARRAY){
 					for(int i = 0; i<jsonObj.list.Count; i++){
-					GCJSONObjects tempObj= (GCJSONObjects)jsonObj.list[i] ;
+					GCJSONObjects tempObj= jsonObj.list[i] ;
 					GameChangerItem tempItem;
 					 tempItem = new GameChangerItem();
 					
@@ -1521,7 +1521,7 @@ public void GetVersionNumber(){
 			
 				if(jsonObj.type == GCJSONObjects.Type.ARRAY){
 					for(int i = 0; i<jsonObj.list.Count; i++){
-					GCJSONObjects tempObj= (GCJSONObjects)jsonObj.list[i] ;
+					GCJSONObjects tempObj= jsonObj.list[i] ;
 					GameChangerItem tempItem;
 					 tempItem = new GameChangerItem();
 					
@@ -1566,7 +1566,7 @@ public void GetVersionNumber(){
 			
 				if(jsonObj.type == GCJSONObjects.Type.ARRAY){
 					for(int i = 0; i<jsonObj.list.Count; i++){
-					GCJSONObjects tempObj= (GCJSONObjects)jsonObj.list[i] ;
+					GCJSONObjects tempObj= jsonObj.list[i] ;
 					GameChangerItem tempItem;
 					 tempItem = new GameChangerItem();
 					
@@ -1608,7 +1608,7 @@ public void GetVersionNumber(){
 			
 				if(jsonObj.type == GCJSONObjects.Type.ARRAY){
 					for(int i = 0; i<jsonObj.list.Count; i++){
-					GCJSONObjects tempObj= (GCJSONObjects)jsonObj.list[i] ;
+					GCJSONObjects tempObj= jsonObj.list[i] ;
 					GameChangerItem tempItem;
 					 tempItem = new GameChangerItem();
 					
@@ -1653,7 +1653,7 @@ public void GetVersionNumber(){
 			
 				if(jsonObj.type == GCJSONObjects.Type.ARRAY){
 					for(int i = 0; i<jsonObj.list.Count; i++){
-					GCJSONObjects tempObj= (GCJSONObjects)jsonObj.list[i] ;
+					GCJSONObjects tempObj= jsonObj.list[i] ;
 					GameChangerItem tempItem;
 					 tempItem = new GameChangerItem();
 					
@@ -1701,7 +1701,7 @@ public void GetVersionNumber(){
 			
 				if(jsonObj.type == GCJSONObjects.Type.ARRAY){
 					for(int i = 0; i < jsonObj.list.Count; i++){
-					GCJSONObjects tempObj= (GCJSONObjects)jsonObj.list[i] ;
+					GCJSONObjects tempObj= jsonObj.list[i] ;
 					if(RequestData(tempObj, "gs_login") != "null"){
 						tempItem.itemName = RequestData(tempObj,"gs_login");
 					
@@ -1937,8 +1937,8 @@ public void GetVersionNumber(){
 	switch (obj.type) {
 	case GCJSONObjects.Type.OBJECT:
 			for(int i = 0; i <obj.list.Count; i++){
-				key = (string) obj.keys[i];
-					GCJSONObjects temp = (GCJSONObjects) obj.list[i];
+				key = obj.keys[i];
+					GCJSONObjects temp = obj.list[i];
 					
 					value = RequestData(temp, refKey);
 					if (key== refKey) {
@@ -2000,8 +2000,8 @@ public void GetVersionNumber(){
 		switch (_jsonType) {
 		case GCJSONObjects.Type.OBJECT:
 			for(int i = 0; i <obj.list.Count; i++){
-				key = (string) obj.keys[i];
-				GCJSONObjects temp = (GCJSONObjects) obj.list[i];
+				key = obj.keys[i];
+				GCJSONObjects temp = obj.list[i];
 				if (key== refKey) {
 					return temp;
 				}

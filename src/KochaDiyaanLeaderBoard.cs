@@ -460,8 +460,8 @@ public class KochaDiyaanLeaderBoard : MonoBehaviour
 			{	
 				// key is a static field shared with RequestData. Its value after this loop carries
 				// into later leaf comparisons there.
-				key = (string)obj.keys[i];
-				GCJSONObjects j = (GCJSONObjects) obj.list[i];
+				key = obj.keys[i];
+				GCJSONObjects j = obj.list[i];
 				
 				if(key == refKey)
 				{
@@ -485,8 +485,8 @@ public class KochaDiyaanLeaderBoard : MonoBehaviour
 		case GCJSONObjects.Type.OBJECT:
 			for(int i = 0; i < obj.list.Count; i++)
 			{	
-				key = (string)obj.keys[i];
-				GCJSONObjects j = (GCJSONObjects) obj.list[i];
+				key = obj.keys[i];
+				GCJSONObjects j = obj.list[i];
 				temp=RequestData( j , refKey );			
 				
 				if(key == refKey)
@@ -594,7 +594,7 @@ public class KochaDiyaanLeaderBoard : MonoBehaviour
 				_countRead = allObj.list.Count;
 			for(int i = 0 ; i < _countRead ; i++)
 			{
-				GCJSONObjects objE = (GCJSONObjects)allObj.list[i];
+				GCJSONObjects objE = allObj.list[i];
 				string s = RequestData(objE , "gs_login");
 				string s1 = RequestData(objE , "score");
 
