@@ -37,12 +37,12 @@ public class Destroy : MonoBehaviour
 		m_Material = gameObject.GetComponent<MeshRenderer>().material;
 
 		//Expensive function to calculate the number of segments. Can be expanded on to dynamically calculate iterations.
-		m_Segments = Mathf.Clamp((int)m_Segments, 1, m_Triangles.Length / 3);
+		m_Segments = Mathf.Clamp(m_Segments, 1, m_Triangles.Length / 3);
 		// Index count per piece, always a multiple of 3. For example, 120 indices make 40
 		// triangles; with 2 segments that is 20 triangles, or 60 indices. With 41 triangles,
 		// integer division still gives 60, and the leftover triangle is dropped by the loop in
 		// BreakMeshDynamic. The clamp above keeps at least one triangle per piece.
-		m_SegmentIterator = ((int)(((m_Triangles.Length/3) / (m_Segments)))*3);
+		m_SegmentIterator = (((m_Triangles.Length/3) / (m_Segments))*3);
 	}
 	
 	// Update is called once per frame

@@ -19,8 +19,8 @@ public static class GSUtil
         {
             int k = (rand.Next(0, n)) % n;
             n--;
-            T value = list[(int)k];
-            list[(int)k] = list[n];
+            T value = list[k];
+            list[k] = list[n];
             list[n] = value;
         }
     }

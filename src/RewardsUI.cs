@@ -118,7 +118,7 @@ public class RewardsUI : UIScreen
 			GlobalHelper.FindChildGameObject(go.transform, "StatusBar").GetComponent<Slider>().value =(float) currentCount 
 				/ (float)RewardSystem.Instance.GetRewardsList[i].subTasks[index].Target;
             
-			GlobalHelper.FindChildGameObject(go.transform, "TaskStatus").GetComponent<Text>().text = (string)(currentCount.ToString()  + "/" + RewardSystem.Instance.GetRewardsList[i].subTasks[index].Target);
+			GlobalHelper.FindChildGameObject(go.transform, "TaskStatus").GetComponent<Text>().text = currentCount.ToString()  + "/" + RewardSystem.Instance.GetRewardsList[i].subTasks[index].Target;
 
             go.name = "Item_" + i;
             go.SetActive(true);
