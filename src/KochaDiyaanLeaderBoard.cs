@@ -211,6 +211,7 @@ public class KochaDiyaanLeaderBoard : MonoBehaviour
 			else if(ButtonPressed=="Continue")
 			{
 				showPlayerLoggedInMessage=false;
+				ButtonPressed="None";
 			}
 		}
 		else
@@ -420,6 +421,11 @@ public class KochaDiyaanLeaderBoard : MonoBehaviour
 					_Y = Screen.height - t.position.y;
 				}
 				else
+				if(t.phase == TouchPhase.Stationary)
+				{
+					diff = 0;
+				}
+				else
 				if(t.phase == TouchPhase.Ended)
 				{
 					// This is the pixels per second of the last move. A tap with no movement
@@ -429,12 +435,14 @@ public class KochaDiyaanLeaderBoard : MonoBehaviour
 					{
 						_autoSlide = true;
 					}
+					else
+						diff = 0;
 				}
 			}
 		}
 		
-		// This runs every frame, including while a finger rests without moving, because diff keeps
-		// its last value until the slide stops.
+		// This runs every frame. diff is cleared while a finger rests without moving and when the
+		// slide stops.
 		scrollPosition.y -= diff;
 		
 	}
@@ -452,8 +460,8 @@ public class KochaDiyaanLeaderBoard : MonoBehaviour
 			{	
 				// key is a static field shared with RequestData. Its value after this loop carries
 				// into later leaf comparisons there.
-				key = (string)obj.keys[i];
-				GCJSONObjects j = (GCJSONObjects) obj.list[i];
+				key = obj.keys[i];
+				GCJSONObjects j = obj.list[i];
 				
 				if(key == refKey)
 				{
@@ -477,8 +485,8 @@ public class KochaDiyaanLeaderBoard : MonoBehaviour
 		case GCJSONObjects.Type.OBJECT:
 			for(int i = 0; i < obj.list.Count; i++)
 			{	
-				key = (string)obj.keys[i];
-				GCJSONObjects j = (GCJSONObjects) obj.list[i];
+				key = obj.keys[i];
+				GCJSONObjects j = obj.list[i];
 				temp=RequestData( j , refKey );			
 				
 				if(key == refKey)
@@ -586,7 +594,7 @@ public class KochaDiyaanLeaderBoard : MonoBehaviour
 				_countRead = allObj.list.Count;
 			for(int i = 0 ; i < _countRead ; i++)
 			{
-				GCJSONObjects objE = (GCJSONObjects)allObj.list[i];
+				GCJSONObjects objE = allObj.list[i];
 				string s = RequestData(objE , "gs_login");
 				string s1 = RequestData(objE , "score");
 
