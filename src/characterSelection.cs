@@ -103,7 +103,6 @@ public class characterSelection : MonoBehaviour {
 		if (Input.GetKeyUp (KeyCode.Mouse0)) {
 
 			bool atSelectDepth = playerTrans.position.z == -33;
-			{
 				if (Physics.Raycast(ray.origin, ray.direction, out hit)) {
 					name2=hit.collider.name;
 					string tag;
@@ -145,7 +144,6 @@ public class characterSelection : MonoBehaviour {
                     
 					
 				}
-			}
 		}
 	}
 
