@@ -64,7 +64,6 @@ public class AxemanHeadCollider : MonoBehaviour {
 			{
 				aiHealth.SetUltimate();
 			}
-			m_Hit = false;
 			Destroy(gameObject);
 			Destroy(m_OtherCollider);
 
