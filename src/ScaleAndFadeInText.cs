@@ -51,13 +51,11 @@ public class ScaleAndFadeInText
 		
 		if(!Skip)
 		{				
-			float temp = CurrentFontSize;
 			// Step is half a point per second; the size is kept as a float so small per-frame
 			// steps add up before the int cast.
-			temp = Mathf.MoveTowards ( temp,TargetFontSize,Time.deltaTime*0.5f );
-			CurrentFontSize = temp;
+			CurrentFontSize = Mathf.MoveTowards ( CurrentFontSize,TargetFontSize,Time.deltaTime*0.5f );
 
-			m_style.fontSize = (int)temp;
+			m_style.fontSize = (int)CurrentFontSize;
 			
 			if(m_style.fontSize==(int)TargetFontSize)
 			{
