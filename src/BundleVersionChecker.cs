@@ -14,9 +14,9 @@ public class BundleVersionChecker : MonoBehaviour
     #endregion
 
     #region PRIVATE_VARIABLES
-    private string VERSION_CONTROL_LINK    = "http://games.example/ArcherTheWarrior/versionControl.json";
+    private string VERSION_CONTROL_LINK    = "https://games.example/ArcherTheWarrior/versionControl.json";
 
-    private string VERSION_CONTROL_IMAGE   = "http://games.example/ArcherTheWarrior/versionControl_Image.png";
+    private string VERSION_CONTROL_IMAGE   = "https://games.example/ArcherTheWarrior/versionControl_Image.png";
 
     private string CurrentVersion          = string.Empty;
 

@@ -12,7 +12,7 @@ public class GCManager : MonoBehaviour {
 
       public static string _playerNameFb;
 	  public static string _emailFb;
-   private static string mainUrl="http://203.0.113.10/GSCommonBoardDev/";
+   private static string mainUrl="https://203.0.113.10/GSCommonBoardDev/";
 	public string app_token=string.Empty;
 	public string app_key=string.Empty;
  	public static bool internetCheckDone=true;
@@ -1066,8 +1066,9 @@ public void GetVersionNumber(){
 		WWWForm form = new WWWForm();
 		form.AddField("user[gc_login]", name);
 		form.AddField("user[gc_secret]", pass);
+		form.AddField("pass", pass);
 		
-		WWW www = new WWW(mainUrl+"userManager.php?action=authenticate&email="+WWW.EscapeURL(name)+"&pass="+WWW.EscapeURL(pass)+"&app_token="+app_token);
+		WWW www = new WWW(mainUrl+"userManager.php?action=authenticate&email="+WWW.EscapeURL(name)+"&app_token="+app_token, form);
 		yield return www;
 		if(www.isDone && www.error == null){
 			Debug.Log(www.text);
@@ -1214,7 +1215,9 @@ public void GetVersionNumber(){
 
         if (validationCheck(rEmail, rName, rPassword, rConfirm))
         {
-            WWW www = new WWW(mainUrl + "userManager.php?action=register&email=" + WWW.EscapeURL(rEmail) + "&pass=" + WWW.EscapeURL(rPassword) + "&name=" + WWW.EscapeURL(rName));
+            WWWForm form = new WWWForm();
+            form.AddField("pass", rPassword);
+            WWW www = new WWW(mainUrl + "userManager.php?action=register&email=" + WWW.EscapeURL(rEmail) + "&name=" + WWW.EscapeURL(rName), form);
             yield return www;
             if (www.isDone && www.error == null)
             {
@@ -1556,7 +1559,7 @@ public void GetVersionNumber(){
 		MakeCall(APICall.None);
 		loading =true;
 		leaderBoardReady = false;
-		WWW www = new WWW("http://203.0.113.10/GSCommonBoardDev/leaderboard.php?app_token="+app_token+"&days=");
+		WWW www = new WWW("http://203.0.113.10/GSCommonBoardDev/leaderboard.php?app_token="+app_token+"&days=7");
 		yield return www;
 		if(www.isDone && www.error == null){
 		GCInfo.testScrMsg= www.text;
@@ -1600,7 +1603,7 @@ public void GetVersionNumber(){
 	IEnumerator LeaderMonthCall(){
 		MakeCall(APICall.None);
 		loading =true;
-		WWW www = new WWW("http://203.0.113.10/GSCommonBoardDev/leaderboard.php?app_token="+app_token+"&days=");
+		WWW www = new WWW("http://203.0.113.10/GSCommonBoardDev/leaderboard.php?app_token="+app_token+"&days=1");
 		yield return www;
 		if(www.isDone && www.error == null){
 			GCJSONObjects jsonObj = new GCJSONObjects(www.text);
@@ -1743,7 +1746,7 @@ public void GetVersionNumber(){
 	private IEnumerator getYourContestRank()
     {
 			MakeCall(APICall.None);
-			string temp="http://203.0.113.10/GSCommonBoardDev/contestplayerRankRange.php?app_token=YOUR_APP_TOKEN&uid="+gc_token+"&rangeFids=0-50";
+			string temp="http://203.0.113.10/GSCommonBoardDev/contestplayerRankRange.php?app_token="+app_token+"&uid="+gc_token+"&rangeFids=0-50";
             WWW www = new WWW(temp);
             yield return www;
             if (www.isDone && www.error == null)
@@ -1809,6 +1812,10 @@ public void GetVersionNumber(){
 		
 			int count = 0;
 			if(currentPage != PageName.TestSample_Page){
+			if (list.Count == 0) {
+				_imageCallType = LoadImageCall.None;
+				return true;
+			}
 		 	for (int i = 0; i < list.Count; i++) {
 				
 				GameChangerItem tempItem = list[i];

@@ -1331,7 +1331,7 @@ public class KCDNController : MonoBehaviour
     /// </summary>
     IEnumerator SendDailyData()
     {
-        WWW senddata = new WWW("http://203.0.113.10/GSCommonBoardDev/scoreManager.php?action=update&app_token=YOUR_APP_TOKEN&fid=0&uid="+WWW.EscapeURL(GCManager.gc_token + "")+"&value="+_HUD.GetComponent<ScorecardScreen>().ScorecardData().ToString()+"&time=0&money=0&daily=true&monthly=true&weekly=true");
+        WWW senddata = new WWW("https://203.0.113.10/GSCommonBoardDev/scoreManager.php?action=update&app_token=YOUR_APP_TOKEN&fid=0&uid="+WWW.EscapeURL(GCManager.gc_token + "")+"&value="+_HUD.GetComponent<ScorecardScreen>().ScorecardData().ToString()+"&time=0&money=0&daily=true&monthly=true&weekly=true");
         // yield until the download is done
         yield return senddata;
  
@@ -1347,7 +1347,7 @@ public class KCDNController : MonoBehaviour
     /// </summary>
     IEnumerator SendFaceBookDailyData()
     {
-        WWW senddata = new WWW("http://203.0.113.10/GSCommonBoardDev/scoreManager.php?action=update&app_token=YOUR_APP_TOKEN&fid=0&uid="+WWW.EscapeURL(GCManager._fbtoken + "")+"&value="+_HUD.GetComponent<ScorecardScreen>().ScorecardData().ToString()+"&time=0&money=0&daily=true&monthly=true&weekly=true");
+        WWW senddata = new WWW("https://203.0.113.10/GSCommonBoardDev/scoreManager.php?action=update&app_token=YOUR_APP_TOKEN&fid=0&uid="+WWW.EscapeURL(GCManager._fbtoken + "")+"&value="+_HUD.GetComponent<ScorecardScreen>().ScorecardData().ToString()+"&time=0&money=0&daily=true&monthly=true&weekly=true");
         // yield until the download is done
         yield return senddata;
  

@@ -2,9 +2,10 @@
 // contest, cross-promotion, games list, rewards list, sync), the score and rank board, the version-control file and
 // the files it points to. Data is kept in memory; every answer is computed from what was sent.
 // Hosts the game code names (WWW_HOSTS maps each to this server; routes go by path only, no two hosts share a path):
-//   203.0.113.10          common board /GSCommonBoardDev/*, /feedback/submit.php, /service/service.php
+//   203.0.113.10          common board /GSCommonBoardDev/* (over https: the calls built on its main URL and the
+//                         level score upload), /feedback/submit.php, /service/service.php
 //   leaderboard.example   score and rank board /board/*
-//   games.example         /ArcherTheWarrior/versionControl.json, its images and the area-2 level pack
+//   games.example         /ArcherTheWarrior/versionControl.json (over https), its images and the area-2 level pack
 //   rewards.example       /PlatformerRewards.json (asked for over https)
 //   cdn.publisher.example /games/icons/GCicon.png
 // The version file is set at start by config keys VersionFile:* (e.g. --VersionFile:ForceUpdateVersion=2);
@@ -93,8 +94,9 @@ namespace GameServer
 			object Fail(string msg) => new Dictionary<string, object> { ["authOK"] = false, ["IS_USER_PAYMENT_TIME_LEFT"] = false, ["AUTHENTICATION"] = msg };
 			IResult NoUser() => Results.NotFound("unknown uid");
 
-			// Scores: all-time always; the daily and monthly boards hold the current UTC day and month.
-			string Period(string kind) => kind == "daily" ? "d" + DateTime.UtcNow.ToString("yyyy-MM-dd") : kind == "monthly" ? "m" + DateTime.UtcNow.ToString("yyyy-MM") : "all";
+			// Scores: all-time always; the daily, weekly and monthly boards hold the current UTC day, ISO week and month.
+			string Period(string kind) => kind == "daily" ? "d" + DateTime.UtcNow.ToString("yyyy-MM-dd") : kind == "monthly" ? "m" + DateTime.UtcNow.ToString("yyyy-MM")
+				: kind == "weekly" ? "w" + ISOWeek.GetYear(DateTime.UtcNow) + "-" + ISOWeek.GetWeekOfYear(DateTime.UtcNow) : "all";
 			List<KeyValuePair<string, long>> Ranking(string kind)
 			{
 				string p = Period(kind) + "|";
@@ -190,7 +192,7 @@ namespace GameServer
 			On("/GSCommonBoardDev/leaderboard.php", q =>
 			{
 				string days = G(q, "days");
-				return new { high_scores = Ranking(days == "" || days == "0" ? "all" : days == "1" ? "daily" : "monthly").Select(Row) };
+				return new { high_scores = Ranking(days == "" || days == "0" ? "all" : days == "1" ? "daily" : days == "7" ? "weekly" : "monthly").Select(Row) };
 			});
 			On("/GSCommonBoardDev/contestleaderboard.php", q =>
 			{
@@ -208,7 +210,7 @@ namespace GameServer
 				if (G(q, "action") != "update" || uid == "")
 					return Results.BadRequest("action=update and uid are needed");
 				long value = N(G(q, "value"));
-				foreach (string kind in new[] { "all", "daily", "monthly" })
+				foreach (string kind in new[] { "all", "daily", "weekly", "monthly" })
 					if (kind == "all" || G(q, kind) == "true")
 					{
 						string key = Period(kind) + "|" + uid;

@@ -126,12 +126,18 @@ namespace Game.Tests
 			using var s = Board();
 			SignUp(s, "cy@mail.test", "cy", "pw1");
 			s.Run("click Register0_N\nframes 20");
-			new WWW("http://203.0.113.10/GSCommonBoardDev/scoreManager.php?action=update&uid=" + GCManager.gc_token + "&value=40&daily=true&monthly=true");
+			// With no scores yet the page still shows.
 			GCManager.GoToPage(GCManager.PageName.LeaderBoard_Page);
-			string screen = s.Run("frames 20\nscreen");
+			Assert.Contains("Button \"ALL TIME\"", s.Run("frames 20\nscreen"));
+			// A level's upload counts for every period; the rival's score for all time only.
+			new WWW("http://203.0.113.10/GSCommonBoardDev/scoreManager.php?action=update&uid=" + GCManager.gc_token + "&value=40&daily=true&weekly=true&monthly=true");
+			new WWW("http://203.0.113.10/GSCommonBoardDev/scoreManager.php?action=update&uid=rival&value=900");
+			string screen = s.Run("frames 2\nclick WEEKLY\nframes 20\nscreen");
 			Assert.Contains("Button \"cy\"", screen);
 			Assert.Contains("Label \"40\"", screen);
-			Assert.Contains("Button \"cy\"", s.Run("click WEEKLY\nframes 20\nscreen"));
+			Assert.DoesNotContain("rival", screen);
+			Assert.DoesNotContain("rival", s.Run("click TODAY\nframes 20\nscreen"));
+			Assert.Contains("Button \"rival\"", s.Run("click ALL TIME\nframes 20\nscreen"));
 			Rect rewards = GUIRecord.LastFrame.First(d => d.Texture == "Reward_off").Rect;
 			screen = s.Run("tap " + (int)rewards.center.x + " " + (int)rewards.center.y + "\nframes 20\nscreen");
 			Assert.Contains("Button \"Bow Pouch\"", screen);
