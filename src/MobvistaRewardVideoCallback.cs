@@ -45,10 +45,11 @@ public class MobvistaRewardVideoCallback : MonoBehaviour
 		if (null != mvAdInfo) {
 			Debug.Log ("RewardWallOnVideoAdClosed:" + mvAdInfo.rewardName);
 		}
-		// The next video is requested before the game is told, and every close reports true.
+		// The next video is requested before the game is told whether the video was watched
+		// to the end.
 		PrivadorMobvista.Instance.IsRewardVideoAvailable = false;
 		PrivadorMobvista.Instance.RequestVideoAds ();
-		PrivadorMobvista.Instance.VideoFinishedCallback (true);
+		PrivadorMobvista.Instance.VideoFinishedCallback (null != mvAdInfo && mvAdInfo.converted);
 	}
 
 	void onVideoAdClicked (string unitId)

@@ -204,10 +204,6 @@ namespace MeldeLia
 
         void HandleInterstitalAdDisplayed(object sender, EventArgs args){
 			Debug.Log ("PrivadorInMobi - InterstitalAdDisplayed");
-			// The closed callback is raised on display, dismiss and user-left, so a listener can
-			// run more than once for one showing.
-			if (PrivadorIntertitial.GetInstance().OnInterstitialClosed != null)
-				PrivadorIntertitial.GetInstance().OnInterstitialClosed.Invoke();
 			// The next interstitial starts loading as soon as this one is shown, using the
 			// remembered placement ID.
 			RequestInterstitial (interstitialPlacementID);

@@ -19,7 +19,8 @@ namespace Game.Tests
 		{
 			using var s = new Session("MainMenu");
 			s.Run("frames 40\nclick ui:Yes");
-			int inMobi = Logged("InMobi - InterstitalAdDisplayed"), mobvista = Logged("Mobvista onInterstitialShowSuccess");
+			int inMobi = Logged("InMobi - InterstitalAdDisplayed"), mobvista = Logged("Mobvista onInterstitialShowSuccess"), closed = 0;
+			PrivadorIntertitial.GetInstance().OnInterstitialClosed += () => closed++;
 			for (int round = 0; round < 6; round++)
 			{
 				PrivadorIntertitial.GetInstance().ShowInterstitial(false);
@@ -30,6 +31,7 @@ namespace Game.Tests
 			Assert.Equal(6, Logged("InMobi - InterstitalAdDisplayed") - inMobi);
 			Assert.Equal(4, Logged("Mobvista onInterstitialShowSuccess") - mobvista);
 			Assert.Equal(2, Logged("None of the Interstitials"));
+			Assert.Equal(10, closed);
 			s.Run("key Escape\nclick ui:YES\nframes 5");
 			Assert.Equal(7, Logged("InMobi - InterstitalAdDisplayed") - inMobi);
 			Assert.True(Engine.HasQuit);
@@ -61,6 +63,12 @@ namespace Game.Tests
 			Assert.Contains("text CoinsText: 100", menu);
 			Assert.Equal(100, PlayerPrefs.GetInt("TotalCoins"));
 			s.Run("frames 90\nclick ui:WatchVideo\nframes 30");
+			Assert.Equal(150, PlayerPrefs.GetInt("TotalCoins"));
+			// With no InMobi video, Mobvista's plays: closed before its end, as its SDK reports it, it pays nothing.
+			PrivadorVideoAds.GetInstance().inMobiVideoAdunityId = null;
+			s.Run("click ui:WatchVideo");
+			GameObject.Find("rewardwallBridge").SendMessage("onAdClose", "{\"converted\":false,\"rewardName\":\"\"}");
+			s.Run("frames 30");
 			Assert.Equal(150, PlayerPrefs.GetInt("TotalCoins"));
 			Assert.Empty(Engine.Exceptions);
 		}

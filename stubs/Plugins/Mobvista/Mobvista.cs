@@ -18,6 +18,7 @@ public class MVTemplate
 public class MVRewardAdInfo
 {
 	public string rewardName;
+	public bool converted;
 }
 
 public static class MVUnity
