@@ -280,8 +280,13 @@ namespace Game.Tests
 			int closed = 0;
 			popups.ShowPopup("Rewards", "Come back tomorrow", () => closed++);
 			Assert.Contains("button Close", s.Run("frames 1\nscreen"));
+			// One asked for while another is open takes its place.
+			popups.ShowPopup("Rewards", "Come back in an hour", () => closed += 10);
+			string next = s.Run("frames 1\nscreen");
+			Assert.Contains("Come back in an hour", next);
+			Assert.DoesNotContain("Come back tomorrow", next);
 			s.Run("click Close");
-			Assert.Equal(1, closed);
+			Assert.Equal(10, closed);
 			popups.ShowPopup("Video Not Loaded !!", 3f);
 			Assert.Contains("Video Not Loaded !!", s.Run("frames 1\nscreen"));
 			Assert.DoesNotContain("Video Not Loaded !!", s.Run("frames 95\nscreen"));

@@ -77,13 +77,11 @@ namespace Privador.UI
         /// </summary>
         public void ShowPopup (string title, Sprite icon, string msg, UIPopupType type, UnityAction yesEvent, UnityAction noEvent, UnityAction closeEvent, float timeToClose = 1)
         {
-            // While a popup is open, a call only closes it and returns, and the new popup is not
-            // shown. A second call is needed to open it.
+            // A popup still open is closed, and the new one takes its place.
             if (_currentPopUpPanel)
             {
                 _currentPopUpPanel.ClosePopup ();
                 _currentPopUpPanel = null;
-                return;
             }
             // The prefab must sit at this path under a Resources folder.
             GameObject popUpObj = Resources.Load ("Popups/POP_UP") as GameObject;
