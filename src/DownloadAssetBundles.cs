@@ -152,6 +152,8 @@ public class DownloadAssetBundles : MonoBehaviour {
 	}
 	public void CancelDownload()
 	{
+		StopCoroutine ("DownloadLevel");
+		stream = null;
 		Caching.CleanCache ();
 	}
 	
@@ -184,7 +186,7 @@ public class DownloadAssetBundles : MonoBehaviour {
 					downloadBar.transform.localScale = new Vector3(downloadBarInitSize.x * stream.progress, downloadBarInitSize.y * 1, downloadBarInitSize.z * 1);
 					downloadBar.transform.localPosition = new Vector3(downloadBarInitPos.x - (downloadBarInitSize.x - downloadBar.transform.localScale.x)/2, downloadBarInitPos.y, downloadBarInitPos.z );
 				}
-				else if(!m_IsDone)
+				else if(!m_IsDone && stream.error == null)
 				{
 					DisableView();
 					if(level2Buttons != null)

@@ -86,6 +86,25 @@ namespace Game.Tests
 				Assert.Equal(0, PlayerPrefs.GetInt("IsDownloadedVersion10"));
 				Assert.Empty(Engine.Exceptions);
 			}
+			// A download that fails, or that is cancelled, does not count as done.
+			using (var server = new Server())
+			using (var s = new Session("Splash"))
+			{
+				CourtroomFinished();
+				s.Run("frames 200\ntap 640 360\nframes 60\nclick 3d:CAMPAIGN\nframes 60");
+				server.Dispose();
+				Assert.DoesNotContain("collider LevelSelection_PalaceGrounds", s.Run("click 3d:level2Button\nframes 5\nscreen"));
+				Assert.Equal(0, PlayerPrefs.GetInt("IsDownloadedVersion10"));
+			}
+			using (var server = new Server())
+			using (var s = new Session("Splash"))
+			{
+				CourtroomFinished();
+				s.Run("frames 200\ntap 640 360\nframes 60\nclick 3d:CAMPAIGN\nframes 60\nclick 3d:level2Button");
+				DownloadAssetBundles.Get().CancelDownload();
+				Assert.DoesNotContain("collider LevelSelection_PalaceGrounds", s.Run("frames 5\nscreen"));
+				Assert.Equal(0, PlayerPrefs.GetInt("IsDownloadedVersion10"));
+			}
 		}
 
 		static void CourtroomFinished()
