@@ -121,7 +121,8 @@ public class PlayerGratification : MonoBehaviour
 
 		void OnGUI ()
 			{
-		// Nothing is drawn and no timer advances unless timeScale is exactly 1.
+		// Nothing is drawn and no timer advances unless timeScale is exactly 1; the timers
+		// advance on the repaint pass alone, as OnGUI runs more than once a frame.
 		if (Time.timeScale != 1)
 				return;
 		
@@ -134,7 +135,8 @@ public class PlayerGratification : MonoBehaviour
 						if (!m_IsDone) {
 								AnimateBloodSmear();
 						} else {
-								m_Elapsed += Time.deltaTime;
+								if (Event.current.type == EventType.Repaint)
+										m_Elapsed += Time.deltaTime;
 								if (m_Elapsed > 2) {
 										m_IsDone = false;
 										m_ShouldDo = false;
@@ -159,7 +161,8 @@ public class PlayerGratification : MonoBehaviour
 					if(!m_IsDone)	{
 						AnimateBloodSmear(customwidth, customheight);
 					} else {
-						m_Elapsed += Time.deltaTime;
+						if (Event.current.type == EventType.Repaint)
+							m_Elapsed += Time.deltaTime;
 						if (m_Elapsed > 2) {
 							m_IsDone = false;
 							m_shouldDoCustom = false;
@@ -199,14 +202,15 @@ public class PlayerGratification : MonoBehaviour
 		
 				if (m_BloodSmearBaseUV < width) {
 						// Reveals at 2200 px/s, so a 960 px smear finishes in about 0.44 s.
-						m_BloodSmearBaseUV += Time.deltaTime * 2200;
+						if (Event.current.type == EventType.Repaint)
+								m_BloodSmearBaseUV += Time.deltaTime * 2200;
 				
 				} else {		
 						float blurValue = 0.25f;
 
 						// The ghost grows at 200 px/s up to a quarter of the width: 240 px at 960,
 						// about 1.2 s, while alpha falls from 1 to 0.
-						if  (m_BloodSmearGhostScale < width*blurValue) {
+						if  (m_BloodSmearGhostScale < width*blurValue && Event.current.type == EventType.Repaint) {
 							m_BloodSmearGhostScale += Time.deltaTime * 200;
 						}
 				
@@ -235,11 +239,11 @@ public class PlayerGratification : MonoBehaviour
 				Color actualColor = GUI.color;
 				Color TextAlphaColor = GUI.color;
 			
-				// Font size is a thirtieth of screen width: 1920 gives 64 and alpha 0.36; at 3000
-				// px or wider the text is fully transparent.
+				// Font size is a thirtieth of screen width: 1920 gives 64 and alpha 0.36. The alpha
+				// counts the size up to those 64 px, so wider screens keep 0.36.
 				m_GUISkin.label.fontSize = (int)((0.033333335f) * Screen.width);
 				
-				TextAlphaColor.a = 1 - m_GUISkin.label.fontSize / 100f;
+				TextAlphaColor.a = 1 - Mathf.Min(m_GUISkin.label.fontSize, 64) / 100f;
 				
 				GUI.color = TextAlphaColor;
 				

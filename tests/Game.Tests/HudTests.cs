@@ -123,6 +123,11 @@ namespace Game.Tests
 			Assert.DoesNotContain("Headshot!", later);
 			s.Run("frames 300");
 			Assert.Equal(75, PlayerPrefs.GetInt("TotalCoins"));
+			// On a wide screen the text still shows.
+			Screen.width = 3200;
+			Hero.GetComponent<PlayerGratification>().GratificationMessage("Wave Cleared", 80, 25);
+			s.Run("frames 50");
+			Assert.True(GUIRecord.LastFrame.First(d => d.Text == "Wave Cleared").Alpha > 0f);
 			Assert.Empty(Engine.Exceptions);
 		}
 
