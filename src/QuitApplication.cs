@@ -53,7 +53,8 @@ public class QuitApplication : MonoBehaviour {
 		ButtonStyle.fontSize=(int)Const;
 
 		 
-		GameStateManager.GetInstance().PauseGame(1);
+		if(CanShowQuitScreen)
+			GameStateManager.GetInstance().PauseGame(1);
 		// The overlay resets only after background, text and buttons have all faded to zero;
 		// quitting happens then, so the fade-out is seen first.
 		if(canFadeOutCompletely && alphaForBg==0){
@@ -62,6 +63,7 @@ public class QuitApplication : MonoBehaviour {
 			
 			Camera.main.GetComponent<BoxCollider>().enabled=false;
 			CanShowQuitScreen=false;
+			GameStateManager.GetInstance().ResumeGame();
 			canFadeOutCompletely=false;
 			canShowTitle=false;
 			canShowButton=false;
